@@ -1,8 +1,5 @@
 using System;
-using RENVINIANetwork;
-using RENVINIALib;
 using UnityEngine;
-using SmartLitJSON;
 
 // =============================================
 // OperationGetSettings

@@ -1,5 +1,3 @@
-using RENVINIANetwork;
-using RENVINIALib;
 using UnityEngine;
 
 // =============================================

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Network;
 
 /// <summary>
 /// Special visitor driven by GhostManager: each DoAction tick advances a state set by the public

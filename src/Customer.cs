@@ -1,5 +1,4 @@
 using UnityEngine;
-using Network;
 /// <summary>
 /// Guest that queues, enters, takes a seat, orders, waits, eats and leaves; prev and next link it
 /// to its neighbours in the queue.

@@ -1,5 +1,3 @@
-using NetLogCS;
-using SgLib;
 using UnityEngine;
 
 /// <summary>

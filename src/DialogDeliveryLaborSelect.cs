@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SgLib;
 using UnityEngine;
 
 public class DialogDeliveryLaborSelect : BasicItemUtils

@@ -1,7 +1,5 @@
 using System;
 using MiniJSON;
-using NetLogCS;
-using SgLib;
 using UnityEngine;
 
 public class EventLog : SceneController 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NetLogCS;
 using UnityEngine;
 
 public class GIABTest : MonoBehaviour, AppPurchase.PurchaseEventListener {

@@ -1,5 +1,3 @@
-using DataPool;
-using MasterDataTable;
 using UnityEngine;
 
 /// <summary>

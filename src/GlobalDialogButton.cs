@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using miniJSON;
 
 public class GlobalDialogButton : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NetLog = AlvevanNetLog;
 
 /// <summary>
 /// Detail dialog for a part-time worker: rarity, stats, skills, a live avatar and the buy buttons.

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ExitGames.Client.Photon;
 
 /// <summary>
 /// Multi-item result dialog. Start and initialize can arrive in either order. Each sets its own

@@ -1,5 +1,4 @@
 using System;
-using MasterAPITypes;
 
 
 public  class ItemClientMission : ItemBaseItem {

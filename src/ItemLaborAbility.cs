@@ -1,5 +1,4 @@
 using UnityEngine;
-using CallbackDefs;
 
 /// <summary>
 /// バイトの能力パラメータ情報

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CallbackDefs;
 
 public class ItemLaborSkill : RamenBaseItem
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CallbackDefs;
 
 /// <summary>
 /// Kept only as a thin wrapper over ItemLabor's master constructor.

@@ -1,8 +1,4 @@
 using UnityEngine;
-using Ndl.Serialize;
-using ClientLib;
-using ClientLib.Entyties;
-using NetLog = Ndl.Log;
 
 public class RamenEditorDragStarter : MonoBehaviour {
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using DataPool;
-using MasterDataTable;
 
 /// <summary>
 /// Wraps one draw list entry with its display state; the reference is kept, not copied.

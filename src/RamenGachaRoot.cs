@@ -2,14 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using jp.rendator.foodfantasy.cammand;
-using jp.co.miladex.hot.cmn;
-using jp.co.miladex.hot.cmn.net.hot;
-using jp.co.miladex.hot.decoration;
-using jp.co.miladex.hot.cmn.api;
-using jp.rendator.foodfantasy;
-using SWETutorial;
-using jp.co.miladex.hot.bw.status;
 /// <summary>
 /// Screen root for the draw list. It is the API callback target for list, draw, payment and bonus
 /// calls, and it receives the result dialogs' button messages.

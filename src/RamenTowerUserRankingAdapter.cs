@@ -25,7 +25,7 @@ public class RamenTowerUserRankingAdapter : LiteUIGridAdapter
 		gObj.transform.FindChild("RankerGold").GetComponent<UILabel>().text = items[position].WorkingPt.ToString()+"pt";
 		// The row is the player's own when its RId matches the logged-in player's RID. Other rows
 		// hide the self marker and get the userId that RankingTowerButton uses for the shop jump.
-		if (Bridge.StatusAccessor.Status.MyStatus.RID != items[position].RId) {
+		if (StatusAccessor.Status.MyStatus.RID != items[position].RId) {
 			gObj.transform.FindChild("RankerSelf").gameObject.SetActive(false);
 			gObj.transform.FindChild("RankerName").GetComponent<UILabel>().text = "[0000FF]"+items[position].Nickname;
 			gObj.transform.FindChild("RankerName").GetComponent<RankingTowerButton>().userId = items[position].RId;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Bridge;
-using Bridge.Network;
 
 /// <summary>
 /// Tower ranking scene. It loads the user ranking first, then the team ranking, and opens on the
@@ -133,7 +131,7 @@ public class RankingRamenTower : SceneController, APIBase.IAPIBaseEventHandler
 		}else{
 			userInfo.text = "---";
 		}
-		userInfo.text += " " + Bridge.StatusAccessor.Status.MyStatus.NickName;
+		userInfo.text += " " + StatusAccessor.Status.MyStatus.NickName;
 		userGold.text = APITowerGetUserRanking.SelfWorkingPt.ToString();
 		userAdapter.gameObject.SetActive (true);
 		teamAdapter.gameObject.SetActive (false);

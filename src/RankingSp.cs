@@ -1,6 +1,4 @@
 using UnityEngine;
-using Bridge;
-using Bridge.Network;
 
 /// <summary>
 /// Raid boss ranking scene. Its list window is rebuilt each time results arrive.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bridge;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Bridge;
-using Bridge.Network;
 
 /// <summary>
 /// Tapping a name opens that player's shop. This is a tap, not a drag: the release must land within

@@ -1,6 +1,5 @@
 using TapjoyUnity;
 using UnityEngine;
-using RamenUI;
 
 public class SellingRamen : SceneController ,APIBase.IAPIBaseEventHandler{
 	public DialogRamen dialog;

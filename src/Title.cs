@@ -1,5 +1,4 @@
 using UnityEngine;
-using RamenUI;
 
 public class Title : MonoBehaviour {
 	

@@ -1,7 +1,6 @@
 using TapjoyUnity;
 using UnityEngine;
 using System;
-using RamenUI;
 
 public class TowerSellingRamen : SceneController ,APIBase.IAPIBaseEventHandler{
 

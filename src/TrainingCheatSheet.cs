@@ -1,8 +1,5 @@
 using UnityEngine;
-using TrainingRestModelLibrary;
-using Training;
 using System;
-using Status;
 
 /// <summary>
 /// Swipeable sheet of the challenged prefecture's training missions. Only the first instance

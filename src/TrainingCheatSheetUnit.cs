@@ -1,8 +1,4 @@
 using UnityEngine;
-using TrainingRestModelLibrary;
-using Status;
-using Training;
-using GalraLio;
 
 /// <summary>
 /// One page of the cheat sheet, showing a single training mission.

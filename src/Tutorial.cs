@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Text;
 using UnityEngine;
-using NetLog = RamenCore.NetLog;
 
 public class Tutorial : SceneController,
 APIBase.IAPIBaseEventHandler
