@@ -669,7 +669,7 @@ public class APIBase
 
 	protected virtual System.Collections.IEnumerator Exec()
 	{
-		if (V2Tutorial.GetIsNormalCall(this.GetType().Name))
+		if (V2Tutorial.GetIsNormalCall(this.GetType().Name, true))
 		{
 			WWW apiWWW = new WWW(GetUrl(), form);
 			NetLog.Log.d("ApiBase.Exec.Call Api Class = " + this.GetType().Name);

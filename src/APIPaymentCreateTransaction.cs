@@ -77,7 +77,7 @@ public class APIPaymentCreateTransaction : APIBase
 	/// </summary>
 	protected override string GetUrl()
 	{
-		return URLs.AddHost(" /ramen-game/payment/create_transaction.api");
+		return URLs.AddHost("/ramen-game/payment/create_transaction.api");
 	}
 
 	// 通信リクエスト -- end

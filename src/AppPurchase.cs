@@ -355,7 +355,7 @@ public class AppPurchase : APIBase.IAPIBaseEventHandler
 			else
 			{
 				// Android
-				if(iSender is APIPlatformSaAndroidBuyRacoin)
+				if(iSender is APIPlatformSaAndroidBuyRacoin && !receipts.ContainsKey(iSender.Nonce))
 				{
 					// 保管したデータで再びデータ保存
 					NetLog.Log.d("AppPurchase.APIEventHandler.Error.ReSave!",
@@ -364,7 +364,8 @@ public class AppPurchase : APIBase.IAPIBaseEventHandler
 					             ", data = ", androidLastPurchaseData,
 					             ", Sign = ", androidLastSignature);
 					// On any other failure of the Android buy call, the last purchase data and
-					// signature are stored again under this nonce so BuyRacoinAll can resend them.
+					// signature are stored under this nonce (unless already stored) so BuyRacoinAll
+					// can resend them.
 					SaveBuyRequest(iSender.Nonce, androidSKU,
 					               androidTId,
 					               androidLastPurchaseData,

@@ -132,7 +132,7 @@ public class BannerController : MonoBehaviour
         }
 
         // テクスチャのロード
-        int level = StatusAccessor.Status.MyStatus.Level;
+        int level = (int)StatusAccessor.Status.MyStatus.Level;
         var list = isGachaBanner ? StatusAccessor.Status.GachaBannerList : StatusAccessor.Status.BannerList;
         foreach (APIUtilsGetBannerList.Banner b in list) {
             if (HasRange(b.Opt)) {

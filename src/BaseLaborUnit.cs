@@ -43,7 +43,7 @@ public class BaseLaborUnit : MonoBehaviour
 		if (itemLabor.ItemName.Length > 6) {
 			mName.text = itemLabor.ItemName.Insert(6, "\n");
 		} else mName.text = itemLabor.ItemName;
-		mName.text = mName.text.GetTrimmingText(28, "…");
+		mName.text = SGUtils.GetTrimmingText(mName.text, 28, "…");
 		// Rarity and Attribute are 1-based: rarity 1 lights mRarity[0]. Values outside 1..7 and
 		// 1..5 index past these arrays.
 		mRarity[itemLabor.Rarity - 1].SetActive (true);
@@ -134,7 +134,7 @@ public class BaseLaborUnit : MonoBehaviour
 			if(iSuccess) {
 				iAvatar.Scale = 1.4f;
 				iAvatar.SetFace("R");
-				iAvatar.SetActDir(Avatar.ACTION.STAND, Avatar.DIR.F);
+				iAvatar.SetActDir(Avatar.ACT_STAND, Avatar.DIR_FRONT);
 				Avatar.ScaleAndOffset( iAvatar, mItemLabor.OffsetX, mItemLabor.OffsetY, mItemLabor.Scale );
 			}
 		});

@@ -55,7 +55,7 @@ public class Campain : SceneController,APIBase.IAPIBaseEventHandler
 	void initialize()
 	{
 		SGUtils.FindRecursive (gameObject, "InputField").GetComponent<SGButtonScale> ().pressed = Vector3.one;
-		Transform labelTransform = SGUtils.FindRecursive (gameObject,"Label_Input");
+		Transform labelTransform = SGUtils.FindRecursive (gameObject,"Label_Input").transform;
 		UILabel label = labelTransform.GetComponent<UILabel>();
 		label.text = string.Empty;
 		redrawDecideButton ();
@@ -108,7 +108,7 @@ public class Campain : SceneController,APIBase.IAPIBaseEventHandler
 	{
 		Disabler.Show(false, true);
 
-		Transform labelTransform = SGUtils.FindRecursive (gameObject,"Label_Input");
+		Transform labelTransform = SGUtils.FindRecursive (gameObject,"Label_Input").transform;
 		UILabel inputField = labelTransform.GetComponent<UILabel>(); 
 		// Input is limited to 20 characters; the blocker is removed when the dialog returns a
 		// value.

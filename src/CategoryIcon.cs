@@ -16,7 +16,7 @@ public class CategoryIcon
     /// <summary>
     /// アイコンの表示切替
     /// </summary>
-    public static void SetIconActive( GameObject gameObject, string iCategoryId, string iItemId, bool iIsNew )
+    public static void SetIconActive( GameObject gameObject, string iCategoryId, string iItemId, bool iIsNew = false )
     {
         // New
         var obj_new = SGUtils.FindRecursive(gameObject, "IsNew");

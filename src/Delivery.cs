@@ -56,7 +56,7 @@ public class Delivery : SceneController
 	public override void OnShowScene(RamenPacket packet) {
 		NetLog.Log.d("Delivery.OnShowScene");
 
-		Disabler.Show(true, false, null);
+		Disabler.Show(true, false);
 		DeliveryManager.Instance.SelectedLaborId = null;
 
 		// The list request is chained to the background texture load, so the areas are built only
@@ -146,7 +146,7 @@ public class Delivery : SceneController
 
 	private void ShowDliveryItems(int iShowType)
 	{
-		Disabler.Show(true, false, null);
+		Disabler.Show(true, false);
 
 		Type = iShowType;
 		SGUtils.FindRecursive(base.gameObject, "LabelSpecialArea").SetActive(iShowType == Delivery.TYPE_SPECIAL);

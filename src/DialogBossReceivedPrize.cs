@@ -13,7 +13,7 @@ public class DialogBossReceivedPrize : MonoBehaviour {
 	{
 		GameObject dialog = UnityEngine.Object.Instantiate(Resources.Load("BossReceivedPrizeDialog")) as GameObject;
 		dialog.GetComponent<BaseDialog>().OnShownDialog = DialogBossReceivedPrize.PlayVoice;
-		DialogManager.Instance.Show(null, dialog, null, DialogManager.DIALOG_STYLE.THIRTEEN, false);
+		DialogManager.Instance.Show(null, dialog, null, 13, false);
 	}
 	
 	private static void PlayVoice()
@@ -63,11 +63,9 @@ GameObject labelNoBonus = SGUtils.FindRecursive(gameObject, "Label_NoBonus");
 		//ガチャ追加
 		int totalCnt = APIBossRecvPrize.RewardNum + APIBossRecvPrize.SpecialRewardNum;
 
-		// The no-bonus label shows only when both reward counts are zero, and the present-box
-		// count grows by the same total.
+		// The no-bonus label shows only when both reward counts are zero.
 		labelNoBonus.SetActive(totalCnt == 0);
 		if (totalCnt > 0) {
-			StatusAccessor.Status.MyStatus.PresentBoxCount += totalCnt;
 
 			//お土産をレイアウト（２列分配置する）
 			int index = 0;

@@ -114,6 +114,6 @@ public class DialogDeliveryLaborSelect : BasicItemUtils
 
   public void PushDetail()
   {
-    DialogSkillDetail.Show(skillList, "DialogSkillDetail", new APIDeliveryDeliveryList.DeliveryItem());
+    DialogSkillDetail.Show(skillList, "DialogSkillDetail");
   }
 }

@@ -23,7 +23,7 @@ public class DialogGetCampainPresent : MonoBehaviour {
 		itemGetPanel.SetItemEx (iCategoryID, iItemID, iCount, false, false, false);
 
 		//テキストの設定
-		Transform labelTransform = SGUtils.FindRecursive (gameObject, "Label_description");
+		Transform labelTransform = SGUtils.FindRecursive (gameObject, "Label_description").transform;
 		UILabel label = labelTransform.GetComponent<UILabel>();
 		label.text = iMessage;
 

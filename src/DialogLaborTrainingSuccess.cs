@@ -83,7 +83,7 @@ public class DialogLaborTrainingSuccess : BaseDialog
 			if(iSuccess) {
 				iAvatar.Scale = 1.4f;
 				iAvatar.SetFace("R");
-				iAvatar.SetActDir(Avatar.ACTION.STAND, Avatar.DIR.F);
+				iAvatar.SetActDir(Avatar.ACT_STAND, Avatar.DIR_FRONT);
 				Avatar.ScaleAndOffset( iAvatar, itemLabor.OffsetX, itemLabor.OffsetY, itemLabor.Scale );
 			}
 		});

@@ -140,13 +140,13 @@ public class DialogPresentBoxReceivePresent : GlobalDialogBase {
 	}
 
 	/// <summary>
-	/// OK closes the dialog with result "OK" and returns; every other button type is forwarded to
+	/// CLOSE closes the dialog with result "OK" and returns; every other button type is forwarded to
 	/// messageReceiver.
 	/// </summary>
 	public override void DialogButtonClicked (GlobalDialogButton.ButtonType type){
 		switch (type)
 		{
-		case GlobalDialogButton.ButtonType.OK:
+		case GlobalDialogButton.ButtonType.CLOSE:
 			V2Tutorial.Act("action_close_dialog_receivedpresent");
 			Hashtable parameters = new Hashtable();
 			parameters.Add("result","OK");

@@ -34,8 +34,8 @@ public class DialogRamenTowerMember : BaseDialog, APIBase.IAPIBaseEventHandler
 			// 自分は上位にくるよう調整
 			if (aItem.RId == StatusAccessor.Status.MyStatus.RID)
 			{
-				// The player's own entry is forced above everyone; this writes into the shared
-				// member data, not a copy of the score.
+				// The player's own entry is forced above everyone; Member is a struct, so this
+				// changes only the sort's copy, not the shared member data.
 				aItem.WorkingPt = 9999999999;
 			}
 			if (bItem.RId == StatusAccessor.Status.MyStatus.RID)

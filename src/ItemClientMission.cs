@@ -250,13 +250,13 @@ public  class ItemClientMission : ItemBaseItem {
 
 	public long CurrentValue {
 		get {
-			return Cond.GetCurrentValue();
+			return Cond.GetCurrentValue(0);
 		}
 	}
 
 	public long Value {
 		get {
-			return Cond.GetValue();
+			return Cond.GetValue(0);
 		}
 	}
 

@@ -106,6 +106,7 @@ public class LaborEvolve : SceneController, APIBase.IAPIBaseEventHandler{
 		else if(iSender is APILaborEvolveLabor){
 
 			if(iSuccess){
+				StatusAccessor.Status.MyStatus.Gold = APILaborEvolveLabor.Gold;
 				//進化時カットイン開始
 				EvolveStart();
 

@@ -119,7 +119,7 @@ public class LockedCell: BaseCell, APIBase.IAPIBaseEventHandler
 
 		Disabler.Hide ();
 
-		if (iSender is APIPlatformSaPayment)
+		if (iSender is APIPlatformSaPayment && iSuccess)
 		{
 			Gold.Show (false);
 			myStatus.Coin = APIPlatformSaPayment.Racoin;

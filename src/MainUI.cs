@@ -208,7 +208,7 @@ public class MainUI : SceneController
 				btn.isEnabled = enabled;
 			} else {
 				btn.isEnabled = false;
-				ColoringUtil.UpdateColor(btn.gameObject, false, "Normal");
+				ColoringUtil.UpdateColor(btn.gameObject, false, new string[] { "Normal" });
 			}
 		}
 	}

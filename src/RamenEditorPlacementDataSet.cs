@@ -144,7 +144,7 @@ public class RamenEditorPlacementDataSet
 
 		for(int i=0 ; i<_toppingSozaiPlaceDataList.Count ; i++)
 		{
-			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			retstr +=  i.ToString() + ":" +  _toppingSozaiPlaceDataList[i].PlaceNumber.ToString() + "[" + _toppingSozaiPlaceDataList[i].Status.ToString() + "]"  + (_toppingSozaiPlaceDataList[i].Sozaidataref ).Topping.ItemName + "\n";
@@ -195,7 +195,7 @@ public class RamenEditorPlacementDataSet
 	}
 
 	/// <summary>
-	/// Returns the lowest positive place number that no available spot uses; for example with 1, 2
+	/// Returns the lowest positive place number that no filled spot uses; for example with 1, 2
 	/// and 4 taken it returns 3. The 1000-pass limit stops the loop if the list never settles.
 	/// </summary>
 	public int getAvailablePlaceNumber()
@@ -210,7 +210,7 @@ public class RamenEditorPlacementDataSet
 			{
 				RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-				if( spdata.Status == RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+				if( spdata.Status == RamenEditorSozaiPlaceData.STATUS.FILLED )
 					if( spdata.PlaceNumber == n )
 				{ //do not use this number;
 					mustLooping = true;
@@ -234,7 +234,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( spdata.Status == RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( spdata.Status == RamenEditorSozaiPlaceData.STATUS.FILLED )
 				if ( spdata.PlaceNumber == n ) { retbool = true; }
 		}
 
@@ -253,7 +253,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( spdata.Status == RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( spdata.Status == RamenEditorSozaiPlaceData.STATUS.FILLED )
 				if( spdata.Sozaidataref.Id == id )
 			{ 
 					spdata.Sozaidataref.HasCount = spdata.Sozaidataref.HasCount + cnt; 
@@ -286,7 +286,7 @@ public class RamenEditorPlacementDataSet
 
 		for(int i=0 ; i<_toppingSozaiPlaceDataList.Count ; i++ )
 		{
-			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
@@ -305,7 +305,7 @@ public class RamenEditorPlacementDataSet
 
 		for(int i=0 ; i<_toppingSozaiPlaceDataList.Count ; i++ )
 		{
-			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
@@ -331,7 +331,7 @@ public class RamenEditorPlacementDataSet
 				false
 		);
 		StatusAccessor.Status.MyStatus.UseItem(
-				ItemStatus.ITEMTYPE.NOODLE,
+				ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.NOODLE),
 				_noodleSozaiData.ItemSubCategory,
 				_noodleSozaiData.ItemId,
 				_noodleSozaiData.HasCount - _zaikoCount,
@@ -340,7 +340,7 @@ public class RamenEditorPlacementDataSet
 
 		for( int i = 0 ; i < _toppingSozaiPlaceDataList.Count ; i++ )
 		{
-			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
@@ -350,7 +350,7 @@ public class RamenEditorPlacementDataSet
 			for( int j = 0 ; j < _toppingSozaiPlaceDataList.Count ; j++ )
 			{
 				RamenEditorSozaiPlaceData wpdata = _toppingSozaiPlaceDataList[j];
-				if( (int)wpdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+				if( (int)wpdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 					continue;
 				if( wpdata.Sozaidataref.ItemId == utdata.ItemId )
 					mycount += _zaikoCount;				
@@ -368,7 +368,7 @@ public class RamenEditorPlacementDataSet
 			// what was saved when the item was bought; a topping on several spots makes this call
 			// once per spot with the same value.
 			StatusAccessor.Status.MyStatus.UseItem(
-					ItemStatus.ITEMTYPE.TOPPING,
+					ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.TOPPING),
 					savedUtdata.ItemSubCategory,
 					utdata.ItemId,
 					savedUtdata.HasCount - _zaikoCount,
@@ -430,23 +430,23 @@ public class RamenEditorPlacementDataSet
 		bool returnValue = false;
 
 		switch (itemType) {// compare as string
-		case ItemStatus.ITEMTYPE.TOPPING: 
+		case "4": 
 			for (int i = 0; i < DeliveryManager.Instance.SelectedDeliveryItem.Items.Length; i++) {
-				if(StatusAccessor.Status.Master.GetItem<ItemTopping>(ItemStatus.ITEMTYPE.TOPPING, DeliveryManager.Instance.SelectedDeliveryItem.Items[i].ItemId) != null){
+				if(StatusAccessor.Status.Master.GetItem<ItemTopping>(ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.TOPPING), DeliveryManager.Instance.SelectedDeliveryItem.Items[i].ItemId) != null){
 					returnValue = true;
 				}
 			}
 			break;
-		case ItemStatus.ITEMTYPE.SOUP: 
+		case "1": 
 			for (int i = 0; i < DeliveryManager.Instance.SelectedDeliveryItem.Items.Length; i++) {
-				if(StatusAccessor.Status.Master.GetItem<ItemSoupRecipe>(ItemStatus.ITEMTYPE.SOUP, DeliveryManager.Instance.SelectedDeliveryItem.Items[i].ItemId) != null){
+				if(StatusAccessor.Status.Master.GetItem<ItemSoupRecipe>(ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.SOUP), DeliveryManager.Instance.SelectedDeliveryItem.Items[i].ItemId) != null){
 					returnValue = true;
 				}
 			}
 			break;
-		case ItemStatus.ITEMTYPE.NOODLE: 
+		case "2": 
 			for (int i = 0; i < DeliveryManager.Instance.SelectedDeliveryItem.Items.Length; i++) {
-				if(StatusAccessor.Status.Master.GetItem<ItemNoodle>(ItemStatus.ITEMTYPE.NOODLE, DeliveryManager.Instance.SelectedDeliveryItem.Items[i].ItemId) != null){
+				if(StatusAccessor.Status.Master.GetItem<ItemNoodle>(ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.NOODLE), DeliveryManager.Instance.SelectedDeliveryItem.Items[i].ItemId) != null){
 					returnValue = true;
 				}
 			} 
@@ -548,7 +548,7 @@ public class RamenEditorPlacementDataSet
 	{
 		for( int i = 0 ; i < _toppingSozaiPlaceDataList.Count ; i++)
 		{
-			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)_toppingSozaiPlaceDataList[i].Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			_toppingSozaiPlaceDataList[i].Status = RamenEditorSozaiPlaceData.STATUS.AVAILABE;
@@ -886,18 +886,18 @@ public class RamenEditorPlacementDataSet
 
 			int myCount = 0;
 
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE ) continue;
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED ) continue;
 
 			for(int j=0; j<_toppingSozaiPlaceDataList.Count; j++)
 			{
 				RamenEditorSozaiPlaceData spdata_O = _toppingSozaiPlaceDataList[j];
 
-				if( (int)spdata_O.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE ) continue;
+				if( (int)spdata_O.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED ) continue;
 
 				if( spdata.Sozaidataref.Id == spdata_O.Sozaidataref.Id ) myCount++;
 
 				// This reads spdata (the outer spot), not spdata_O, so every inner pass tests the
-				// same ZIndex; the result is still the highest ZIndex among available spots, and
+				// same ZIndex; the result is still the highest ZIndex among filled spots, and
 				// moveFront continues from it.
 				if( spdata.ZIndex > _zindexcount ) { _zindexcount = spdata.ZIndex; }
 			}
@@ -970,7 +970,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue; 
 
 			_usedcount++;
@@ -988,7 +988,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			ary.Add( spdata.Sozaidataref.Id );
@@ -1012,7 +1012,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			UserItemTopping uittdata = spdata.Sozaidataref;
@@ -1044,7 +1044,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			UserItemTopping uittdata = spdata.Sozaidataref;
@@ -1073,7 +1073,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			usices++;
@@ -1091,7 +1091,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			ary[pos] = spdata.Sozaidataref.ItemId; pos++;
@@ -1109,7 +1109,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			usings++;
@@ -1123,7 +1123,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			array[p] = spdata.Sozaidataref.ItemId;
@@ -1142,7 +1142,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			usings++;
@@ -1164,7 +1164,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			array[p] = spdata.Sozaidataref.ItemId;
@@ -1185,7 +1185,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			usings++;
@@ -1203,7 +1203,7 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 			
 			array[p] = spdata.Sozaidataref.ItemId;
@@ -1349,7 +1349,7 @@ public class RamenEditorPlacementDataSet
 		for(i=0 ; i<_toppingSozaiPlaceDataList.Count ; i++)
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
-			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE ) continue;
+			if( (int)spdata.Status != (int)RamenEditorSozaiPlaceData.STATUS.FILLED ) continue;
 
 			if( spdata.Sozaidataref.Id == id ) { iufind = spdata; }
 		}
@@ -1527,6 +1527,7 @@ public class RamenEditorPlacementDataSet
 	{
 		// Detaches npdata, then moves each occupied later spot down one place, so used spots stay
 		// packed at the start of the list.
+		npdata.removePlacementData();
 		for(int i=0 ; i < _toppingSozaiPlaceDataList.Count - 1 ; i++)
 		{
 			RamenEditorSozaiPlaceData npdataOne = _toppingSozaiPlaceDataList[i];
@@ -1538,7 +1539,7 @@ public class RamenEditorPlacementDataSet
 			}
 			
 			if( npdataOne.Status == RamenEditorSozaiPlaceData.STATUS.AVAILABE &&
-			   (int)npdataNext.Status != (int)RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			   (int)npdataNext.Status == (int)RamenEditorSozaiPlaceData.STATUS.FILLED )
 			{
 				npdataOne.copyValue( npdataNext );
 				npdataNext.removePlacementData();
@@ -1559,7 +1560,7 @@ public class RamenEditorPlacementDataSet
 		if ( _soupSozaiData.Soup.ShopFlag == true && _soupSozaiData.Soup.Currency == (int)ITEM_CURRENCY_MID.ITEM_CURRENCY_MID_BPPOINT )
 		{
 			hitm = new HibaihinItem();
-			hitm.CategoryID = ItemStatus.ITEMTYPE.SOUP;
+			hitm.CategoryID = ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.SOUP);
 			hitm.ItemID = _soupSozaiData.Soup.Id;
 
 			tryToAddUniqueHibaihinItem( ret , hitm ); 
@@ -1567,7 +1568,7 @@ public class RamenEditorPlacementDataSet
 		else if( _soupSozaiData.Soup.ShopFlag == false && usritem == null )
 		{
 			hitm = new HibaihinItem();
-			hitm.CategoryID = ItemStatus.ITEMTYPE.SOUP;
+			hitm.CategoryID = ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.SOUP);
 			hitm.ItemID = _soupSozaiData.Soup.Id;
 
 			tryToAddUniqueHibaihinItem( ret , hitm ); 
@@ -1576,7 +1577,7 @@ public class RamenEditorPlacementDataSet
 		if( _noodleSozaiData.Noodle.ShopFlag == true && _noodleSozaiData.Noodle.Currency == (int)ITEM_CURRENCY_MID.ITEM_CURRENCY_MID_BPPOINT ) 
 		{
 			hitm = new HibaihinItem();
-			hitm.CategoryID = ItemStatus.ITEMTYPE.NOODLE;
+			hitm.CategoryID = ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.NOODLE);
 			hitm.ItemID = _noodleSozaiData.Noodle.Id;
 
 			tryToAddUniqueHibaihinItem( ret , hitm ); 
@@ -1584,7 +1585,7 @@ public class RamenEditorPlacementDataSet
 		else if ( _noodleSozaiData.Noodle.ShopFlag == false )
 		{
 			hitm = new HibaihinItem();
-			hitm.CategoryID = ItemStatus.ITEMTYPE.NOODLE;
+			hitm.CategoryID = ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.NOODLE);
 			hitm.ItemID = _noodleSozaiData.Noodle.Id;
 
 			tryToAddUniqueHibaihinItem( ret , hitm ); 
@@ -1594,13 +1595,13 @@ public class RamenEditorPlacementDataSet
 		{
 			RamenEditorSozaiPlaceData spdata = _toppingSozaiPlaceDataList[i];
 			
-			if( spdata.Status != RamenEditorSozaiPlaceData.STATUS.AVAILABE )
+			if( spdata.Status != RamenEditorSozaiPlaceData.STATUS.FILLED )
 				continue;
 
 			if( spdata.Sozaidataref.Topping.ShopFlag == true && spdata.Sozaidataref.Topping.Currency == (int)ITEM_CURRENCY_MID.ITEM_CURRENCY_MID_BPPOINT )
 			{ 
 				hitm = new HibaihinItem();
-				hitm.CategoryID = ItemStatus.ITEMTYPE.TOPPING;
+				hitm.CategoryID = ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.TOPPING);
 				hitm.ItemID = spdata.Sozaidataref.Topping.Id;
 				
 				tryToAddUniqueHibaihinItem( ret , hitm ); 
@@ -1608,7 +1609,7 @@ public class RamenEditorPlacementDataSet
 			else if ( spdata.Sozaidataref.Topping.ShopFlag == false )
 			{ 
 				hitm = new HibaihinItem();
-				hitm.CategoryID = ItemStatus.ITEMTYPE.TOPPING;
+				hitm.CategoryID = ItemStatus.GetItemTypeStr(ItemStatus.ITEMTYPE.TOPPING);
 				hitm.ItemID = spdata.Sozaidataref.Topping.Id;
 				
 				tryToAddUniqueHibaihinItem( ret , hitm ); 

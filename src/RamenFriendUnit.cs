@@ -74,7 +74,7 @@ public class RamenFriendUnit : MonoBehaviour,APIBase.IAPIBaseEventHandler
 	{
 		// All dialogs are cleared first. The shop result goes to Main's handler, not to this unit.
 		DialogManager.Instance.Clear();
-		APIOperationGetFriendShopDirect.Exec(Loader.Instance.Main.GetComponent<Main>(), this.itemFriend.RID, "1");
+		APIOperationGetFriendShopDirect.Exec(Loader.Instance.Main.GetComponent<Main>(), this.itemFriend.RID, "1", "");
 	}
 
 	/// <summary>ラーとも削除ボタン押下</summary>

@@ -733,7 +733,7 @@ public class RamenInventoryRoot : MonoBehaviour, IGlobalDialogMessageReceive,
             return;
         }
 		switch (type) {
-		case RamenInventoryButtonSendToRoot.BUTTON_TYPE.BACK:
+		case RamenInventoryButtonSendToRoot.BUTTON_TYPE.QUIT:
 			SoundManager.PlaySE("se6");
 			RamenInventorySceneController.instance.RemoveSelf();
 			break;

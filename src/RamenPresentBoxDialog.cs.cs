@@ -816,7 +816,7 @@ public class RamenPresentBoxDialog : BaseDialog , IGlobalDialogMessageReceive , 
 	{
 		switch( kind )
 		{
-		case RamenShopCategoryTab.TAB_KIND.BIG_CATEGORY:
+		case RamenShopCategoryTab.TAB_KIND.BIG:
 			challengeGetAPI( idx );
 			break;
 		}

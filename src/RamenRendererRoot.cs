@@ -478,7 +478,7 @@ public class RamenRendererRoot : MonoBehaviour {
 				GameObject.Destroy(this.soupPanel.transform.GetChild(c).gameObject);
 			}
 
-			SpriteLoader.LoadSprite(soupPanel, this.pdataset.SoupSozaiData.Soup.URL,OnSoupAssetLoaded,isPixelp : true);
+			SpriteLoader.LoadSprite(soupPanel, this.pdataset.SoupSozaiData.Soup.URL,OnSoupAssetLoaded,true);
 
 			if(this.soupPanelBackGround != null)
 			{
@@ -487,7 +487,7 @@ public class RamenRendererRoot : MonoBehaviour {
 					GameObject.Destroy(this.soupPanelBackGround.transform.GetChild(c).gameObject);
 				}
 				
-				SpriteLoader.LoadSprite(soupPanelBackGround, this.pdataset.SoupSozaiData.Soup.URL,OnSoupAssetLoaded,isPixelp : true);
+				SpriteLoader.LoadSprite(soupPanelBackGround, this.pdataset.SoupSozaiData.Soup.URL,OnSoupAssetLoaded,true);
 			}
 		}
 
@@ -497,7 +497,7 @@ public class RamenRendererRoot : MonoBehaviour {
 			for(int c=0; c<children; c++){
 				GameObject.Destroy(this.noodlePanel.transform.GetChild(c).gameObject);
 			}
-			SpriteLoader.LoadSprite(noodlePanel, this.pdataset.NoodleSozaiData.Noodle.URL,OnNoodleAssetLoaded,isPixelp : true);
+			SpriteLoader.LoadSprite(noodlePanel, this.pdataset.NoodleSozaiData.Noodle.URL,OnNoodleAssetLoaded,true);
 
 		}
 		

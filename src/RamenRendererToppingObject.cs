@@ -26,7 +26,7 @@ public class RamenRendererToppingObject : MonoBehaviour
 	public void loadSozai(UserItemTopping tdata){
 		this.Loaded = true;
 		this.Attached = false;
-		SpriteLoader.LoadSprite(this, tdata.Topping.URL,OnAssetLoaded,isPixelp : true);
+		SpriteLoader.LoadSprite(this, tdata.Topping.URL,OnAssetLoaded,true);
 	}
 
 	public void OnAssetLoaded(bool success, UnityEngine.Object obj){

@@ -837,9 +837,9 @@ public class Scenario : SceneController
 				ItemTopping itemTopping = StatusAccessor.Status.Master.GetItem<ItemTopping>("4","44172");
 				if(itemTopping != null)
 				{
-					levelupItems.Add(new DialogLevelUp.ITEM_LEVELUP(itemTopping.ItemName,itemTopping.IconURL));
+					levelupItems.Add(new DialogLevelUp.ITEM_LEVELUP(itemTopping.ItemName,itemTopping.IconURL,-1));
 				}
-				slotItems.Add(new DialogLevelUp.ITEM_LEVELUP("ラーメンスロット+1",URLs.GetLevelUpIconURL(1)));
+				slotItems.Add(new DialogLevelUp.ITEM_LEVELUP("ラーメンスロット+1",URLs.GetLevelUpIconURL(1),-1));
 				DialogLevelUp.Show(mes,levelupItems,rareItems,slotItems,onHiddenLevelupDialog);
 				break;
 			case COMMAND_WAITONSHOWNSCENE:	// シーン表示を待つ

@@ -268,6 +268,33 @@ public class WWWUtils
     static List<string> waitUrls = new List<string>();
     static int processing = 0;
 
+    //キャッシュを作り終わるまで待つ。成否はGetSuccess(iId)で取得する
+    public static System.Collections.IEnumerator WaitLoad(string iUrl, string iId)
+    {
+        // Waits its turn while MAX_PROCESSING downloads run, but no longer than MAX_WAIT_TIME.
+        long start = APIBase.GetEpochMills();
+        waitUrls.Add(iUrl);
+        while ((processing >= MAX_PROCESSING || waitUrls[0] != iUrl) && !APIBase.IntervalOver(start, MAX_WAIT_TIME))
+        {
+            yield return null;
+        }
+        waitUrls.Remove(iUrl);
+        processing++;
+        bool done = false;
+        bool success = false;
+        if (CreateCache(iUrl, (string url, bool iSuccess, string error) => { success = iSuccess; done = true; }))
+        {
+            success = true;
+            done = true;
+        }
+        while (!done)
+        {
+            yield return null;
+        }
+        processing--;
+        successes[iId] = success;
+    }
+
     public static void DeleteFiles(string iUrl) {
 	    string	filename = WWWUtils.UrlToFilename( GetVersionedUrl( iUrl, 0, true ) );
         DeleteFilesByFilename( filename );

@@ -5,7 +5,8 @@
 // - a path ending in ".api" is answered from responses/<path>.txt: the header that
 //   APIBase.preProcess reads (result code 0, the request's "ver" field, the server time in
 //   milliseconds, one per line), then the file's lines, with {self} standing for this server's
-//   base URL (ending in "/") and {now} for the time in milliseconds. An API path with no file
+//   base URL (ending in "/") and {now} for the time in milliseconds; a first line "{result N}"
+//   gives result code N instead of 0 (a refusal, for the tests). An API path with no file
 //   gets the header with ServerError.ERROR_OTHER (9999, "その他のエラーです") and nothing else;
 // - any other path is served from responses/<path> as it is (news text, tutorial JSON,
 //   images), or 404 when there is no such file.
@@ -113,8 +114,10 @@ namespace GameServer
 					StringBuilder lText = new StringBuilder();
 					if (File.Exists(lFile + ".txt"))
 					{
-						lText.Append("0\n").Append(lVer).Append('\n').Append(lNow);
 						string lBody = File.ReadAllText(lFile + ".txt").Replace("\r\n", "\n");
+						Match lResult = Regex.Match(lBody, @"^\{result (\d+)\}\n?");
+						lText.Append(lResult.Success ? lResult.Groups[1].Value : "0").Append('\n').Append(lVer).Append('\n').Append(lNow);
+						lBody = lBody.Substring(lResult.Length);
 						lText.Append('\n').Append(lBody.Replace("{self}", BaseUrl).Replace("{now}", lNow));
 					}
 					else

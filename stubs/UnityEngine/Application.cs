@@ -41,8 +41,8 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		// Scene N is a root GameObject N holding the MonoBehaviour class N or N + "SceneController"; the
-		// engine loads a level at the end of the frame.
+		// Scene N is a root GameObject N holding the MonoBehaviour class N or N + "SceneController", when
+		// there is one; the engine loads a level at the end of the frame.
 		public static void LoadLevel(string name) { Load(name, false); }
 		public static void LoadLevelAdditive(string name) { Load(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Load(name, true); }
@@ -64,13 +64,11 @@ namespace UnityEngine
 					Scene.DestroyNow(lObject);
 				}
 			}
-			Type lType = SceneClass(iName) ?? SceneClass(iName + "SceneController");
-			if (lType == null) {
-				Debug.LogError("Level '" + iName + "' (-1) couldn't be loaded: no class " + iName + " or " + iName + "SceneController");
-				return;
-			}
 			var lRoot = new GameObject(iName);
-			lRoot.AddComponent(lType);
+			Type lType = SceneClass(iName) ?? SceneClass(iName + "SceneController");
+			if (lType != null) {
+				lRoot.AddComponent(lType);
+			}
 		}
 
 		// Scripts live in the assemblies that reference the engine; those that the entry assembly and the

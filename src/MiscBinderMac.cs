@@ -1,0 +1,6 @@
+/// <summary>
+/// MiscBinder for Mac desktop players: it does what MiscBinderWin does.
+/// </summary>
+public class MiscBinderMac : MiscBinderWin
+{
+}

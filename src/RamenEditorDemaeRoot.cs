@@ -1,0 +1,50 @@
+/// <summary>
+/// The delivery editor: one bowl that the chosen staff member takes out on the chosen delivery.
+/// The delivery's ordered items are marked.
+/// </summary>
+public class RamenEditorDemaeRoot : RamenEditorRootBase
+{
+	public static RamenEditorDemaeRoot instance;
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	protected override SceneController sceneController
+	{
+		get { return RamenEditorDemaeSceneController.instance; }
+	}
+
+	protected override void prepare(SlotItemRamen data)
+	{
+		base.prepare(data);
+		pdataset.prepareForDemae();
+	}
+
+	protected override bool isSpecialItem(string itemID)
+	{
+		return pdataset.isDemaeItem(itemID);
+	}
+
+	protected override void sendRamen()
+	{
+		DeliveryManager delivery = DeliveryManager.Instance;
+		APIDeliveryDeliveryStart.Exec(this, delivery.SelectedDeliveryItem.DeliveryId, delivery.SelectedLaborInstanceId,
+			pdataset.SoupSozaiData.ItemId, pdataset.NoodleSozaiData.ItemId, pdataset.makeToppingStringForDemae());
+	}
+
+	/// <summary>
+	/// The bowl leaves the stock and the start dialog tells when the staff member is back; closing
+	/// it goes on to the delivery screen.
+	/// </summary>
+	protected override void onSent(APIBase iSender, bool iSuccess)
+	{
+		if (!iSuccess) {
+			return;
+		}
+		consume(1);
+		isNowOpenDialog = true;
+		DialogDeliveryStart.Show();
+	}
+}

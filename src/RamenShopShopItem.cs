@@ -1,0 +1,193 @@
+using UnityEngine;
+
+/// <summary>
+/// One cell of the store grid, filled from skeltonref by disp(). Pooled views are reused for other
+/// items, so disp resets the cell first. A tap hands the cell to RamenShopRoot.ItemSelected.
+/// </summary>
+public class RamenShopShopItem : MonoBehaviour
+{
+	public RamenShopTypeIcon typeIcon;
+	public UILabel labelItemName;
+
+	public GameObject thumbnailBase;
+	public GameObject thumbnailAttachTarget;
+	public GameObject keptObject;
+
+	public UILabel labelUmasaPoint;
+	public GameObject umasaPointBase;
+
+	public UILabel labelHaveCount;
+	public GameObject haveCountBase;
+
+	public UILabel labelPrice;
+	public UISprite spritePriceIcon;
+	public GameObject priceBase;
+
+	public UILabel labelLevelLock;
+	public GameObject levelLockBase;
+
+	public GameObject alreadyHaveObject;
+	public GameObject newIcon;
+
+	public RamenShopShopItemSkelton skeltonref;
+
+	/// <summary>
+	/// Checked in a fixed order and only the first non-null reference is shown. Toppings and noodles
+	/// show their held count (read from the master item, which a buy updates); recipes, staff and
+	/// avatar parts show whether they are owned.
+	/// </summary>
+	public void disp()
+	{
+		resetThumbnail();
+		resetCounter();
+
+		if (skeltonref.itemToppingDataRef != null)
+		{
+			ItemTopping lData = skeltonref.itemToppingDataRef;
+			dispName(lData.ItemName);
+			dispUmasa(lData.Umasa);
+			dispHaveCount(lData.HaveCount);
+			typeIcon.dispIcon(ItemStatus.ITEMTYPE.TOPPING, int.Parse(lData.ItemSubCategory), false);
+			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
+			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
+		}
+		else if (skeltonref.itemNoodleDataRef != null)
+		{
+			ItemNoodle lData = skeltonref.itemNoodleDataRef;
+			dispName(lData.ItemName);
+			dispUmasa(lData.Umasa);
+			dispHaveCount(lData.HaveCount);
+			typeIcon.dispIcon(ItemStatus.ITEMTYPE.NOODLE, int.Parse(lData.ItemSubCategory), false);
+			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
+			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
+		}
+		else if (skeltonref.itemSoupRecepiDataRef != null)
+		{
+			ItemSoupRecipe lData = skeltonref.itemSoupRecepiDataRef;
+			dispName(lData.ItemName);
+			dispUmasa(lData.Umasa);
+			typeIcon.dispIcon(ItemStatus.ITEMTYPE.SOUPRECIPE, int.Parse(lData.ItemSubCategory), false);
+			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
+			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
+			dispAlreadyHave(skeltonref.isAlreadyHave);
+		}
+		else if (skeltonref.itemLaborRef != null)
+		{
+			ItemLabor lData = skeltonref.itemLaborRef;
+			dispName(lData.ItemName);
+			typeIcon.dispIcon(ItemStatus.ITEMTYPE.PARTTIMER, 0, false);
+			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
+			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
+			dispAlreadyHave(skeltonref.isAlreadyHave);
+		}
+		else if (skeltonref.itemAvatarPartsRef != null)
+		{
+			ItemAvatar lData = skeltonref.itemAvatarPartsRef;
+			dispName(lData.ItemName);
+			typeIcon.dispIcon(ItemStatus.ITEMTYPE.AVATARPARTS, 0, false);
+			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
+			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
+			dispAlreadyHave(skeltonref.isAlreadyHave);
+		}
+
+		dispLimitLevel(skeltonref.isLocked ? skeltonref.intOfLevelLock : -1);
+		newIcon.SetActive(skeltonref.isNew);
+	}
+
+	void OnClick()
+	{
+		RamenShopRoot.instance.ItemSelected(this);
+	}
+
+	public void OnAssetLoaded(bool success, Object obj)
+	{
+		// On failure the placeholder base stays visible.
+		if (!success)
+		{
+			return;
+		}
+		keptObject = obj as GameObject;
+		thumbnailBase.SetActive(false);
+	}
+
+	void resetThumbnail()
+	{
+		thumbnailBase.SetActive(true);
+	}
+
+	void resetCounter()
+	{
+		labelUmasaPoint.gameObject.SetActive(false);
+		umasaPointBase.SetActive(false);
+		labelHaveCount.gameObject.SetActive(false);
+		haveCountBase.SetActive(false);
+		alreadyHaveObject.SetActive(false);
+		priceBase.SetActive(true);
+	}
+
+	void dispName(string str)
+	{
+		RamenLabelUtils.setLabelOfItemName2lines(labelItemName, str, 23);
+	}
+
+	void dispUmasa(int n)
+	{
+		labelUmasaPoint.gameObject.SetActive(true);
+		umasaPointBase.SetActive(true);
+		if (n < 0)
+		{
+			n = 0;
+		}
+		RamenLabelUtils.setLabelOfUmasaPoint(labelUmasaPoint, n);
+	}
+
+	void dispHaveCount(int n)
+	{
+		labelHaveCount.gameObject.SetActive(true);
+		haveCountBase.SetActive(true);
+		if (n < 0)
+		{
+			n = 0;
+		}
+		RamenLabelUtils.setLabelOfItemHaveCount(labelHaveCount, n, null);
+	}
+
+	/// <summary>
+	/// A level of -1 (no lock) hides the lock.
+	/// </summary>
+	void dispLimitLevel(int n)
+	{
+		levelLockBase.SetActive(n > 0);
+		if (n > 0)
+		{
+			RamenLabelUtils.setLabelOfLevelLock(labelLevelLock, n);
+		}
+	}
+
+	/// <summary>
+	/// "kyo_coin1" is the gold mark and "kyo_coin0" the coin mark, as in the detail dialog.
+	/// </summary>
+	void dispPrice(ItemStatus.CURRENCY_TYPE cur, int n)
+	{
+		priceBase.SetActive(true);
+		spritePriceIcon.spriteName = (cur == ItemStatus.CURRENCY_TYPE.GOLD) ? "kyo_coin1" : "kyo_coin0";
+		labelPrice.text = n.ToString();
+	}
+
+	void hidePrice()
+	{
+		priceBase.SetActive(false);
+	}
+
+	/// <summary>
+	/// An owned single item shows the owned mark in place of its price.
+	/// </summary>
+	void dispAlreadyHave(bool b)
+	{
+		alreadyHaveObject.SetActive(b);
+		if (b)
+		{
+			hidePrice();
+		}
+	}
+}
