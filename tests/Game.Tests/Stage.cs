@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using IOPath = System.IO.Path;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -19,7 +20,7 @@ public static class Stage
 {
 	public static readonly string ResponsesDir;
 	public static readonly List<StandInServer.Request> Requests = new List<StandInServer.Request>();
-	static readonly string shipped_ = Path.Combine(AppContext.BaseDirectory, "responses");
+	static readonly string shipped_ = IOPath.Combine(AppContext.BaseDirectory, "responses");
 
 	static Stage()
 	{
@@ -27,11 +28,11 @@ public static class Stage
 		lPort.Start();
 		int lNumber = ((IPEndPoint)lPort.LocalEndpoint).Port;
 		lPort.Stop();
-		string lRoot = Path.Combine(Path.GetTempPath(), "ramen-tests-" + lNumber);
-		ResponsesDir = Path.Combine(lRoot, "responses");
+		string lRoot = IOPath.Combine(IOPath.GetTempPath(), "ramen-tests-" + lNumber);
+		ResponsesDir = IOPath.Combine(lRoot, "responses");
 		string lUrl = "http://127.0.0.1:" + lNumber + "/";
 		Environment.SetEnvironmentVariable("RAMEN_SERVER_URL", lUrl);
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(lRoot, "data"));
+		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", IOPath.Combine(lRoot, "data"));
 		StandInServer lServer = new StandInServer(lUrl, ResponsesDir);
 		lServer.RequestReceived += r => { lock (Requests) { Requests.Add(r); } };
 		lServer.Start();
@@ -52,8 +53,8 @@ public static class Stage
 		}
 		foreach (string lFile in Directory.GetFiles(shipped_, "*", SearchOption.AllDirectories))
 		{
-			string lCopy = Path.Combine(ResponsesDir, Path.GetRelativePath(shipped_, lFile));
-			Directory.CreateDirectory(Path.GetDirectoryName(lCopy));
+			string lCopy = IOPath.Combine(ResponsesDir, IOPath.GetRelativePath(shipped_, lFile));
+			Directory.CreateDirectory(IOPath.GetDirectoryName(lCopy));
 			File.Copy(lFile, lCopy);
 		}
 		lock (Requests)
@@ -68,8 +69,8 @@ public static class Stage
 	/// </summary>
 	public static void Respond(string iPath, params string[] iLines)
 	{
-		string lFile = Path.Combine(ResponsesDir, iPath.TrimStart('/') + ".txt");
-		Directory.CreateDirectory(Path.GetDirectoryName(lFile));
+		string lFile = IOPath.Combine(ResponsesDir, iPath.TrimStart('/') + ".txt");
+		Directory.CreateDirectory(IOPath.GetDirectoryName(lFile));
 		File.WriteAllText(lFile, string.Join("\n", iLines));
 	}
 
@@ -78,7 +79,7 @@ public static class Stage
 	/// </summary>
 	public static string[] Shipped(string iPath)
 	{
-		return File.ReadAllText(Path.Combine(shipped_, iPath.TrimStart('/') + ".txt")).Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
+		return File.ReadAllText(IOPath.Combine(shipped_, iPath.TrimStart('/') + ".txt")).Replace("\r\n", "\n").TrimEnd('\n').Split('\n');
 	}
 
 	/// <summary>
