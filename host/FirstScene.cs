@@ -1,6 +1,6 @@
 // What Unity does at the start: the first scene, "Loader", with what the code finds in it (the UI
-// camera, the Loader's voice loader, the training observer, the "Purchase" object), and a tap as NGUI
-// delivers it. The tests start the game through here too.
+// camera, the Loader's voice loader, the training observer, the "Purchase" object, the sprite
+// loader), and a tap as NGUI delivers it. The tests start the game through here too.
 using UnityEngine;
 
 public static class FirstScene
@@ -17,6 +17,14 @@ public static class FirstScene
 		GameObject lPurchase = Add(lLoader, "Purchase");
 		lPurchase.AddComponent<RamenIAB>();
 		lPurchase.AddComponent<RamenStoreKit>();
+		Add(lLoader, "SpriteLoader").AddComponent<SpriteLoader>();
+	}
+
+	// Runs the loop until Loader has put up the title (its Start pushes it; the load takes a few
+	// frames), where the player's first tap goes.
+	public static bool ShowTitle()
+	{
+		return Player.RunUntil(() => Loader.IsTitle, 10);
 	}
 
 	static GameObject Add(GameObject iParent, string iName)

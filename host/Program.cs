@@ -1,5 +1,6 @@
-// The start: does Unity's part and no more. It loads the first scene, "Loader", with the UI camera
-// that the scene holds, runs the player loop, and takes the player's taps from standard input:
+// The start: does Unity's part and no more. It loads the first scene, "Loader", with what the scene
+// holds (host/FirstScene.cs), runs the player loop until the title is up, and takes the player's
+// taps from standard input:
 //   send PATH METHOD [ARG]   a tap as NGUI delivers it: METHOD sent to the object at PATH
 //   wait SECONDS             runs the loop for that much game time
 //   quit                     ends
@@ -12,7 +13,7 @@ public static class Program
 	public static int Main()
 	{
 		FirstScene.Load();
-		Player.Step();
+		FirstScene.ShowTitle();
 		string lLine;
 		while ((lLine = Console.ReadLine()) != null)
 		{

@@ -93,13 +93,14 @@ public class ItemBaseItem : RamenBaseItem
 	}
 
 	/// <summary>
-	/// The count the user holds; setting it changes the user's holding.
+	/// The count the user holds, -1 for an item the user has never held; setting it changes the
+	/// user's holding.
 	/// </summary>
 	public int HaveCount
 	{
 		get {
 			if (UserItem == null) {
-				return 0;
+				return -1;
 			}
 			return UserItem.HasCount;
 		}

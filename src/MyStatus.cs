@@ -786,7 +786,7 @@ public class MyStatus : UserStatus, APIBase.IAPIBaseEventHandler
 		// does nothing.
 		var subCategory = StatusAccessor.Status.Master.GetItemSubCategory(category, itemId, string.Empty);
 		if (!string.IsNullOrEmpty(subCategory)){
-			GotItem(category, subCategory, itemId, count, isNew, false);	
+			GotItem(category, subCategory, itemId, count, isNew, incremental);	
 		}
 	}
 

@@ -11,10 +11,7 @@ public class RamenEditorDemaeRoot : RamenEditorRootBase
 		instance = this;
 	}
 
-	protected override SceneController sceneController
-	{
-		get { return RamenEditorDemaeSceneController.instance; }
-	}
+	protected override string sceneName { get { return Loader.SceneRamenEditorDemae; } }
 
 	protected override void prepare(SlotItemRamen data)
 	{
@@ -35,16 +32,23 @@ public class RamenEditorDemaeRoot : RamenEditorRootBase
 	}
 
 	/// <summary>
-	/// The bowl leaves the stock and the start dialog tells when the staff member is back; closing
-	/// it goes on to the delivery screen.
+	/// The bowl leaves the stock and the delivery list is fetched again, so that the chosen delivery
+	/// holds the staff member who is out on it; then the start dialog tells when they are back, and
+	/// closing it goes on to the delivery screen.
 	/// </summary>
 	protected override void onSent(APIBase iSender, bool iSuccess)
 	{
 		if (!iSuccess) {
 			return;
 		}
-		consume(1);
-		isNowOpenDialog = true;
-		DialogDeliveryStart.Show();
+		DeliveryManager delivery = DeliveryManager.Instance;
+		if (iSender is APIDeliveryDeliveryStart) {
+			consume(1);
+			isNowOpenDialog = true;
+			APIDeliveryDeliveryList.Exec(this);
+		} else if (iSender is APIDeliveryDeliveryList) {
+			delivery.SelectedDeliveryItem = APIDeliveryDeliveryList.GetDeliveryItemById(delivery.SelectedDeliveryItem.DeliveryId);
+			DialogDeliveryStart.Show();
+		}
 	}
 }

@@ -11,10 +11,7 @@ public class RamenEditorMotenashiRoot : RamenEditorRootBase
 		instance = this;
 	}
 
-	protected override SceneController sceneController
-	{
-		get { return RamenEditorMotenashiSceneController.instance; }
-	}
+	protected override string sceneName { get { return Loader.SceneRamenEditMotenashi; } }
 
 	protected override string lastRamenKey { get { return "BossRamen"; } }
 

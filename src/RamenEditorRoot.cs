@@ -18,12 +18,51 @@ public class RamenEditorRoot : RamenEditorRootBase
 		instance = this;
 	}
 
-	protected override SceneController sceneController
-	{
-		get { return RamenEditorSceneController.instance; }
-	}
+	protected override string sceneName { get { return Loader.SceneRamenEdit; } }
 
 	protected override bool isSellingEditor { get { return true; } }
+
+	#region the scene's messages (the editor's scene has no controller of its own)
+
+	/// <summary>
+	/// The selling screen sends the slot to make ("ramen_slot_no") and whether its ramen is made
+	/// anew ("ramen_new"); otherwise the slot's ramen is remade.
+	/// </summary>
+	public void DoShowScene(RamenPacket packet)
+	{
+		RamenEditorParam.usage = RamenEditorParam.USAGE.SAKUSEI;
+		SoundManager.Play("bgm02_soupmake_rough");
+
+		editSlotNumber = packet.GetIntValue("ramen_slot_no", 1);
+		forceNewRamen = packet.GetBoolValue("ramen_new", false);
+		completeMakeRamen = false;
+		initialize2(StatusAccessor.Status.MyStatus.RamenSlot.GetRamen(editSlotNumber));
+	}
+
+	/// <summary>
+	/// The selling screen reads "ramen_completed" from this packet.
+	/// </summary>
+	public void DoHideScene(RamenPacket packet)
+	{
+		packet.SetValue("ramen_completed", completeMakeRamen);
+	}
+
+	public void OnHideScene(RamenPacket packet)
+	{
+		OnDestroy();
+	}
+
+	public void ClearStatus()
+	{
+		OnDestroy();
+	}
+
+	public void PresentBoxReceived()
+	{
+		startReload();
+	}
+
+	#endregion
 
 	/// <summary>
 	/// A remade ramen keeps its name until its soup changes.

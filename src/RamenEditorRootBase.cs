@@ -66,7 +66,10 @@ public abstract class RamenEditorRootBase : MonoBehaviour, APIBase.IAPIBaseEvent
 
 	#region what each editor adds
 
-	protected abstract SceneController sceneController { get; }
+	/// <summary>
+	/// The editor's scene, which leaving it pops.
+	/// </summary>
+	protected abstract string sceneName { get; }
 
 	/// <summary>
 	/// Sends the finished ramen; the reply comes to onSent.
@@ -546,7 +549,7 @@ public abstract class RamenEditorRootBase : MonoBehaviour, APIBase.IAPIBaseEvent
 
 	protected void leave(RamenPacket packet)
 	{
-		sceneController.RemoveSelf(packet);
+		SceneController.RemoveSelf(sceneName, packet);
 	}
 
 	/// <summary>

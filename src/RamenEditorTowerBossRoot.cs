@@ -13,10 +13,7 @@ public class RamenEditorTowerBossRoot : RamenEditorRootBase
 		instance = this;
 	}
 
-	protected override SceneController sceneController
-	{
-		get { return RamenEditorTowerBossSceneController.instance; }
-	}
+	protected override string sceneName { get { return Loader.SceneTowerMakeRamenBoss; } }
 
 	protected override string lastRamenKey { get { return "TowerBossRamen"; } }
 

@@ -14,10 +14,7 @@ public class RamenEditorTowerNormalRoot : RamenEditorRootBase
 		instance = this;
 	}
 
-	protected override SceneController sceneController
-	{
-		get { return RamenEditorTowerNormalSceneController.instance; }
-	}
+	protected override string sceneName { get { return Loader.SceneTowerMakeRamenNormal; } }
 
 	protected override bool isSellingEditor { get { return true; } }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One cell of the store grid, filled from skeltonref by disp(). Pooled views are reused for other
-/// items, so disp resets the cell first. A tap hands the cell to RamenShopRoot.ItemSelected.
+/// items, so disp resets the cell first.
 /// </summary>
 public class RamenShopShopItem : MonoBehaviour
 {
@@ -92,11 +92,6 @@ public class RamenShopShopItem : MonoBehaviour
 
 		dispLimitLevel(skeltonref.isLocked ? skeltonref.intOfLevelLock : -1);
 		newIcon.SetActive(skeltonref.isNew);
-	}
-
-	void OnClick()
-	{
-		RamenShopRoot.instance.ItemSelected(this);
 	}
 
 	public void OnAssetLoaded(bool success, Object obj)

@@ -125,7 +125,10 @@ public class SoupCell : BaseCell, APIBase.IAPIBaseEventHandler
 		MyStatus myStatus = StatusAccessor.Status.MyStatus;
 		if (iSender is APISoupUserSoupCompWe)
 		{
-			myStatus.SetUpSoup();
+			foreach (APISoupUserSoupCompWe.UserSoupItem item in APISoupUserSoupCompWe.UserSoupItems)
+			{
+				myStatus.GotItem(ItemType.TYPE_ID__SOUP, item.SubCategoryId, item.ItemId, item.HasCount);
+			}
 			APISoupUserSoup.Exec(this, myStatus.ShopID);
 		}
 		else if (iSender is APISoupUserSoup)

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Loads an image from a URL into a new child of the target: a "Texture" object holding a
 /// UITexture and this loader. The file goes through the WWWUtils cache. On success the callback
 /// gets the child; an image that can't be had leaves the child blank, sets wwwError and calls back
-/// with false and the target.
+/// with false and no object (callers take any GameObject they get for the loaded image).
 /// </summary>
 public class TextureLoader : MonoBehaviour
 {
@@ -23,7 +23,6 @@ public class TextureLoader : MonoBehaviour
 
 	public string Url { get; private set; }
 
-	private GameObject target_;
 	private OnTextrueLoadedDelegate onLoaded_;
 	private volatile bool cacheDone_;
 	private volatile bool cacheSuccess_;
@@ -47,7 +46,6 @@ public class TextureLoader : MonoBehaviour
 
 		TextureLoader loader = go.AddComponent<TextureLoader>();
 		loader.Url = iUrl;
-		loader.target_ = iTarget;
 		loader.onLoaded_ = iOnLoaded;
 		loader.StartCoroutine(loader.Load(canDefer, maxReTryCount));
 		return loader;
@@ -128,7 +126,7 @@ public class TextureLoader : MonoBehaviour
 			NetLog.Log.w("TextureLoader: ", wwwError);
 			if (onLoaded_ != null)
 			{
-				onLoaded_(false, target_);
+				onLoaded_(false, null);
 			}
 			yield break;
 		}

@@ -46,6 +46,8 @@ public static class Stage
 		Player.Reset();
 		ServerConnector.Reset();
 		StatusAccessor.Status.Clear();
+		Sender.Instance.Clear();
+		APIMasterspGetResourceList.SetForce();
 		PlayerPrefs.DeleteAll();
 		if (Directory.Exists(ResponsesDir))
 		{

@@ -10,4 +10,17 @@ public class UITexture : UIWidget
 		get { return mTexture != null ? mTexture : base.mainTexture; }
 		set { mTexture = value; }
 	}
+
+	/// <summary>
+	/// The widget takes its texture's size in pixels.
+	/// </summary>
+	public override void MakePixelPerfect()
+	{
+		Texture tex = mainTexture;
+		if (tex != null)
+		{
+			cachedTransform.localScale = new Vector3(tex.width, tex.height, 1f);
+		}
+		base.MakePixelPerfect();
+	}
 }
