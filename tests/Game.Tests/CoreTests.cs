@@ -1,0 +1,302 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using IOPath = System.IO.Path;
+using UnityEngine;
+using Xunit;
+
+public class CoreTests : IDisposable
+{
+	public CoreTests()
+	{
+		Stage.Reset();
+		Sender.Instance.Clear();
+	}
+
+	// A sync left waiting would keep the next start's sync from running (Sender is static), and the
+	// resource list is asked for at most once a minute.
+	public void Dispose()
+	{
+		Sender.Instance.Clear();
+		APIMasterspGetResourceList.SetForce();
+	}
+
+	// Logging
+
+	[Fact]
+	public void LoggingIsOffOnceTheLoaderHasStarted()
+	{
+		NetLog.Log.Enabled = true;
+		FirstScene.Load();
+		string lOut = Output(() => NetLog.Log.d("Loader.PushScene : ", "Title"));
+		Assert.DoesNotContain("Loader.PushScene", lOut);
+	}
+
+	[Fact]
+	public void TheRemoteLogSendsEachLineToTheHostTheTitleWasGiven()
+	{
+		TcpListener lHost = new TcpListener(IPAddress.Loopback, 0);
+		lHost.Start();
+		try
+		{
+			bool lConnected = false;
+			// As Title.OnClickShowClearCache does with the address typed in.
+			NetLog.Log.Enabled = true;
+			NetLog.Log.StartRemoteLogEz("127.0.0.1:" + ((IPEndPoint)lHost.LocalEndpoint).Port, c => lConnected = c);
+			Assert.True(lConnected);
+			using (TcpClient lClient = lHost.AcceptTcpClient())
+			{
+				NetLog.Log.d("Title.OnClickShowClearCache, connected = ", lConnected);
+				Assert.Equal("D Title.OnClickShowClearCache, connected = True", new StreamReader(lClient.GetStream()).ReadLine());
+			}
+		}
+		finally
+		{
+			// A host that can't be reached ends the remote log.
+			NetLog.Log.StartRemoteLogEz("127.0.0.1:1", null);
+			NetLog.Log.Enabled = false;
+			lHost.Stop();
+		}
+	}
+
+	// URLs and the refusal codes
+
+	[Fact]
+	public void AMaintenanceAnswerFetchesTheNewsFromTheResourceHost()
+	{
+		Stage.Login();
+		WriteResource("res/text/news.txt", "本日メンテナンス中です");
+		Stage.Respond("ramen-game/operation/get_status.api", "{result 3000}");
+		Assert.False(Stage.Call(h => APIOperationGetStatus.Exec(h)));
+		Assert.True(Player.RunUntil(() => Stage.Received("/res/text/news.txt").Count > 0, 10), "no news was fetched");
+	}
+
+	[Theory]
+	[InlineData(6100, true)]	// a code that a screen answers itself
+	[InlineData(9999, false)]	// any other refusal: a message, and the sync waits
+	[InlineData(3002, false)]	// server busy: the session can't go on
+	public void TheRefusalCodeDecidesWhetherTheStartupSyncGoesOn(int iCode, bool iGoesOn)
+	{
+		Stage.Login();
+		// A player past the tutorial, so that the sync doesn't start it.
+		StatusAccessor.Status.MyStatus.ClientData.SetBool(ClientData.ClientDataTypes.V2Tutorial, true);
+		StatusAccessor.Status.MyStatus.ClientData.Save();
+		APIMasterspGetResourceList.SetForce();
+		Stage.Respond("ramen-game/operation/get_settings.api", "{result " + iCode + "}");
+		bool lAnswered = false;
+		ServerConnector.Instance.ConnectorEvent += (iSender, iSuccess) => lAnswered |= iSender is APIOperationGetSettings;
+		Sender.Instance.Start();
+		Assert.True(Player.RunUntil(() => lAnswered, 10));
+		Stage.Settle();
+		Assert.Equal(iGoesOn, Stage.Received("mastersp/get_resource_list.api").Count > 0);
+	}
+
+	// Notifications
+
+	[Fact]
+	public void AGoldChangeReachesTheHeadersCounter()
+	{
+		FirstScene.Load();
+		MainUI lHeader = Header();
+		Player.Step();
+		StatusAccessor.Status.MyStatus.Gold = 1234;
+		Assert.Equal("1234", lHeader.Gold.text);
+	}
+
+	// Client data
+
+	[Fact]
+	public void AFinishedTutorialStaysFinishedAfterARestart()
+	{
+		ClientData lData = StatusAccessor.Status.MyStatus.ClientData;
+		lData.SetBool(ClientData.ClientDataTypes.V2Tutorial, true);
+		lData.Save();
+		// The game ends; the next start reads the prefs from their file, as the startup sync does.
+		Player.Reset();
+		StatusAccessor.Status.Clear();
+		StatusAccessor.Status.MyStatus.ClientData.SetUpData();
+		Assert.True(StatusAccessor.Status.MyStatus.ClientData.GetBool(ClientData.ClientDataTypes.V2Tutorial, false));
+		Assert.False(V2Tutorial.Initialize(() => { }));
+		Assert.False(V2Tutorial.IsTutorial);
+	}
+
+	// Loaders
+
+	[Fact]
+	public void TheBossHowToPictureComesFromTheResourceHostAndSizesItsFrame()
+	{
+		WWWUtils.ClearCache();
+		WriteResource("res/imagedata/boss/bosshowto.png", Png(320, 480));
+		GameObject lDialog = new GameObject("DialogBossHowTo");
+		GameObject lFrame = new GameObject("Attach_BossHowTo");
+		lFrame.transform.parent = lDialog.transform;
+		BoxCollider lCollider = lFrame.AddComponent<BoxCollider>();
+		lDialog.AddComponent<DialogBossHowTo>();
+		Assert.True(RunFramesUntil(() => lCollider.size.y == 480, 20), "the picture did not size its frame");
+		Assert.Equal(new Vector3(0, -240, 0), lCollider.center);
+		UITexture lPicture = lFrame.transform.Find("Texture").GetComponent<UITexture>();
+		Assert.Equal(320, lPicture.mainTexture.width);
+		Assert.Equal(UIWidget.Pivot.Top, lPicture.pivot);
+	}
+
+	[Fact]
+	public void APictureThatCantBeHadLeavesABlankPlaceholder()
+	{
+		WWWUtils.ClearCache();
+		GameObject lIcon = new GameObject("Icon");
+		bool? lSuccess = null;
+		UnityEngine.Object lLoaded = lIcon;
+		TextureLoader.LoadTexture(lIcon, URLs.GetBossIconURL("99_1"), (s, o) => { lSuccess = s; lLoaded = o; });
+		Assert.True(RunFramesUntil(() => lSuccess != null, 20), "the loader did not call back");
+		Assert.False(lSuccess.Value);
+		Assert.Null(lLoaded);
+		Assert.Null(lIcon.transform.Find("Texture").GetComponent<UITexture>().mainTexture);
+		Assert.Contains("404", TextureLoader.wwwError);
+	}
+
+	[Fact]
+	public void TheListedResourcesAreCachedAndTheNextListAsksOnlyForChanges()
+	{
+		Stage.Login();
+		WWWUtils.ClearCache();
+		BigPrefs.Clear();
+		WriteResource("res/imagedata/boss/icon/1_1.png", Png(64, 64));
+		string lUrl = URLs.GetBossIconURL("1_1");
+		Stage.Respond("ramen-game/mastersp/get_resource_list.api", "{self}res/", "1", "3," + lUrl, "1700000000000");
+		// As the startup sync asks for the list (src/Sender.cs) and hands it on.
+		APIMasterspGetResourceList.SetForce();
+		Assert.True(Stage.Call(h => APIMasterspGetResourceList.Exec(h, !BigPrefs.Exists)));
+		bool lAll = false;
+		bool lDone = false;
+		ListedAssetLoader.PreSet(true, (u, i, n, s) => { if (i > n) { lDone = true; lAll = s; } return true; });
+		Assert.True(RunFramesUntil(() => lDone, 20), "the resources did not load");
+		Assert.True(lAll);
+		Assert.Single(Stage.Received("/res/imagedata/boss/icon/1_1.png"));
+		Assert.Equal(3, WWWUtils.GetCachedVersion(lUrl));
+		Assert.True(File.Exists(WWWUtils.UrlToFilenameWithoutExpire(lUrl)));
+
+		APIMasterspGetResourceList.SetForce();
+		Assert.True(Stage.Call(h => APIMasterspGetResourceList.Exec(h, !BigPrefs.Exists)));
+		var lSent = Stage.Received("mastersp/get_resource_list.api");
+		Assert.Contains(";last_update:0;", lSent[0]["params"]);
+		Assert.Contains(";last_update:1700000000000;", lSent[1]["params"]);
+	}
+
+	// The shared dialogs on the API path
+
+	[Fact]
+	public void ATransportErrorFailsTheCallAndTheRetrySendsItAgain()
+	{
+		Stage.Login();
+		Stage.Answer lAnswer = new Stage.Answer();
+		string lFile = IOPath.Combine(Stage.ResponsesDir, "ramen-game/operation/get_status.api.txt");
+		// While the file is held, the server can't answer (HTTP 500); RetryDialog has no prefab.
+		using (File.Open(lFile, FileMode.Open, FileAccess.Read, FileShare.None))
+		{
+			APIOperationGetStatus.Exec(lAnswer);
+			Assert.True(Player.RunUntil(() => lAnswer.Done, 10));
+		}
+		Assert.False(lAnswer.Success);
+		Assert.False(string.IsNullOrEmpty(lAnswer.Sender.ErrorMsg));
+
+		// The player taps the retry button a moment later.
+		Stage.Settle();
+		lAnswer.Done = false;
+		ServerConnector.Instance.Retry();
+		Assert.True(Player.RunUntil(() => lAnswer.Done, 10));
+		Assert.True(lAnswer.Success);
+		var lSent = Stage.Received("operation/get_status.api");
+		Assert.Equal(2, lSent.Count);
+		Assert.Equal(lSent[0]["nonce"], lSent[1]["nonce"]);
+	}
+
+	// The header (MainUI) with only the widgets that its status view reads.
+	static MainUI Header()
+	{
+		GameObject lObject = new GameObject("MainUI");
+		MainUI lHeader = lObject.AddComponent<MainUI>();
+		lHeader.ShopName = Label(lObject, "ShopName", string.Empty);
+		lHeader.ShopLevel = Label(lObject, "ShopLevel", "1");
+		lHeader.Gold = Label(lObject, "Gold", "0");
+		lHeader.Coin = Label(lObject, "Coin", "0");
+		GameObject lGauge = new GameObject("ExpGauge");
+		lGauge.transform.parent = lObject.transform;
+		lGauge.AddComponent<UIPanel>();
+		lHeader.ExpGauge = lGauge.AddComponent<ExpGauge>();
+		return lHeader;
+	}
+
+	static UILabel Label(GameObject iParent, string iName, string iText)
+	{
+		GameObject lObject = new GameObject(iName);
+		lObject.transform.parent = iParent.transform;
+		UILabel lLabel = lObject.AddComponent<UILabel>();
+		lLabel.text = iText;
+		return lLabel;
+	}
+
+	// What the game writes to standard output and error while iAction runs.
+	static string Output(Action iAction)
+	{
+		TextWriter lOut = Console.Out;
+		TextWriter lError = Console.Error;
+		StringWriter lText = new StringWriter();
+		Console.SetOut(lText);
+		Console.SetError(lText);
+		try
+		{
+			iAction();
+		}
+		finally
+		{
+			Console.SetOut(lOut);
+			Console.SetError(lError);
+		}
+		return lText.ToString();
+	}
+
+	// A file that the server stand-in serves as it is (under its responses folder).
+	internal static void WriteResource(string iPath, string iText)
+	{
+		WriteResource(iPath, System.Text.Encoding.UTF8.GetBytes(iText));
+	}
+
+	internal static void WriteResource(string iPath, byte[] iBytes)
+	{
+		string lFile = IOPath.Combine(Stage.ResponsesDir, iPath);
+		Directory.CreateDirectory(IOPath.GetDirectoryName(lFile));
+		File.WriteAllBytes(lFile, iBytes);
+	}
+
+	// The start of a PNG file of that size: its signature and header chunk.
+	internal static byte[] Png(int iWidth, int iHeight)
+	{
+		byte[] lPng = { 0x89, (byte)'P', (byte)'N', (byte)'G', 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R',
+			0, 0, 0, 0, 0, 0, 0, 0, 8, 6, 0, 0, 0, 0, 0, 0, 0 };
+		for (int i = 0; i < 4; i++)
+		{
+			lPng[16 + i] = (byte)(iWidth >> (24 - 8 * i));
+			lPng[20 + i] = (byte)(iHeight >> (24 - 8 * i));
+		}
+		return lPng;
+	}
+
+	// WWWUtils downloads into its cache with a WebClient on another thread, which Player.RunUntil
+	// doesn't wait for: run the frames at the device's pace until iCondition holds.
+	internal static bool RunFramesUntil(Func<bool> iCondition, double iSeconds)
+	{
+		Stopwatch lWatch = Stopwatch.StartNew();
+		while (lWatch.Elapsed.TotalSeconds < iSeconds)
+		{
+			if (Player.RunUntil(iCondition, Player.FrameTime))
+			{
+				return true;
+			}
+			Thread.Sleep((int)(Player.FrameTime * 1000));
+		}
+		return false;
+	}
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class PluginJobTests
+{
+	public PluginJobTests()
+	{
+		Stage.Reset();
+	}
+
+	// The shipped mission 1 clears with the expression {"trigger":"SoldRamen";"counter":[{"name":"SellCount";
+	// "comp":">=";"value":10}]} (MissionCond through MiniJSON).
+	[Theory]
+	[InlineData(9, false)]
+	[InlineData(10, true)]
+	public void SellingRamenClearsTheMissionWhoseExpressionItMeets(int iSold, bool iCleared)
+	{
+		Stage.Login();
+		Assert.True(Stage.Call(h => APIMasterspGetClientMissions.Exec(h)));
+		StatusAccessor.Status.Master.SetUpClientMission();
+		StatusAccessor.Status.MyStatus.Level = 1;
+		Mission.Instance.SoldRamen(iSold);
+		Stage.Settle();
+		var lSent = Stage.Received("cmission/set_mission_status.api");
+		Assert.Equal(iCleared, lSent.Count > 0);
+		Assert.Equal(iCleared, StatusAccessor.Status.Master.ClientMissionList.GetMission("1").IsClear);
+		if (iCleared)
+		{
+			string lParams = new G3Codec(uint.Parse(APIBase.SessionKey, System.Globalization.NumberStyles.HexNumber)).Decode(lSent[0]["params"]);
+			Assert.Contains(";mission_ids:1;is_clear:Y;", lParams);
+			// The status text is the mission's state as JSON (MiniJSON.Json.Serialize).
+			Assert.Contains(";status:{\"new\":false,", lParams);
+		}
+	}
+
+	// During the tutorial a call that the current step answers (V2Tutorial's JSON through JSONObject)
+	// is answered from it and never reaches the server.
+	[Fact]
+	public void TheTutorialAnswersTheCallsOfItsStepFromItsScript()
+	{
+		Stage.Login();
+		CoreTests.WriteResource("res/text/v2tutorial.txt", @"{
+	""settingdata"": [ { ""key"": ""present_count"", ""value"": ""7"" } ],
+	""ignoreapidata"": [],
+	""v2tutorialdata"": [
+		{ ""sequence"": ""intro"", ""scenario"": [], ""next"": """",
+		  ""api"": { ""APIOperationGetNotification"": ""0[LF]N[LF][setting]present_count[-setting][LF]0[LF]0[LF]0"" } }
+	],
+	""actiondata"": []
+}");
+		new GameObject("Scenario").AddComponent<Scenario>();
+		Player.Step();
+		bool lLoaded = false;
+		try
+		{
+			Assert.True(V2Tutorial.Initialize(() => lLoaded = true));
+			Assert.True(Player.RunUntil(() => lLoaded, 10), "the tutorial's script did not load");
+			Assert.True(Stage.Call(h => APIOperationGetNotification.Exec(h, true)));
+			Assert.Equal(7, APIOperationGetNotification.PresentBoxCount);
+			Assert.Empty(Stage.Received("operation/get_notification.api"));
+		}
+		finally
+		{
+			EndTutorial();
+		}
+	}
+
+	// Every dialog slides in from above (iTween.MoveTo) and tells when it is in place; its button closes it.
+	[Fact]
+	public void ADialogSlidesInTellsItIsShownAndClosesOnItsButton()
+	{
+		GameObject lObject = new GameObject("MessageDialog");
+		MessageDialog lDialog = lObject.AddComponent<MessageDialog>();
+		bool lShown = false;
+		bool lHidden = false;
+		lDialog.OnShownDialog = () => lShown = true;
+		DialogManager.Instance.Show(null, lObject, (s, d) => lHidden = true);
+		Assert.Equal(640f, lObject.transform.localPosition.y);
+		Assert.True(Player.RunUntil(() => lShown, 2), "the dialog did not tell it was shown");
+		Assert.Equal(0f, lObject.transform.localPosition.y);
+
+		lObject.SendMessage("OnPressButton", null);
+		Player.Step();
+		Assert.True(lHidden);
+		Assert.True(lObject == null);
+		Assert.Equal(0, DialogManager.Instance.DialogCount);
+	}
+
+	// The end of a staff training's effect blows the cube up (TweenScale) and then shows the result.
+	[Fact]
+	public void TheTrainingEffectsCubeGrowsAndThenTheResultComes()
+	{
+		GameObject lScreen = new GameObject("LaborTraining");
+		LaborTraining lTraining = lScreen.AddComponent<LaborTraining>();
+		lTraining.mKirakiraEffectRoot = new GameObject("KirakiraEffectRoot");
+		lTraining.mCube = new GameObject("Cube");
+		lTraining.mSkipButton = new GameObject("SkipButton");
+		lTraining.EffectEnd();
+		Assert.True(Player.RunUntil(() => !lTraining.mSkipButton.activeSelf, 3), "the result step did not come");
+		Assert.Equal(new Vector3(1500, 1500, 1), lTraining.mCube.transform.localScale);
+		Assert.True(lTraining.mTrainingSkip);
+	}
+
+	// The tutorial's state is static: end it as the scenario's close does. Its last step refetches
+	// through Main, which isn't loaded here (no scene content).
+	static void EndTutorial()
+	{
+		try
+		{
+			V2Tutorial.ForceEndTutorial();
+		}
+		catch (NullReferenceException)
+		{
+		}
+	}
+}
