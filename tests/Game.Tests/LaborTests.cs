@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The staff screens: training, evolution and the crews. The screens are made as their scenes
+/// hold them, with the content that each path reads (StoreTests has the shared steps).
+/// </summary>
+public class LaborTests
+{
+	const string TRAINING = "ramen-game/labor/training_labor.api";
+
+	public LaborTests()
+	{
+		Stage.Reset();
+	}
+
+	[Fact]
+	public void TrainingRaisesTheLevelAndTakesTheGold()
+	{
+		Start();
+		LaborTraining lTraining = OpenTraining();
+		lTraining.mBaseItemLabor = Staff("1001");
+		lTraining.mSelectItemLaborList.Add(Staff("1003"));
+
+		// DialogLaborTrainingConfirm's decide button
+		APILaborTrainingLabor.Exec(LaborTraining.mInstance, lTraining.mBaseItemLabor.InstanceId, new[] { "1003" });
+		Assert.True(Player.RunUntil(() => lTraining.mTrainingObj.activeSelf, 30), "the training was not answered");
+		DialogLaborTrainingSuccess lResult = Wire(new GameObject("DialogLaborTrainingSuccess").AddComponent<DialogLaborTrainingSuccess>(),
+			"mBaseLevel", "mBaseMaxLevelObj", "mBeforeLevelLabel", "mBeforeAbilityLabel", "mBeforeMotenashiLabel", "mLevelObj", "mMaxLevel",
+			"mGaugeObj", "mRaritySp", "mAttributeSp", "mAvatorRoot", "mResultObj", "mSkipButton", "mAfterLevelLabel", "mAfterAbilityLabel", "mAfterMotenashiLabel");
+		lResult.mGaugeObj.AddComponent<LaborTrainingGaugeAnimation>();
+		lResult.mAvatorRoot.AddComponent<Root>();
+		StoreTests.Tap(() => lResult.Initilalize(lTraining.mBaseItemLabor));
+		StoreTests.Tap(lResult.AnimationEnd);
+
+		Assert.Equal(new[] { "1001", "1003" }, StoreTests.Fields(TRAINING, "instance_id", "material_ids"));
+		Assert.Equal(4997, StatusAccessor.Status.MyStatus.Gold);
+		SlotItemLaborWork lSlot = StatusAccessor.Status.MyStatus.LaborWorkSlot.First(s => s.InstanceId == "1001");
+		Assert.Equal(new[] { 4, 115, 58 }, new[] { lSlot.Level, lSlot.Service, lSlot.Motenashi });
+		Assert.Equal("4", lResult.mAfterLevelLabel.text);
+		Assert.Equal(DialogLaborTrainingSuccess.EXP_GAUGE_SCALE_X * 10 / 120, lResult.mGaugeObj.transform.localScale.x, 3);
+	}
+
+	[Fact]
+	public void ATrainingTheServerRefusesForWantOfGoldChangesNothing()
+	{
+		Start();
+		LaborTraining lTraining = OpenTraining();
+		lTraining.mBaseItemLabor = Staff("1001");
+		lTraining.mSelectItemLaborList.Add(Staff("1003"));
+		Stage.Respond(TRAINING, "{result 9050}");
+
+		APILaborTrainingLabor.Exec(LaborTraining.mInstance, lTraining.mBaseItemLabor.InstanceId, new[] { "1003" });
+		Assert.True(Player.RunUntil(() => Stage.Received(TRAINING).Count == 1, 30));
+		Stage.Settle();
+
+		Assert.False(lTraining.mTrainingObj.activeSelf);
+		Assert.Equal(5000, StatusAccessor.Status.MyStatus.Gold);
+		Assert.Equal(3, StatusAccessor.Status.MyStatus.LaborWorkSlot.First(s => s.InstanceId == "1001").Level);
+	}
+
+	/// <summary>
+	/// A staff member at the maximum level can't be picked as the one to train.
+	/// </summary>
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void OnlyAStaffMemberBelowTheMaximumLevelCanBeTrained(bool iMaxLevel)
+	{
+		Stage.Respond("ramen-game/labor/all_labor_info.api", AllLabor(iMaxLevel));
+		Start();
+		LaborTraining lTraining = OpenTraining();
+		BaseLaborUnit lRow = Wire(new GameObject("BaseLaborUnit").AddComponent<BaseLaborUnit>(), "mName", "mAbility", "mMotenashi", "mLevel",
+			"mMaxLevel", "mAttendance", "mIconObj", "mSelectBG", "mNotSelectBG", "mLevelMax", "mExpGauge", "mRarity", "mAttribute");
+		StoreTests.Tap(() => lRow.Initialize(Staff("1001")));
+
+		StoreTests.Tap(() => lRow.SendMessage("PushUnit"));
+
+		Assert.Equal(!iMaxLevel, lTraining.mBaseItemLabor != null);
+	}
+
+	[Fact]
+	public void EvolvingWithTheMaterialsMakesTheNewStaffMember()
+	{
+		Stage.Respond("ramen-game/labor/all_labor_info.api", AllLabor(true));
+		Start();
+		LaborEvolve lEvolve = Wire(new GameObject("LaborEvolve").AddComponent<LaborEvolve>(), "mBaseSelectObj", "mEvolveObj", "mAvatorRoot", "mEffectRoot");
+		lEvolve.mAvatorRoot.AddComponent<Root>();
+		lEvolve.mEffectRoot.AddComponent<Root>();
+		EvolveLaborUnit lRow = Wire(new GameObject("EvolveLaborUnit").AddComponent<EvolveLaborUnit>(), "mName", "mAbility", "mMotenashi", "mLevel",
+			"mMaxLevelLabel", "mExpGauge", "mIconObj", "mRarity", "mAttribute", "mSelectBG", "mNotSelectBG", "mLevelMax");
+		StoreTests.Tap(() => lRow.Initialize(Staff("1001")));
+
+		StoreTests.Tap(() => lRow.SendMessage("PushUnit"));
+		Assert.True(Player.RunUntil(() => APILaborEvolutionBranch.Branchs != null && Stage.Received("labor/evolution_branch.api").Count == 1, 30));
+		Stage.Settle();
+		DialogLaborEvolveConfirm lConfirm = new GameObject("DialogLaborEvolveConfirm").AddComponent<DialogLaborEvolveConfirm>();
+		APILaborEvolutionBranch.Branch lBranch = APILaborEvolutionBranch.Branchs[0];
+		Assert.False(lConfirm.haveCountError(lBranch) || lConfirm.levelError() || lConfirm.costError(lBranch.Cost) || lConfirm.isWorkingError(lBranch));
+		// the confirm dialog's decide button, answered yes
+		APILaborEvolveLabor.Exec(LaborEvolve.mInstance, lEvolve.mBaseItemLabor.InstanceId, lBranch.EvolutionId);
+		Assert.True(Player.RunUntil(() => lEvolve.mEvolveObj.activeSelf, 30), "the evolution was not answered");
+
+		Assert.Equal(new[] { "1001" }, StoreTests.Fields("ramen-game/labor/evolution_branch.api", "instance_id"));
+		Assert.Equal(new[] { "1001", lBranch.EvolutionId }, StoreTests.Fields("ramen-game/labor/evolve_labor.api", "instance_id", "evolution_id"));
+		Assert.Equal("602", APILaborEvolveLabor.LaborId);
+		Assert.Equal(5000 - lBranch.Cost, StatusAccessor.Status.MyStatus.Gold);
+	}
+
+	/// <summary>
+	/// The confirm dialog holds an evolution back while a material is short.
+	/// </summary>
+	[Theory]
+	[InlineData("1", false)]
+	[InlineData("2", true)]
+	public void AnEvolutionNeedsAllItsMaterials(string iRequired, bool iShort)
+	{
+		Start();
+		Stage.Respond("ramen-game/labor/evolution_branch.api", "1", "1", "602", "1000", "1", "603", iRequired, "1");
+		Assert.True(Stage.Call(h => APILaborEvolutionBranch.Exec(h, "1001")));
+
+		DialogLaborEvolveConfirm lConfirm = new GameObject("DialogLaborEvolveConfirm").AddComponent<DialogLaborEvolveConfirm>();
+		Assert.Equal(iShort, lConfirm.haveCountError(APILaborEvolutionBranch.Branchs[0]));
+	}
+
+	[Fact]
+	public void TheCrewSetIsTheShopsWorkSlots()
+	{
+		Start();
+		Stage.Respond("ramen-game/labor/edit_worker.api", "2", "603", "1003", "601", "1001");
+		Assert.True(Stage.Call(h => APILaborAllLaborInfoWithSkill.Exec(h, StatusAccessor.Status.MyStatus.ShopID)));
+		LaborEditWorker lEditor = Wire(new GameObject("LaborEditWorker").AddComponent<LaborEditWorker>(), "mDecideAllSelectButton");
+		lEditor.isShopDeck = true;
+		foreach (string lId in new[] { "1003", null, "1001" })
+		{
+			LaborEditWorkerIcon lIcon = new GameObject("Icon").AddComponent<LaborEditWorkerIcon>();
+			lIcon.mItemLabor = lId == null ? null : new ItemLabor(APILaborAllLaborInfoWithSkill.LaborItems.First(l => l.InstanceId == lId));
+			lEditor.mLaborEditWorkerIconList.Add(lIcon.gameObject);
+		}
+
+		StoreTests.Tap(() => lEditor.SendMessage("PushDecide"));
+		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.LaborWorkSlot[0].InstanceId == "1003", 30), "the crew was not set");
+
+		Assert.Equal(new[] { "1003,1001", "0" }, StoreTests.Fields("ramen-game/labor/edit_worker.api", "instance_ids", "deck_no"));
+		Assert.Equal(new[] { "603", "601" }, StatusAccessor.Status.MyStatus.LaborWorkSlot.Select(s => s.ItemId));
+		Assert.Equal(new[] { 1, 2 }, StatusAccessor.Status.MyStatus.LaborWorkSlot.Select(s => s.SlotNo));
+	}
+
+	static void Start()
+	{
+		StoreTests.SignIn();
+		StoreTests.Load(h => APIMasterspGetLaborSkillMaster.Exec(h), StatusAccessor.Status.Master.SetUpLaborSkill);
+		StoreTests.Load(h => APIMasterspGetLaborMaster.Exec(h), StatusAccessor.Status.Master.SetUpLabor);
+		StoreTests.Load(h => APIMasterspGetLaborAbilityMaster.Exec(h), StatusAccessor.Status.Master.SetUpLaborAbility);
+		StoreTests.Load(h => APILaborGetPassiveSkillStatus.Exec(h), () => { });
+		StoreTests.Load(h => APILaborWorkerInfoAll.Exec(h, StatusAccessor.Status.MyStatus.ShopID), () =>
+		{
+			StatusAccessor.Status.MyStatus.LaborWorkSlot.SetUpItems();
+			StatusAccessor.Status.MyStatus.SpLaborWorkSlot.SetUpItems();
+			StatusAccessor.Status.MyStatus.TowerLaborWorkSlot.SetUpItems();
+		});
+		StoreTests.Load(h => APILaborAllLaborInfo.Exec(h, StatusAccessor.Status.MyStatus.ShopID), () => { });
+	}
+
+	/// <summary>
+	/// The training screen, with what its training answer turns on and off.
+	/// </summary>
+	static LaborTraining OpenTraining()
+	{
+		LaborTraining lTraining = Wire(new GameObject("LaborTraining").AddComponent<LaborTraining>(), "mDecideButton", "mMainObj", "mTrainingObj",
+			"mSkipButton", "mCube", "mLight", "mAvatorRoot");
+		lTraining.mTrainingObj.SetActive(false);
+		lTraining.mAvatorRoot.AddComponent<Root>();
+		return lTraining;
+	}
+
+	/// <summary>
+	/// The user's staff member, as the staff screens list it.
+	/// </summary>
+	static ItemLabor Staff(string iInstanceId)
+	{
+		return new ItemLabor(APILaborAllLaborInfo.LaborItems.First(l => l.InstanceId == iInstanceId));
+	}
+
+	/// <summary>
+	/// The shipped staff list, with staff member 1001 at the maximum level or not.
+	/// </summary>
+	static string[] AllLabor(bool iMaxLevel)
+	{
+		string[] lLines = Stage.Shipped("ramen-game/labor/all_labor_info.api");
+		Assert.Equal("1001", lLines[2]);
+		lLines[9] = iMaxLevel ? "Y" : "N";
+		return lLines;
+	}
+
+	/// <summary>
+	/// The scene content that the named fields of a screen object point at: a child object for
+	/// each (for each element of an array field), carrying the field's component.
+	/// </summary>
+	static T Wire<T>(T iOwner, params string[] iFields) where T : Component
+	{
+		foreach (string lName in iFields)
+		{
+			FieldInfo lField = typeof(T).GetField(lName);
+			if (lField.FieldType.IsArray)
+			{
+				Array lArray = (Array)lField.GetValue(iOwner);
+				for (int i = 0; i < lArray.Length; i++)
+				{
+					lArray.SetValue(Content(iOwner, lName + i, lField.FieldType.GetElementType()), i);
+				}
+			}
+			else
+			{
+				lField.SetValue(iOwner, Content(iOwner, lName, lField.FieldType));
+			}
+		}
+		return iOwner;
+	}
+
+	static object Content(Component iOwner, string iName, Type iType)
+	{
+		GameObject lChild = new GameObject(iName);
+		lChild.transform.parent = iOwner.transform;
+		if (iType == typeof(GameObject))
+		{
+			return lChild;
+		}
+		return lChild.AddComponent(iType);
+	}
+}
