@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Friends, presents, the event log, the transfer password and the friend search, through the
+/// screens' own handlers.
+/// </summary>
+public class FriendsTests
+{
+	public FriendsTests()
+	{
+		Stage.Reset();
+		Stage.Login();
+	}
+
+	[Fact]
+	public void AFriendRequestGoesOutAndTheFriendListIsReloaded()
+	{
+		// The friends dialog under the search dialog takes the reloaded list (its Show sets instance).
+		RamenFriendsDialog lFriends = Add<RamenFriendsDialog>("RamenFriends");
+		lFriends.reloadButton = lFriends.gameObject.AddComponent<SGButton>();
+		RamenFriendsDialog.instance = lFriends;
+		RamenFriendSearchDialog lSearch = Add<RamenFriendSearchDialog>("RamenFriendSearchDialog");
+		Stage.Respond("ramen-game/friend2/get_friends.api", "30", "2",
+			"20000001", "30000001", "ラーメン好き", "A", "8", "1400000000000",
+			"20000003", "30000003", "ぎょうざ屋", "T", "5", "1400000000000");
+
+		Answered<APIFriend2GetFriends>(() => lSearch.RequestFriendExec(new UserItemFriend("20000003", "ぎょうざ屋", UserItemFriend.RequestStatusType.N)));
+
+		Assert.Equal("20000003", Stage.Received("friend2/request_friend.api").Single()["frid"]);
+		FriendList lList = StatusAccessor.Status.MyStatus.FriendList;
+		Assert.Equal(new[] { "20000001", "20000003" }, lList.Select(f => f.RID));
+		Assert.Equal(UserItemFriend.RequestStatusType.T, lList.GetFriend("20000003").RequestStatus);
+	}
+
+	[Fact]
+	public void PresentsClaimedFromTheBoxAddToTheItemCounts()
+	{
+		Sync<APIMasterspGetToppingMaster>(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
+		Sync<APIToppingUserTopping>(h => APIToppingUserTopping.Exec(h, "0", 0, 0), () => StatusAccessor.Status.MyStatus.SetUpTopping());
+		RamenPresentBoxDialog lBox = Add<RamenPresentBoxDialog>("RamenPresentBoxDialog");
+		Answered<APIPresentGetUserPresentList>(() => lBox.initialize2());
+
+		Answered<APIPresentReceiveUserPresents>(() => lBox.buttonClicked(RamenPresentBoxButtonSendToRoot.BUTTON_TYPE.MATOME_RECEIVE));
+
+		Assert.EndsWith(";ugid:1", Stage.Received("present/receive_user_presents.api").Single()["params"]);
+		Assert.Equal(10, StatusAccessor.Status.MyStatus.ItemList.GetItem<UserItemTopping>("4", "401").HasCount);
+	}
+
+	[Fact]
+	public void TodaysFreePresentGoesToTheFriendsWhoHaveNoneYet()
+	{
+		Stage.Respond("ramen-game/friend/get_friends.api", "3",
+			"20000001", "ラーメン好き", "A", "8", "1400000000000", "Y",
+			"20000002", "めん太郎", "A", "3", "1400000000000", "Y",
+			"20000003", "ぎょうざ屋", "R", "5", "1400000000000", "N");
+		Stage.Respond("ramen-game/present/get_today_free_present_receiver.api", "1", "20000002");
+		Sync<APIFriendGetFriends>(h => APIFriendGetFriends.Exec(h), () => StatusAccessor.Status.MyStatus.SetUpFriend());
+		RamenFreePresentRoot lPresents = Add<RamenFreePresentRoot>("RamenFreePresentRoot");
+		Answered<APIPresentGetFreePresentList>(() => lPresents.initialize2());
+		RamenFreePresentSelectFriendRoot lSelect = Add<RamenFreePresentSelectFriendRoot>("RamenFreePresentSelectFriendRoot");
+		Add<UILabel>("Label_Selected").transform.parent = lSelect.transform;
+		RamenFreePresentPresentItem lItem = Add<RamenFreePresentPresentItem>("Item");
+		lItem.presentItemRef = APIPresentGetFreePresentList.PresentItems[0];
+
+		Answered<APIPresentGetTodayFreePresentReceiver>(() => lPresents.PresentItemSelected(lItem));
+
+		Assert.Equal(new[] { "20000001" }, lSelect.presentableUserList.Select(f => f.UserItemFriend.RID));
+		lSelect.presentableUserList[0].IsSelected = true;
+		Answered<APIPresentSendFreePresent>(() => lSelect.OnClickSendButton());
+		Assert.EndsWith(";present_id:1;f:20000001", Stage.Received("present/send_free_present.api").Single()["params"]);
+	}
+
+	[Fact]
+	public void TheEventLogListsWhatFriendsDid()
+	{
+		EventLog lLog = Add<EventLog>("EventLog");
+		lLog.displayUnit = Add<UIGrid>("Window").gameObject;
+		lLog.displayUnit.AddComponent<UIDraggablePanel>();
+		lLog.dragField = Add<UIDragPanelContents>("Drag");
+		lLog.eventLabel = Add<UILabel>("Label");
+		lLog.eventLogUnit = new GameObject("Unit");
+		Add<UILabel>("Date").transform.parent = lLog.eventLogUnit.transform;
+		UILabel lText = Add<UILabel>("Text");
+		lText.gameObject.AddComponent<UIDragPanelContents>();
+		lText.gameObject.AddComponent<EventLogButton>();
+		lText.transform.parent = lLog.eventLogUnit.transform;
+
+		Answered<APIEventlogGetEventlog2>(() => lLog.OnShowScene(new RamenPacket()));
+
+		Transform lEntry = lLog.displayWindow.transform.Find("0000");
+		Assert.Equal("[0000FF]ラーメン好き[000000]が1回手伝ってくれて100キンカ増えた", lEntry.Find("Text").GetComponent<UILabel>().text);
+		Assert.Equal("05/14 01:53", lEntry.Find("Date").GetComponent<UILabel>().text);
+		Assert.Equal("30000001", lEntry.Find("Text").GetComponent<EventLogButton>().userId);
+	}
+
+	[Fact]
+	public void ATransferPasswordIsIssuedAndItsIdKept()
+	{
+		Transfer lTransfer = Add<Transfer>("Transfer");
+		lTransfer.mFilter = new GameObject("Filter");
+		lTransfer.mIssueLabel = Add<UILabel>("IssueLabel");
+
+		// What Transfer.OnSetPassword sends once the two passwords agree.
+		Answered<APIPlatformSaSetMovePass>(() => APIPlatformSaSetMovePass.Exec(lTransfer, "abc123", "abc123"));
+
+		G3Codec lCodec = new G3Codec(uint.Parse(APIBase.SessionKey, NumberStyles.HexNumber));
+		Assert.EndsWith(";pass:abc123;pass_confirm:abc123", lCodec.Decode(Stage.Received("platform/sa_set_move_pass.api").Single()["params"]));
+		Assert.Equal("987654321", lTransfer.mIssueLabel.text);
+		Assert.Equal("987654321", PlayerPrefs.GetString("MoveId"));
+		Assert.False(lTransfer.mFilter.activeSelf);
+	}
+
+	[Fact]
+	public void AFriendCodeThatFindsNoOneShowsTheNotFoundMessage()
+	{
+		RamenFriendSearchDialog lSearch = SearchDialog();
+		RamenFriendsSearchTabScript lTabs = lSearch.tabs.GetComponent<RamenFriendsSearchTabScript>();
+		lTabs.TabClicked(1);
+		Stage.Respond("ramen-entry/platform/sa_search_by_friend_code.api", "{result 940}");
+		int lReloads = Stage.Received("friend2/get_friends.api").Count;
+
+		APIBase lSearchAnswer = Answered<APIPlatformSaSearchByFriendCode>(() => lSearch.SearchByIdExec("123456789"));
+
+		Assert.Equal(ServerError.ERROR_SEARCH_FRIEND_NOT_FOUND, lSearchAnswer.ResultCode);
+		Assert.True(lTabs.notFoundMessage.gameObject.activeSelf);
+		Assert.Equal(0, lSearch.adapter.GetItemCount());
+		Assert.Equal(string.Empty, GameObject.Find("NoInputMessage").GetComponent<UILabel>().text);
+		Assert.Equal(lReloads, Stage.Received("friend2/get_friends.api").Count);
+	}
+
+	// The search dialog as its prefab holds it (the friend panel, the two tabs and their labels),
+	// shown; its level search has answered and the friend list that its answer reloads too.
+	static RamenFriendSearchDialog SearchDialog()
+	{
+		RamenFriendSearchDialog lSearch = Add<RamenFriendSearchDialog>("RamenFriendSearchDialog");
+		lSearch.panelPrefab = Add<UIDraggablePanel>("FriendsPanel").gameObject;
+		lSearch.panelPrefab.AddComponent<UIPanel>();
+		lSearch.panelPrefab.AddComponent<LiteUIGrid>();
+		lSearch.panelPrefab.AddComponent<RamenFriendsSearchAdapter>();
+		lSearch.mainPanelTransform = new GameObject("Panel").transform;
+		lSearch.dragPanel = Add<UIDragPanelContents>("Drag");
+		RamenFriendsSearchTabScript lTabs = Add<RamenFriendsSearchTabScript>("Tabs");
+		lTabs.main = lSearch;
+		lTabs.notFoundMessage = Add<UILabel>("NotFoundMessage");
+		lTabs.tabs = new List<GameObject>();
+		lTabs.tabsObjects = new List<GameObject> { new GameObject("LevelTab"), new GameObject("IdTab") };
+		Add<UIButton>("ButtonDemandAll").transform.parent = lTabs.tabsObjects[0].transform;
+		new GameObject("NoHitLevelSearchMessage").transform.parent = lTabs.tabsObjects[0].transform;
+		Add<UILabel>("IDInputText");
+		Add<UILabel>("NoInputMessage");
+		lSearch.tabs = lTabs.gameObject;
+		Answered<APIFriend2GetFriends>(() => lSearch.Show(null));
+		return lSearch;
+	}
+
+	// Runs iAct and the loop until the first API of type T that it sends has answered.
+	static T Answered<T>(Action iAct) where T : APIBase
+	{
+		T lAnswer = null;
+		ServerConnector.Instance.ConnectorEvent += (iSender, iSuccess) => lAnswer = lAnswer ?? iSender as T;
+		iAct();
+		Assert.True(Player.RunUntil(() => lAnswer != null, 30), typeof(T).Name + " got no answer");
+		return lAnswer;
+	}
+
+	// A step of the startup sync: the call and what Sender does with its answer.
+	static void Sync<T>(Func<APIBase.IAPIBaseEventHandler, T> iExec, Action iSetUp) where T : APIBase
+	{
+		Assert.True(Stage.Call(iExec));
+		iSetUp();
+	}
+
+	static T Add<T>(string iName) where T : Component
+	{
+		return new GameObject(iName).AddComponent<T>();
+	}
+}
