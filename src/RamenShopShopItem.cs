@@ -44,49 +44,39 @@ public class RamenShopShopItem : MonoBehaviour
 		if (skeltonref.itemToppingDataRef != null)
 		{
 			ItemTopping lData = skeltonref.itemToppingDataRef;
-			dispName(lData.ItemName);
+			dispItem(lData);
 			dispUmasa(lData.Umasa);
 			dispHaveCount(lData.HaveCount);
 			typeIcon.dispIcon(ItemStatus.ITEMTYPE.TOPPING, int.Parse(lData.ItemSubCategory), false);
-			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
-			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
 		}
 		else if (skeltonref.itemNoodleDataRef != null)
 		{
 			ItemNoodle lData = skeltonref.itemNoodleDataRef;
-			dispName(lData.ItemName);
+			dispItem(lData);
 			dispUmasa(lData.Umasa);
 			dispHaveCount(lData.HaveCount);
 			typeIcon.dispIcon(ItemStatus.ITEMTYPE.NOODLE, int.Parse(lData.ItemSubCategory), false);
-			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
-			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
 		}
 		else if (skeltonref.itemSoupRecepiDataRef != null)
 		{
 			ItemSoupRecipe lData = skeltonref.itemSoupRecepiDataRef;
-			dispName(lData.ItemName);
+			dispItem(lData);
 			dispUmasa(lData.Umasa);
 			typeIcon.dispIcon(ItemStatus.ITEMTYPE.SOUPRECIPE, int.Parse(lData.ItemSubCategory), false);
-			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
-			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
 			dispAlreadyHave(skeltonref.isAlreadyHave);
 		}
 		else if (skeltonref.itemLaborRef != null)
 		{
 			ItemLabor lData = skeltonref.itemLaborRef;
-			dispName(lData.ItemName);
+			dispItem(lData);
 			typeIcon.dispIcon(ItemStatus.ITEMTYPE.PARTTIMER, 0, false);
-			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
-			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
 			dispAlreadyHave(skeltonref.isAlreadyHave);
 		}
 		else if (skeltonref.itemAvatarPartsRef != null)
 		{
 			ItemAvatar lData = skeltonref.itemAvatarPartsRef;
-			dispName(lData.ItemName);
+			dispItem(lData);
 			typeIcon.dispIcon(ItemStatus.ITEMTYPE.AVATARPARTS, 0, false);
-			TextureLoader.LoadTexture(thumbnailAttachTarget, lData.IconURL, OnAssetLoaded, 1, true);
-			dispPrice(lData.PriceType, lData.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? lData.PriceGold : lData.PriceCoin);
 			dispAlreadyHave(skeltonref.isAlreadyHave);
 		}
 
@@ -120,9 +110,14 @@ public class RamenShopShopItem : MonoBehaviour
 		priceBase.SetActive(true);
 	}
 
-	void dispName(string str)
+	/// <summary>
+	/// The name, thumbnail and price that every kind of item shows.
+	/// </summary>
+	void dispItem(ItemBaseItem iItem)
 	{
-		RamenLabelUtils.setLabelOfItemName2lines(labelItemName, str, 23);
+		RamenLabelUtils.setLabelOfItemName2lines(labelItemName, iItem.ItemName, 23);
+		TextureLoader.LoadTexture(thumbnailAttachTarget, iItem.IconURL, OnAssetLoaded, 1, true);
+		dispPrice(iItem.PriceType, iItem.PriceType == ItemStatus.CURRENCY_TYPE.GOLD ? iItem.PriceGold : iItem.PriceCoin);
 	}
 
 	void dispUmasa(int n)

@@ -32,7 +32,7 @@ public class BossTests
 		// A guest tapped in the list (ViewItemBoss) is BossDetail's target; BossDetail asks for its state.
 		Boss.TargetBossIns = Boss.BossInsList[0];
 		BossDetail lDetail = new GameObject("BossDetail").AddComponent<BossDetail>();
-		Answered<APIBossBossInsInfo>(() => APIBossBossInsInfo.Exec(lDetail, Boss.TargetBossIns.EncRId, Boss.TargetBossIns.RBInsId));
+		Stage.Answered<APIBossBossInsInfo>(() => APIBossBossInsInfo.Exec(lDetail, Boss.TargetBossIns.EncRId, Boss.TargetBossIns.RBInsId));
 
 		Assert.EndsWith(";enc_rid:20000001;rb_ins_id:1001", Stage.Received("boss/boss_ins_info.api").Single()["params"]);
 		Assert.Equal(2, My.GarlicNum);
@@ -49,7 +49,7 @@ public class BossTests
 		Stage.Respond("ramen-game/boss/heal_stamina.api", "1", "4", "5", lNext.ToString());
 		BossDetail lDetail = new GameObject("BossDetail").AddComponent<BossDetail>();
 
-		Answered<APIBossHealStamina>(() => lDetail.useNinniku());
+		Stage.Answered<APIBossHealStamina>(() => lDetail.useNinniku());
 
 		Assert.EndsWith(";num:1", Stage.Received("boss/heal_stamina.api").Single()["params"]);
 		Assert.Equal(1, My.GarlicNum);
@@ -67,7 +67,7 @@ public class BossTests
 		ItemBossIns lWon = Boss.BossInsList[1];
 		Boss.TargetBossIns = lWon;
 
-		Answered<APIBossRecvPrize>(() => BossManager.Instance.GetReward(lWon, iIsOwn => { }));
+		Stage.Answered<APIBossRecvPrize>(() => BossManager.Instance.GetReward(lWon, iIsOwn => { }));
 
 		Assert.EndsWith(";enc_rid:20000002;rb_ins_id:1002", Stage.Received("boss/recv_prize.api").Single()["params"]);
 		Assert.True(lWon.IsRecvPrize);
@@ -85,7 +85,7 @@ public class BossTests
 		lMain.towerBadge = new GameObject("TowerBadge");
 
 		// Main asks for the tower event each time the player comes back to the shop.
-		Answered<APITowerGetEvent>(() => APITowerGetEvent.Exec(lMain));
+		Stage.Answered<APITowerGetEvent>(() => APITowerGetEvent.Exec(lMain));
 
 		Assert.True(lMain.towerButton.activeSelf);
 		Assert.True(lMain.towerBadge.activeSelf);
@@ -131,7 +131,7 @@ public class BossTests
 		lRanking.userGold = Label("Gold");
 		lRanking.aggregate = new GameObject("Aggregate");
 
-		Answered<APITowerGetTeamRanking>(() => lRanking.OnShowScene(new RamenPacket()));
+		Stage.Answered<APITowerGetTeamRanking>(() => lRanking.OnShowScene(new RamenPacket()));
 
 		Assert.EndsWith(";tower_event_id:1", Stage.Received("tower/get_user_ranking.api").Single()["params"]);
 		Assert.EndsWith(";tower_event_id:1", Stage.Received("tower/get_team_ranking.api").Single()["params"]);
@@ -151,7 +151,7 @@ public class BossTests
 			"100", "200", "140", "6", "50", "100", "90", "3", "5300", iLevelUp ? "Y" : "N");
 		Stage.Answer lServed = Serve(h => APIBossAttack.Exec(h, "20000001", "1001", "101", "201", new[] { "401", "402" }));
 
-		Answered<APIBossBossStatus>(() => MainShop().OnBossAttack(lServed.Sender, lServed.Success));
+		Stage.Answered<APIBossBossStatus>(() => MainShop().OnBossAttack(lServed.Sender, lServed.Success));
 
 		Assert.EndsWith(";enc_rid:20000001;rb_ins_id:1001;soup_id:101;noodle_id:201;topping_ids:401,402", Stage.Received("boss/attack.api").Single()["params"]);
 		Assert.Equal(5300, My.Gold);
@@ -230,17 +230,7 @@ public class BossTests
 		Boss.SetUpBossList();
 		Boss.SelectedBossRBID = Boss.BossList[0].BossRBID;
 		bool lGot = false;
-		Answered<APIBossBossInsList>(() => BossManager.Instance.GetBossInsList(Boss.SelectedBossRBID, () => lGot = true));
+		Stage.Answered<APIBossBossInsList>(() => BossManager.Instance.GetBossInsList(Boss.SelectedBossRBID, () => lGot = true));
 		Assert.True(lGot);
-	}
-
-	// Runs iAct and the loop until the first API of type T that it sends has answered.
-	static T Answered<T>(Action iAct) where T : APIBase
-	{
-		T lAnswer = null;
-		ServerConnector.Instance.ConnectorEvent += (iSender, iSuccess) => lAnswer = lAnswer ?? iSender as T;
-		iAct();
-		Assert.True(Player.RunUntil(() => lAnswer != null, 30), typeof(T).Name + " got no answer");
-		return lAnswer;
 	}
 }

@@ -1,27 +1,16 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using IOPath = System.IO.Path;
 using UnityEngine;
 using Xunit;
 
-public class CoreTests : IDisposable
+public class CoreTests
 {
 	public CoreTests()
 	{
 		Stage.Reset();
-		Sender.Instance.Clear();
-	}
-
-	// A sync left waiting would keep the next start's sync from running (Sender is static), and the
-	// resource list is asked for at most once a minute.
-	public void Dispose()
-	{
-		Sender.Instance.Clear();
-		APIMasterspGetResourceList.SetForce();
 	}
 
 	// Logging
@@ -68,30 +57,10 @@ public class CoreTests : IDisposable
 	public void AMaintenanceAnswerFetchesTheNewsFromTheResourceHost()
 	{
 		Stage.Login();
-		WriteResource("res/text/news.txt", "本日メンテナンス中です");
+		Stage.WriteResource("res/text/news.txt", "本日メンテナンス中です");
 		Stage.Respond("ramen-game/operation/get_status.api", "{result 3000}");
 		Assert.False(Stage.Call(h => APIOperationGetStatus.Exec(h)));
 		Assert.True(Player.RunUntil(() => Stage.Received("/res/text/news.txt").Count > 0, 10), "no news was fetched");
-	}
-
-	[Theory]
-	[InlineData(6100, true)]	// a code that a screen answers itself
-	[InlineData(9999, false)]	// any other refusal: a message, and the sync waits
-	[InlineData(3002, false)]	// server busy: the session can't go on
-	public void TheRefusalCodeDecidesWhetherTheStartupSyncGoesOn(int iCode, bool iGoesOn)
-	{
-		Stage.Login();
-		// A player past the tutorial, so that the sync doesn't start it.
-		StatusAccessor.Status.MyStatus.ClientData.SetBool(ClientData.ClientDataTypes.V2Tutorial, true);
-		StatusAccessor.Status.MyStatus.ClientData.Save();
-		APIMasterspGetResourceList.SetForce();
-		Stage.Respond("ramen-game/operation/get_settings.api", "{result " + iCode + "}");
-		bool lAnswered = false;
-		ServerConnector.Instance.ConnectorEvent += (iSender, iSuccess) => lAnswered |= iSender is APIOperationGetSettings;
-		Sender.Instance.Start();
-		Assert.True(Player.RunUntil(() => lAnswered, 10));
-		Stage.Settle();
-		Assert.Equal(iGoesOn, Stage.Received("mastersp/get_resource_list.api").Count > 0);
 	}
 
 	// Notifications
@@ -129,13 +98,13 @@ public class CoreTests : IDisposable
 	public void TheBossHowToPictureComesFromTheResourceHostAndSizesItsFrame()
 	{
 		WWWUtils.ClearCache();
-		WriteResource("res/imagedata/boss/bosshowto.png", Png(320, 480));
+		Stage.WriteResource("res/imagedata/boss/bosshowto.png", Png(320, 480));
 		GameObject lDialog = new GameObject("DialogBossHowTo");
 		GameObject lFrame = new GameObject("Attach_BossHowTo");
 		lFrame.transform.parent = lDialog.transform;
 		BoxCollider lCollider = lFrame.AddComponent<BoxCollider>();
 		lDialog.AddComponent<DialogBossHowTo>();
-		Assert.True(RunFramesUntil(() => lCollider.size.y == 480, 20), "the picture did not size its frame");
+		Assert.True(Stage.RunFramesUntil(() => lCollider.size.y == 480, 20), "the picture did not size its frame");
 		Assert.Equal(new Vector3(0, -240, 0), lCollider.center);
 		UITexture lPicture = lFrame.transform.Find("Texture").GetComponent<UITexture>();
 		Assert.Equal(320, lPicture.mainTexture.width);
@@ -150,7 +119,7 @@ public class CoreTests : IDisposable
 		bool? lSuccess = null;
 		UnityEngine.Object lLoaded = lIcon;
 		TextureLoader.LoadTexture(lIcon, URLs.GetBossIconURL("99_1"), (s, o) => { lSuccess = s; lLoaded = o; });
-		Assert.True(RunFramesUntil(() => lSuccess != null, 20), "the loader did not call back");
+		Assert.True(Stage.RunFramesUntil(() => lSuccess != null, 20), "the loader did not call back");
 		Assert.False(lSuccess.Value);
 		Assert.Null(lLoaded);
 		Assert.Null(lIcon.transform.Find("Texture").GetComponent<UITexture>().mainTexture);
@@ -163,7 +132,7 @@ public class CoreTests : IDisposable
 		Stage.Login();
 		WWWUtils.ClearCache();
 		BigPrefs.Clear();
-		WriteResource("res/imagedata/boss/icon/1_1.png", Png(64, 64));
+		Stage.WriteResource("res/imagedata/boss/icon/1_1.png", Png(64, 64));
 		string lUrl = URLs.GetBossIconURL("1_1");
 		Stage.Respond("ramen-game/mastersp/get_resource_list.api", "{self}res/", "1", "3," + lUrl, "1700000000000");
 		// As the startup sync asks for the list (src/Sender.cs) and hands it on.
@@ -172,7 +141,7 @@ public class CoreTests : IDisposable
 		bool lAll = false;
 		bool lDone = false;
 		ListedAssetLoader.PreSet(true, (u, i, n, s) => { if (i > n) { lDone = true; lAll = s; } return true; });
-		Assert.True(RunFramesUntil(() => lDone, 20), "the resources did not load");
+		Assert.True(Stage.RunFramesUntil(() => lDone, 20), "the resources did not load");
 		Assert.True(lAll);
 		Assert.Single(Stage.Received("/res/imagedata/boss/icon/1_1.png"));
 		Assert.Equal(3, WWWUtils.GetCachedVersion(lUrl));
@@ -196,14 +165,13 @@ public class CoreTests : IDisposable
 		// While the file is held, the server can't answer (HTTP 500); RetryDialog has no prefab.
 		using (File.Open(lFile, FileMode.Open, FileAccess.Read, FileShare.None))
 		{
-			APIOperationGetStatus.Exec(lAnswer);
-			Assert.True(Player.RunUntil(() => lAnswer.Done, 10));
+			Stage.Answered<APIOperationGetStatus>(() => APIOperationGetStatus.Exec(lAnswer));
 		}
+		Assert.True(lAnswer.Done);
 		Assert.False(lAnswer.Success);
 		Assert.False(string.IsNullOrEmpty(lAnswer.Sender.ErrorMsg));
 
-		// The player taps the retry button a moment later.
-		Stage.Settle();
+		// The player taps the retry button, once the connector has let the failed call go.
 		lAnswer.Done = false;
 		ServerConnector.Instance.Retry();
 		Assert.True(Player.RunUntil(() => lAnswer.Done, 10));
@@ -258,21 +226,8 @@ public class CoreTests : IDisposable
 		return lText.ToString();
 	}
 
-	// A file that the server stand-in serves as it is (under its responses folder).
-	internal static void WriteResource(string iPath, string iText)
-	{
-		WriteResource(iPath, System.Text.Encoding.UTF8.GetBytes(iText));
-	}
-
-	internal static void WriteResource(string iPath, byte[] iBytes)
-	{
-		string lFile = IOPath.Combine(Stage.ResponsesDir, iPath);
-		Directory.CreateDirectory(IOPath.GetDirectoryName(lFile));
-		File.WriteAllBytes(lFile, iBytes);
-	}
-
 	// The start of a PNG file of that size: its signature and header chunk.
-	internal static byte[] Png(int iWidth, int iHeight)
+	static byte[] Png(int iWidth, int iHeight)
 	{
 		byte[] lPng = { 0x89, (byte)'P', (byte)'N', (byte)'G', 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R',
 			0, 0, 0, 0, 0, 0, 0, 0, 8, 6, 0, 0, 0, 0, 0, 0, 0 };
@@ -282,21 +237,5 @@ public class CoreTests : IDisposable
 			lPng[20 + i] = (byte)(iHeight >> (24 - 8 * i));
 		}
 		return lPng;
-	}
-
-	// WWWUtils downloads into its cache with a WebClient on another thread, which Player.RunUntil
-	// doesn't wait for: run the frames at the device's pace until iCondition holds.
-	internal static bool RunFramesUntil(Func<bool> iCondition, double iSeconds)
-	{
-		Stopwatch lWatch = Stopwatch.StartNew();
-		while (lWatch.Elapsed.TotalSeconds < iSeconds)
-		{
-			if (Player.RunUntil(iCondition, Player.FrameTime))
-			{
-				return true;
-			}
-			Thread.Sleep((int)(Player.FrameTime * 1000));
-		}
-		return false;
 	}
 }

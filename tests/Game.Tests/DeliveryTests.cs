@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,15 +7,12 @@ public class DeliveryTests
 	public DeliveryTests()
 	{
 		Stage.Reset();
-		Stage.Login();
-		Sync(h => APIOperationGetSettings.Exec(h), () => StatusAccessor.Status.ServerStatus.SetUpStatus());
-		Sync(h => APIOperationGetStatus.Exec(h), () => StatusAccessor.Status.MyStatus.SetStatus());
-		Sync(h => APIOperationGetShopInfo.Exec(h, "1"), () => StatusAccessor.Status.MyStatus.ShopStatus.SetUp());
-		Sync(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
-		Sync(h => APIMasterspGetLaborSkillMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpLaborSkill());
-		Sync(h => APIMasterspGetLaborMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpLabor());
-		Sync(h => APIMasterspGetLaborAbilityMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpLaborAbility());
-		Sync(h => APIToppingUserTopping.Exec(h, "0", 0, 0), () => StatusAccessor.Status.MyStatus.SetUpTopping());
+		Stage.SignIn();
+		Stage.Sync(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
+		Stage.Sync(h => APIMasterspGetLaborSkillMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpLaborSkill());
+		Stage.Sync(h => APIMasterspGetLaborMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpLabor());
+		Stage.Sync(h => APIMasterspGetLaborAbilityMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpLaborAbility());
+		Stage.Sync(h => APIToppingUserTopping.Exec(h, "0", 0, 0), () => StatusAccessor.Status.MyStatus.SetUpTopping());
 	}
 
 	[Theory]
@@ -35,7 +30,7 @@ public class DeliveryTests
 		lDialog.Initialize();
 
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
-		Assert.Equal("1", Sent("delivery/delivery_result.api", "delivery_id"));
+		Assert.Equal("1", Stage.Sent("delivery/delivery_result.api", "delivery_id"));
 		Assert.Equal(iGold, lStatus.Gold);
 		Assert.Equal(iLevel, lStatus.Level);
 		Assert.Equal(iExp, lStatus.Exp);
@@ -57,14 +52,14 @@ public class DeliveryTests
 		Stage.Respond("ramen-game/delivery/delivery_list.api", lList);
 		DialogDeliveryCancel lDialog = new GameObject("DialogDeliveryCancel").AddComponent<DialogDeliveryCancel>();
 		lDialog.laborIcon = Icon(lDialog.gameObject);
-		lDialog.iconObj = Child(lDialog.gameObject, "Icon");
-		lDialog.description = Child(lDialog.gameObject, "Description").AddComponent<UILabel>();
+		lDialog.iconObj = Stage.Child(lDialog.gameObject, "Icon");
+		lDialog.description = Stage.Child(lDialog.gameObject, "Description").AddComponent<UILabel>();
 		lDialog.Initialize();
 
 		lDialog.PushCancel();
 
 		Assert.True(Player.RunUntil(() => APIDeliveryDeliveryList.TaskNum == 0, 30), "the list was not reloaded");
-		Assert.Equal("1", Sent("delivery/delivery_cancel.api", "delivery_id"));
+		Assert.Equal("1", Stage.Sent("delivery/delivery_cancel.api", "delivery_id"));
 		Assert.Equal("602", lDialog.cancelId);
 		Assert.Contains(StatusAccessor.Status.Master.GetItem<ItemLabor>("6", "602").ItemName, lDialog.description.text);
 		Assert.Equal(0L, APIDeliveryDeliveryList.GetDeliveryItemById("1").CompletionTime);
@@ -74,8 +69,7 @@ public class DeliveryTests
 	public void ACardTurnedUpShowsItsPrizeAndCountsTheTicketsTheServerLeft()
 	{
 		Concentration lGame = CardGame();
-		APIConcentrationGetCurrentSheet.Exec(lGame, "0");
-		Stage.Settle();
+		Stage.Answered<APIConcentrationGetCurrentSheet>(() => APIConcentrationGetCurrentSheet.Exec(lGame, "0"));
 		lGame.OnClickTurnUpButton();
 		ConcentrationCard lCard = Cards(lGame)[0];
 
@@ -83,7 +77,7 @@ public class DeliveryTests
 		lCard.OnClickCard();
 
 		Assert.True(Player.RunUntil(() => lCard.IsOpened, 30), "the card did not turn up");
-		Assert.Equal("0", Sent("concentration/turn_up.api", "card_idx"));
+		Assert.Equal("0", Stage.Sent("concentration/turn_up.api", "card_idx"));
 		Assert.Equal("1", lCard.CardId);
 		Assert.Equal(StatusAccessor.Status.Master.GetItemName("4", "401"), SGUtils.FindRecursive(lCard.gameObject, "Label_ItemName").GetComponent<UILabel>().text);
 		Assert.Equal(9, StatusAccessor.Status.MyStatus.ItemList.GetItemCount("4", "402"));
@@ -96,8 +90,7 @@ public class DeliveryTests
 	public void TheCardGameOpensOnlyWithTheTicketsATurnCosts(int iTickets, bool iCovered)
 	{
 		Concentration lGame = CardGame();
-		APIConcentrationGetCurrentSheet.Exec(lGame, "0");
-		Stage.Settle();
+		Stage.Answered<APIConcentrationGetCurrentSheet>(() => APIConcentrationGetCurrentSheet.Exec(lGame, "0"));
 		// the tickets (topping 402, sub category 3) held; a turn costs 1
 		StatusAccessor.Status.MyStatus.UseItem("4", "3", APIConcentrationGetCurrentSheet.TicketID, iTickets);
 
@@ -124,11 +117,10 @@ public class DeliveryTests
 		lSynth.rightSlotCategotyId = "4";
 		lSynth.rightSlotNum = 1;
 
-		lSynth.gameObject.SendMessage("OnDecide");
-		Stage.Settle();
+		Stage.Answered<APISynthSynth>(() => lSynth.gameObject.SendMessage("OnDecide"));
 
-		Assert.Equal("402", Sent("synth/synth.api", "item_id1"));
-		Assert.Equal("2", Sent("synth/synth.api", "num1"));
+		Assert.Equal("402", Stage.Sent("synth/synth.api", "item_id1"));
+		Assert.Equal("2", Stage.Sent("synth/synth.api", "num1"));
 		UserItemList lItems = StatusAccessor.Status.MyStatus.ItemList;
 		Assert.Equal(8, lItems.GetItemCount("4", "402"));
 		Assert.Equal(1, lItems.GetItemCount("4", "403"));
@@ -137,25 +129,6 @@ public class DeliveryTests
 	}
 
 	// helpers
-
-	static void Sync<T>(Func<APIBase.IAPIBaseEventHandler, T> iExec, Action iSetUp) where T : APIBase
-	{
-		Assert.True(Stage.Call(iExec), typeof(T).Name + " failed");
-		iSetUp();
-	}
-
-	// The value of iKey in the last request's params ("time:...;key:value;...").
-	static string Sent(string iPath, string iKey)
-	{
-		foreach (string lPair in Stage.Received(iPath).Last()["params"].Split(';'))
-		{
-			if (lPair.StartsWith(iKey + ":"))
-			{
-				return lPair.Substring(iKey.Length + 1);
-			}
-		}
-		return null;
-	}
 
 	// The delivery screen's list, as DeliveryManager gets it, and the area the player taps.
 	static void SelectDelivery(string iDeliveryId)
@@ -166,19 +139,12 @@ public class DeliveryTests
 		DeliveryManager.Instance.SelectedDeliveryItem = APIDeliveryDeliveryList.GetDeliveryItemById(iDeliveryId);
 	}
 
-	static GameObject Child(GameObject iParent, string iName)
-	{
-		GameObject lChild = new GameObject(iName);
-		lChild.transform.parent = iParent.transform;
-		return lChild;
-	}
-
 	static LaborIcon Icon(GameObject iParent)
 	{
-		LaborIcon lIcon = Child(iParent, "LaborIcon").AddComponent<LaborIcon>();
-		lIcon.mLaborIcon = Child(lIcon.gameObject, "Icon");
-		lIcon.mRarity = Child(lIcon.gameObject, "Rarity").AddComponent<UISprite>();
-		lIcon.mAttribute = Child(lIcon.gameObject, "Attribute").AddComponent<UISprite>();
+		LaborIcon lIcon = Stage.Child(iParent, "LaborIcon").AddComponent<LaborIcon>();
+		lIcon.mLaborIcon = Stage.Child(lIcon.gameObject, "Icon");
+		lIcon.mRarity = Stage.Child(lIcon.gameObject, "Rarity").AddComponent<UISprite>();
+		lIcon.mAttribute = Stage.Child(lIcon.gameObject, "Attribute").AddComponent<UISprite>();
 		return lIcon;
 	}
 
@@ -187,31 +153,31 @@ public class DeliveryTests
 	static Concentration CardGame()
 	{
 		GameObject lRoot = new GameObject("Concentration");
-		GameObject lCover = Child(lRoot, "CardDisabler");
-		Child(lCover, "Btn_TurnUp").AddComponent<SGButton>();
-		Child(lCover, "Label_ETicketCount").AddComponent<UILabel>();
-		Child(Child(lCover, "AttachTicketThumbP2"), "AttachTicketThumb2");
-		Child(lRoot, "AttachInfo");
-		Child(lRoot, "AttachTicketThumb");
-		Child(lRoot, "FullComplete");
-		Child(lRoot, "Label_TicketCount").AddComponent<UILabel>();
-		Child(Child(lRoot, "SheetNo"), "Label_SheetNumber").AddComponent<UILabel>();
-		Child(lRoot, "CardsBG").AddComponent<UISprite>();
-		GameObject lBoard = Child(lRoot, "AttachCards");
+		GameObject lCover = Stage.Child(lRoot, "CardDisabler");
+		Stage.Child(lCover, "Btn_TurnUp").AddComponent<SGButton>();
+		Stage.Child(lCover, "Label_ETicketCount").AddComponent<UILabel>();
+		Stage.Child(Stage.Child(lCover, "AttachTicketThumbP2"), "AttachTicketThumb2");
+		Stage.Child(lRoot, "AttachInfo");
+		Stage.Child(lRoot, "AttachTicketThumb");
+		Stage.Child(lRoot, "FullComplete");
+		Stage.Child(lRoot, "Label_TicketCount").AddComponent<UILabel>();
+		Stage.Child(Stage.Child(lRoot, "SheetNo"), "Label_SheetNumber").AddComponent<UILabel>();
+		Stage.Child(lRoot, "CardsBG").AddComponent<UISprite>();
+		GameObject lBoard = Stage.Child(lRoot, "AttachCards");
 		Concentration lGame = lRoot.AddComponent<Concentration>();
 		ConcentrationCard[] lCards = new ConcentrationCard[Concentration.CARDNUM_X * Concentration.CARDNUM_Y];
 		for (int i = 0; i < lCards.Length; i++)
 		{
 			GameObject lCard = new GameObject("ConcentrationCard");
-			GameObject lFront = Child(lCard, "CardFront");
-			Child(Child(lFront, "AttachThumbP"), "AttachThumb");
-			Child(lFront, "Label_ItemName").AddComponent<UILabel>();
-			Child(lCard, "CardBack");
-			GameObject lPanel = Child(lCard, "PanelFront");
-			Child(lPanel, "SelectedMark");
-			Child(lPanel, "TurnupMessage");
-			Child(lPanel, "MarkT").AddComponent<Animator>();
-			Child(lPanel, "MarkF").AddComponent<Animator>();
+			GameObject lFront = Stage.Child(lCard, "CardFront");
+			Stage.Child(Stage.Child(lFront, "AttachThumbP"), "AttachThumb");
+			Stage.Child(lFront, "Label_ItemName").AddComponent<UILabel>();
+			Stage.Child(lCard, "CardBack");
+			GameObject lPanel = Stage.Child(lCard, "PanelFront");
+			Stage.Child(lPanel, "SelectedMark");
+			Stage.Child(lPanel, "TurnupMessage");
+			Stage.Child(lPanel, "MarkT").AddComponent<Animator>();
+			Stage.Child(lPanel, "MarkF").AddComponent<Animator>();
 			lCards[i] = lCard.AddComponent<ConcentrationCard>();
 			lCards[i].Initialize(i, lBoard, 0, 0);
 		}
@@ -230,15 +196,15 @@ public class DeliveryTests
 	static SynthTopping Synth()
 	{
 		SynthTopping lSynth = new GameObject("SynthTopping").AddComponent<SynthTopping>();
-		lSynth.displayWindow = Child(lSynth.gameObject, "Window");
+		lSynth.displayWindow = Stage.Child(lSynth.gameObject, "Window");
 		lSynth.displayWindow.AddComponent<LiteUIGrid>();
 		lSynth.adapter = lSynth.displayWindow.AddComponent<SynthToppingAdapter>();
-		lSynth.toppingLeft = Child(lSynth.gameObject, "ToppingLeft");
-		lSynth.toppingRight = Child(lSynth.gameObject, "ToppingRight");
-		lSynth.toppingCenter = Child(lSynth.gameObject, "ToppingCenter");
-		lSynth.decideButton = Child(lSynth.gameObject, "Decide");
+		lSynth.toppingLeft = Stage.Child(lSynth.gameObject, "ToppingLeft");
+		lSynth.toppingRight = Stage.Child(lSynth.gameObject, "ToppingRight");
+		lSynth.toppingCenter = Stage.Child(lSynth.gameObject, "ToppingCenter");
+		lSynth.decideButton = Stage.Child(lSynth.gameObject, "Decide");
 		lSynth.decideButton.AddComponent<SGButton>();
-		lSynth.throwToppingAnime = Child(lSynth.gameObject, "ThrowTopping");
+		lSynth.throwToppingAnime = Stage.Child(lSynth.gameObject, "ThrowTopping");
 		return lSynth;
 	}
 
@@ -246,21 +212,21 @@ public class DeliveryTests
 	static DialogDeliveryResult ResultDialog()
 	{
 		DialogDeliveryResult lDialog = new GameObject("DialogDeliveryResult").AddComponent<DialogDeliveryResult>();
-		lDialog.description = Child(lDialog.gameObject, "Description").AddComponent<UILabel>();
-		lDialog.skillLabel = Child(lDialog.gameObject, "Skill").AddComponent<UILabel>();
-		lDialog.sellLabel = Child(lDialog.gameObject, "Sell").AddComponent<UILabel>();
-		lDialog.expLabel = Child(lDialog.gameObject, "Exp").AddComponent<UILabel>();
-		lDialog.areaIconObj = Child(lDialog.gameObject, "AreaIcon");
-		lDialog.content = Child(lDialog.gameObject, "Content");
-		lDialog.limitedIconObj = Child(lDialog.gameObject, "Limited");
-		lDialog.titleSprite = Child(lDialog.gameObject, "Title").AddComponent<UISprite>();
+		lDialog.description = Stage.Child(lDialog.gameObject, "Description").AddComponent<UILabel>();
+		lDialog.skillLabel = Stage.Child(lDialog.gameObject, "Skill").AddComponent<UILabel>();
+		lDialog.sellLabel = Stage.Child(lDialog.gameObject, "Sell").AddComponent<UILabel>();
+		lDialog.expLabel = Stage.Child(lDialog.gameObject, "Exp").AddComponent<UILabel>();
+		lDialog.areaIconObj = Stage.Child(lDialog.gameObject, "AreaIcon");
+		lDialog.content = Stage.Child(lDialog.gameObject, "Content");
+		lDialog.limitedIconObj = Stage.Child(lDialog.gameObject, "Limited");
+		lDialog.titleSprite = Stage.Child(lDialog.gameObject, "Title").AddComponent<UISprite>();
 		GameObject lPanel = new GameObject("RewardItemPanel");
 		DeliveryItemGetPanel lGetPanel = lPanel.AddComponent<DeliveryItemGetPanel>();
-		lGetPanel.itemPanel = Child(lPanel, "ItemPanel");
-		lGetPanel.notGet = Child(lPanel, "NotGet");
+		lGetPanel.itemPanel = Stage.Child(lPanel, "ItemPanel");
+		lGetPanel.notGet = Stage.Child(lPanel, "NotGet");
 		foreach (string lLabel in new[] { "Name", "HasCount", "Taste" })
 		{
-			Child(lPanel, lLabel).AddComponent<UILabel>();
+			Stage.Child(lPanel, lLabel).AddComponent<UILabel>();
 		}
 		lDialog.rewardItemPanelPrefab = lPanel;
 		return lDialog;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static ShopStage;
 
 public class EditorTests
 {
@@ -14,7 +13,7 @@ public class EditorTests
 	[Fact]
 	public void ARamenBuiltFromSoupNoodlesAndToppingsGoesOnSaleInItsSlot()
 	{
-		Open();
+		Stage.LoadShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		RamenEditorRoot lEditor = Editor<RamenEditorRoot>("RamenEditor");
 		RamenPacket lPacket = new RamenPacket(string.Empty);
@@ -34,7 +33,7 @@ public class EditorTests
 		lEditor.buttonClicked(RamenEditorButtonSendToRoot.BUTTON_TYPE.DECIDE);
 		Assert.True(Player.RunUntil(() => lEditor.completeMakeRamen, 30));
 
-		string lSent = Params("uramen/ramen_entry.api");
+		string lSent = Stage.Params("uramen/ramen_entry.api");
 		Assert.Contains("snum:2;soup:101;ow:False;nid:201;num:3;", lSent);
 		Assert.Matches(@"top:401,\d+,0,\d+#402,\d+,0,\d+", lSent);
 		SlotItemRamen lRamen = lStatus.RamenSlot.GetRamen(2);
@@ -51,7 +50,7 @@ public class EditorTests
 	[Fact]
 	public void AHospitalityRamenIsServedToTheGuestAndTheAnswerHandedToTheShop()
 	{
-		Open();
+		Stage.LoadShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		BossStatus lBoss = StatusAccessor.Status.BossStatus;
 		Assert.True(Stage.Call(h => APIBossBossList.Exec(h)));
@@ -75,7 +74,7 @@ public class EditorTests
 		lEditor.buttonClicked(RamenEditorButtonSendToRoot.BUTTON_TYPE.DECIDE);
 		Assert.True(Player.RunUntil(() => Loader.Instance.CurrentScene == Loader.Instance.Main, 30));
 
-		Assert.Contains("enc_rid:20000001;rb_ins_id:1001;soup_id:102;noodle_id:202;topping_ids:403", Params("boss/attack.api"));
+		Assert.Contains("enc_rid:20000001;rb_ins_id:1001;soup_id:102;noodle_id:202;topping_ids:403", Stage.Params("boss/attack.api"));
 		Assert.True(BossManager.Instance.IsAttacked);
 		Assert.Equal("2", BossManager.Instance.AttackRamenSoupCategory);
 		Assert.Equal(5300, lStatus.Gold);
@@ -90,7 +89,7 @@ public class EditorTests
 	[Fact]
 	public void AToppingIsRefusedWhenEveryToppingSpotIsTaken()
 	{
-		Open();
+		Stage.LoadShop();
 		RamenEditorRoot lEditor = Editor<RamenEditorRoot>("RamenEditor");
 		RamenPacket lPacket = new RamenPacket(string.Empty);
 		lPacket.SetValue("ramen_slot_no", 2);
@@ -123,35 +122,35 @@ public class EditorTests
 		Player.Step();
 		GameObject lScene = new GameObject(iScene);
 		T lEditor = lScene.AddComponent<T>();
-		lEditor.sozaiGrid = Child(lScene, "Grid");
+		lEditor.sozaiGrid = Stage.Child(lScene, "Grid");
 		lEditor.sozaiGrid.AddComponent<UIGrid>();
 		lEditor.sozaiCardPrefab = new GameObject("SozaiCard");
 		RamenEditorSozaiCard lCard = lEditor.sozaiCardPrefab.AddComponent<RamenEditorSozaiCard>();
-		lCard.labelOfItemname = Child(lCard.gameObject, "Name").AddComponent<UILabel>();
-		lCard.labelOfUmasa = Child(lCard.gameObject, "Umasa").AddComponent<UILabel>();
-		lCard.labelOfHaveCount = Child(lCard.gameObject, "HaveCount").AddComponent<UILabel>();
-		lCard.baseHaveCount = Child(lCard.gameObject, "BaseHaveCount");
+		lCard.labelOfItemname = Stage.Child(lCard.gameObject, "Name").AddComponent<UILabel>();
+		lCard.labelOfUmasa = Stage.Child(lCard.gameObject, "Umasa").AddComponent<UILabel>();
+		lCard.labelOfHaveCount = Stage.Child(lCard.gameObject, "HaveCount").AddComponent<UILabel>();
+		lCard.baseHaveCount = Stage.Child(lCard.gameObject, "BaseHaveCount");
 		lCard.baseHaveCount.AddComponent<UISprite>();
-		lCard.attachTarget = Child(lCard.gameObject, "Attach");
-		lCard.thumbnailbase = Child(lCard.gameObject, "Thumbnail");
-		lCard.effectiveIcon = Child(lCard.gameObject, "Effective");
+		lCard.attachTarget = Stage.Child(lCard.gameObject, "Attach");
+		lCard.thumbnailbase = Stage.Child(lCard.gameObject, "Thumbnail");
+		lCard.effectiveIcon = Stage.Child(lCard.gameObject, "Effective");
 		lEditor.toppingCards = new RamenEditorToppingCard[0];
 		lEditor.laborItems = new RamenEditorMotenashiLaborItem[0];
 		lEditor.labelParams = new UILabel[0];
-		lEditor.cursorObject = Child(lScene, "Cursor");
-		lEditor.selectedSozaiBase = Child(lScene, "Selected");
-		RamenBuilderRoot lBowl = Child(lScene, "Bowl").AddComponent<RamenBuilderRoot>();
-		lBowl.soupPanel = Child(lBowl.gameObject, "Soup");
-		lBowl.noodlePanel = Child(lBowl.gameObject, "Noodle");
-		lBowl.toppingPanel = Child(lBowl.gameObject, "Toppings");
+		lEditor.cursorObject = Stage.Child(lScene, "Cursor");
+		lEditor.selectedSozaiBase = Stage.Child(lScene, "Selected");
+		RamenBuilderRoot lBowl = Stage.Child(lScene, "Bowl").AddComponent<RamenBuilderRoot>();
+		lBowl.soupPanel = Stage.Child(lBowl.gameObject, "Soup");
+		lBowl.noodlePanel = Stage.Child(lBowl.gameObject, "Noodle");
+		lBowl.toppingPanel = Stage.Child(lBowl.gameObject, "Toppings");
 		lBowl.duplicatingToppingObject = new GameObject("Topping");
 		lBowl.duplicatingToppingObject.AddComponent<RamenRendererToppingObject>();
 		lEditor.ramenBuilder = lBowl;
-		Child(lScene, "ToppingObjects").AddComponent<RamenEditorToppingObjectGroup>();
-		lEditor.dragTargetGroup = Child(lScene, "Stars").AddComponent<RamenEditorDragTargetGroup>();
+		Stage.Child(lScene, "ToppingObjects").AddComponent<RamenEditorToppingObjectGroup>();
+		lEditor.dragTargetGroup = Stage.Child(lScene, "Stars").AddComponent<RamenEditorDragTargetGroup>();
 		for (int i = 1; i <= 10; i++)
 		{
-			Child(lEditor.dragTargetGroup.gameObject, "Star" + i).AddComponent<RamenEditorDragTargetStar>().placeNumber = i;
+			Stage.Child(lEditor.dragTargetGroup.gameObject, "Star" + i).AddComponent<RamenEditorDragTargetStar>().placeNumber = i;
 		}
 		return lEditor;
 	}

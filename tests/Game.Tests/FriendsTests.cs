@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -29,7 +28,7 @@ public class FriendsTests
 			"20000001", "30000001", "ラーメン好き", "A", "8", "1400000000000",
 			"20000003", "30000003", "ぎょうざ屋", "T", "5", "1400000000000");
 
-		Answered<APIFriend2GetFriends>(() => lSearch.RequestFriendExec(new UserItemFriend("20000003", "ぎょうざ屋", UserItemFriend.RequestStatusType.N)));
+		Stage.Answered<APIFriend2GetFriends>(() => lSearch.RequestFriendExec(new UserItemFriend("20000003", "ぎょうざ屋", UserItemFriend.RequestStatusType.N)));
 
 		Assert.Equal("20000003", Stage.Received("friend2/request_friend.api").Single()["frid"]);
 		FriendList lList = StatusAccessor.Status.MyStatus.FriendList;
@@ -40,12 +39,12 @@ public class FriendsTests
 	[Fact]
 	public void PresentsClaimedFromTheBoxAddToTheItemCounts()
 	{
-		Sync<APIMasterspGetToppingMaster>(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
-		Sync<APIToppingUserTopping>(h => APIToppingUserTopping.Exec(h, "0", 0, 0), () => StatusAccessor.Status.MyStatus.SetUpTopping());
+		Stage.Sync<APIMasterspGetToppingMaster>(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
+		Stage.Sync<APIToppingUserTopping>(h => APIToppingUserTopping.Exec(h, "0", 0, 0), () => StatusAccessor.Status.MyStatus.SetUpTopping());
 		RamenPresentBoxDialog lBox = Add<RamenPresentBoxDialog>("RamenPresentBoxDialog");
-		Answered<APIPresentGetUserPresentList>(() => lBox.initialize2());
+		Stage.Answered<APIPresentGetUserPresentList>(() => lBox.initialize2());
 
-		Answered<APIPresentReceiveUserPresents>(() => lBox.buttonClicked(RamenPresentBoxButtonSendToRoot.BUTTON_TYPE.MATOME_RECEIVE));
+		Stage.Answered<APIPresentReceiveUserPresents>(() => lBox.buttonClicked(RamenPresentBoxButtonSendToRoot.BUTTON_TYPE.MATOME_RECEIVE));
 
 		Assert.EndsWith(";ugid:1", Stage.Received("present/receive_user_presents.api").Single()["params"]);
 		Assert.Equal(10, StatusAccessor.Status.MyStatus.ItemList.GetItem<UserItemTopping>("4", "401").HasCount);
@@ -59,19 +58,19 @@ public class FriendsTests
 			"20000002", "めん太郎", "A", "3", "1400000000000", "Y",
 			"20000003", "ぎょうざ屋", "R", "5", "1400000000000", "N");
 		Stage.Respond("ramen-game/present/get_today_free_present_receiver.api", "1", "20000002");
-		Sync<APIFriendGetFriends>(h => APIFriendGetFriends.Exec(h), () => StatusAccessor.Status.MyStatus.SetUpFriend());
+		Stage.Sync<APIFriendGetFriends>(h => APIFriendGetFriends.Exec(h), () => StatusAccessor.Status.MyStatus.SetUpFriend());
 		RamenFreePresentRoot lPresents = Add<RamenFreePresentRoot>("RamenFreePresentRoot");
-		Answered<APIPresentGetFreePresentList>(() => lPresents.initialize2());
+		Stage.Answered<APIPresentGetFreePresentList>(() => lPresents.initialize2());
 		RamenFreePresentSelectFriendRoot lSelect = Add<RamenFreePresentSelectFriendRoot>("RamenFreePresentSelectFriendRoot");
 		Add<UILabel>("Label_Selected").transform.parent = lSelect.transform;
 		RamenFreePresentPresentItem lItem = Add<RamenFreePresentPresentItem>("Item");
 		lItem.presentItemRef = APIPresentGetFreePresentList.PresentItems[0];
 
-		Answered<APIPresentGetTodayFreePresentReceiver>(() => lPresents.PresentItemSelected(lItem));
+		Stage.Answered<APIPresentGetTodayFreePresentReceiver>(() => lPresents.PresentItemSelected(lItem));
 
 		Assert.Equal(new[] { "20000001" }, lSelect.presentableUserList.Select(f => f.UserItemFriend.RID));
 		lSelect.presentableUserList[0].IsSelected = true;
-		Answered<APIPresentSendFreePresent>(() => lSelect.OnClickSendButton());
+		Stage.Answered<APIPresentSendFreePresent>(() => lSelect.OnClickSendButton());
 		Assert.EndsWith(";present_id:1;f:20000001", Stage.Received("present/send_free_present.api").Single()["params"]);
 	}
 
@@ -90,7 +89,7 @@ public class FriendsTests
 		lText.gameObject.AddComponent<EventLogButton>();
 		lText.transform.parent = lLog.eventLogUnit.transform;
 
-		Answered<APIEventlogGetEventlog2>(() => lLog.OnShowScene(new RamenPacket()));
+		Stage.Answered<APIEventlogGetEventlog2>(() => lLog.OnShowScene(new RamenPacket()));
 
 		Transform lEntry = lLog.displayWindow.transform.Find("0000");
 		Assert.Equal("[0000FF]ラーメン好き[000000]が1回手伝ってくれて100キンカ増えた", lEntry.Find("Text").GetComponent<UILabel>().text);
@@ -106,7 +105,7 @@ public class FriendsTests
 		lTransfer.mIssueLabel = Add<UILabel>("IssueLabel");
 
 		// What Transfer.OnSetPassword sends once the two passwords agree.
-		Answered<APIPlatformSaSetMovePass>(() => APIPlatformSaSetMovePass.Exec(lTransfer, "abc123", "abc123"));
+		Stage.Answered<APIPlatformSaSetMovePass>(() => APIPlatformSaSetMovePass.Exec(lTransfer, "abc123", "abc123"));
 
 		G3Codec lCodec = new G3Codec(uint.Parse(APIBase.SessionKey, NumberStyles.HexNumber));
 		Assert.EndsWith(";pass:abc123;pass_confirm:abc123", lCodec.Decode(Stage.Received("platform/sa_set_move_pass.api").Single()["params"]));
@@ -124,7 +123,7 @@ public class FriendsTests
 		Stage.Respond("ramen-entry/platform/sa_search_by_friend_code.api", "{result 940}");
 		int lReloads = Stage.Received("friend2/get_friends.api").Count;
 
-		APIBase lSearchAnswer = Answered<APIPlatformSaSearchByFriendCode>(() => lSearch.SearchByIdExec("123456789"));
+		APIBase lSearchAnswer = Stage.Answered<APIPlatformSaSearchByFriendCode>(() => lSearch.SearchByIdExec("123456789"));
 
 		Assert.Equal(ServerError.ERROR_SEARCH_FRIEND_NOT_FOUND, lSearchAnswer.ResultCode);
 		Assert.True(lTabs.notFoundMessage.gameObject.activeSelf);
@@ -154,25 +153,8 @@ public class FriendsTests
 		Add<UILabel>("IDInputText");
 		Add<UILabel>("NoInputMessage");
 		lSearch.tabs = lTabs.gameObject;
-		Answered<APIFriend2GetFriends>(() => lSearch.Show(null));
+		Stage.Answered<APIFriend2GetFriends>(() => lSearch.Show(null));
 		return lSearch;
-	}
-
-	// Runs iAct and the loop until the first API of type T that it sends has answered.
-	static T Answered<T>(Action iAct) where T : APIBase
-	{
-		T lAnswer = null;
-		ServerConnector.Instance.ConnectorEvent += (iSender, iSuccess) => lAnswer = lAnswer ?? iSender as T;
-		iAct();
-		Assert.True(Player.RunUntil(() => lAnswer != null, 30), typeof(T).Name + " got no answer");
-		return lAnswer;
-	}
-
-	// A step of the startup sync: the call and what Sender does with its answer.
-	static void Sync<T>(Func<APIBase.IAPIBaseEventHandler, T> iExec, Action iSetUp) where T : APIBase
-	{
-		Assert.True(Stage.Call(iExec));
-		iSetUp();
 	}
 
 	static T Add<T>(string iName) where T : Component

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -7,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The staff screens: training, evolution and the crews. The screens are made as their scenes
-/// hold them, with the content that each path reads (StoreTests has the shared steps).
+/// hold them, with the content that each path reads.
 /// </summary>
 public class LaborTests
 {
@@ -34,10 +33,11 @@ public class LaborTests
 			"mGaugeObj", "mRaritySp", "mAttributeSp", "mAvatorRoot", "mResultObj", "mSkipButton", "mAfterLevelLabel", "mAfterAbilityLabel", "mAfterMotenashiLabel");
 		lResult.mGaugeObj.AddComponent<LaborTrainingGaugeAnimation>();
 		lResult.mAvatorRoot.AddComponent<Root>();
-		StoreTests.Tap(() => lResult.Initilalize(lTraining.mBaseItemLabor));
-		StoreTests.Tap(lResult.AnimationEnd);
+		Stage.Tap(() => lResult.Initilalize(lTraining.mBaseItemLabor));
+		Stage.Tap(lResult.AnimationEnd);
 
-		Assert.Equal(new[] { "1001", "1003" }, StoreTests.Fields(TRAINING, "instance_id", "material_ids"));
+		Assert.Equal("1001", Stage.Sent(TRAINING, "instance_id"));
+		Assert.Equal("1003", Stage.Sent(TRAINING, "material_ids"));
 		Assert.Equal(4997, StatusAccessor.Status.MyStatus.Gold);
 		SlotItemLaborWork lSlot = StatusAccessor.Status.MyStatus.LaborWorkSlot.First(s => s.InstanceId == "1001");
 		Assert.Equal(new[] { 4, 115, 58 }, new[] { lSlot.Level, lSlot.Service, lSlot.Motenashi });
@@ -54,9 +54,8 @@ public class LaborTests
 		lTraining.mSelectItemLaborList.Add(Staff("1003"));
 		Stage.Respond(TRAINING, "{result 9050}");
 
-		APILaborTrainingLabor.Exec(LaborTraining.mInstance, lTraining.mBaseItemLabor.InstanceId, new[] { "1003" });
-		Assert.True(Player.RunUntil(() => Stage.Received(TRAINING).Count == 1, 30));
-		Stage.Settle();
+		Stage.Answered<APILaborTrainingLabor>(() => APILaborTrainingLabor.Exec(LaborTraining.mInstance, lTraining.mBaseItemLabor.InstanceId, new[] { "1003" }));
+		Assert.Single(Stage.Received(TRAINING));
 
 		Assert.False(lTraining.mTrainingObj.activeSelf);
 		Assert.Equal(5000, StatusAccessor.Status.MyStatus.Gold);
@@ -76,9 +75,9 @@ public class LaborTests
 		LaborTraining lTraining = OpenTraining();
 		BaseLaborUnit lRow = Wire(new GameObject("BaseLaborUnit").AddComponent<BaseLaborUnit>(), "mName", "mAbility", "mMotenashi", "mLevel",
 			"mMaxLevel", "mAttendance", "mIconObj", "mSelectBG", "mNotSelectBG", "mLevelMax", "mExpGauge", "mRarity", "mAttribute");
-		StoreTests.Tap(() => lRow.Initialize(Staff("1001")));
+		Stage.Tap(() => lRow.Initialize(Staff("1001")));
 
-		StoreTests.Tap(() => lRow.SendMessage("PushUnit"));
+		Stage.Tap(() => lRow.SendMessage("PushUnit"));
 
 		Assert.Equal(!iMaxLevel, lTraining.mBaseItemLabor != null);
 	}
@@ -93,11 +92,11 @@ public class LaborTests
 		lEvolve.mEffectRoot.AddComponent<Root>();
 		EvolveLaborUnit lRow = Wire(new GameObject("EvolveLaborUnit").AddComponent<EvolveLaborUnit>(), "mName", "mAbility", "mMotenashi", "mLevel",
 			"mMaxLevelLabel", "mExpGauge", "mIconObj", "mRarity", "mAttribute", "mSelectBG", "mNotSelectBG", "mLevelMax");
-		StoreTests.Tap(() => lRow.Initialize(Staff("1001")));
+		Stage.Tap(() => lRow.Initialize(Staff("1001")));
 
-		StoreTests.Tap(() => lRow.SendMessage("PushUnit"));
-		Assert.True(Player.RunUntil(() => APILaborEvolutionBranch.Branchs != null && Stage.Received("labor/evolution_branch.api").Count == 1, 30));
-		Stage.Settle();
+		Stage.Answered<APILaborEvolutionBranch>(() => Stage.Tap(() => lRow.SendMessage("PushUnit")));
+		Assert.NotNull(APILaborEvolutionBranch.Branchs);
+		Assert.Single(Stage.Received("labor/evolution_branch.api"));
 		DialogLaborEvolveConfirm lConfirm = new GameObject("DialogLaborEvolveConfirm").AddComponent<DialogLaborEvolveConfirm>();
 		APILaborEvolutionBranch.Branch lBranch = APILaborEvolutionBranch.Branchs[0];
 		Assert.False(lConfirm.haveCountError(lBranch) || lConfirm.levelError() || lConfirm.costError(lBranch.Cost) || lConfirm.isWorkingError(lBranch));
@@ -105,8 +104,9 @@ public class LaborTests
 		APILaborEvolveLabor.Exec(LaborEvolve.mInstance, lEvolve.mBaseItemLabor.InstanceId, lBranch.EvolutionId);
 		Assert.True(Player.RunUntil(() => lEvolve.mEvolveObj.activeSelf, 30), "the evolution was not answered");
 
-		Assert.Equal(new[] { "1001" }, StoreTests.Fields("ramen-game/labor/evolution_branch.api", "instance_id"));
-		Assert.Equal(new[] { "1001", lBranch.EvolutionId }, StoreTests.Fields("ramen-game/labor/evolve_labor.api", "instance_id", "evolution_id"));
+		Assert.Equal("1001", Stage.Sent("labor/evolution_branch.api", "instance_id"));
+		Assert.Equal("1001", Stage.Sent("labor/evolve_labor.api", "instance_id"));
+		Assert.Equal(lBranch.EvolutionId, Stage.Sent("labor/evolve_labor.api", "evolution_id"));
 		Assert.Equal("602", APILaborEvolveLabor.LaborId);
 		Assert.Equal(5000 - lBranch.Cost, StatusAccessor.Status.MyStatus.Gold);
 	}
@@ -142,28 +142,29 @@ public class LaborTests
 			lEditor.mLaborEditWorkerIconList.Add(lIcon.gameObject);
 		}
 
-		StoreTests.Tap(() => lEditor.SendMessage("PushDecide"));
+		Stage.Tap(() => lEditor.SendMessage("PushDecide"));
 		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.LaborWorkSlot[0].InstanceId == "1003", 30), "the crew was not set");
 
-		Assert.Equal(new[] { "1003,1001", "0" }, StoreTests.Fields("ramen-game/labor/edit_worker.api", "instance_ids", "deck_no"));
+		Assert.Equal("1003,1001", Stage.Sent("labor/edit_worker.api", "instance_ids"));
+		Assert.Equal("0", Stage.Sent("labor/edit_worker.api", "deck_no"));
 		Assert.Equal(new[] { "603", "601" }, StatusAccessor.Status.MyStatus.LaborWorkSlot.Select(s => s.ItemId));
 		Assert.Equal(new[] { 1, 2 }, StatusAccessor.Status.MyStatus.LaborWorkSlot.Select(s => s.SlotNo));
 	}
 
 	static void Start()
 	{
-		StoreTests.SignIn();
-		StoreTests.Load(h => APIMasterspGetLaborSkillMaster.Exec(h), StatusAccessor.Status.Master.SetUpLaborSkill);
-		StoreTests.Load(h => APIMasterspGetLaborMaster.Exec(h), StatusAccessor.Status.Master.SetUpLabor);
-		StoreTests.Load(h => APIMasterspGetLaborAbilityMaster.Exec(h), StatusAccessor.Status.Master.SetUpLaborAbility);
-		StoreTests.Load(h => APILaborGetPassiveSkillStatus.Exec(h), () => { });
-		StoreTests.Load(h => APILaborWorkerInfoAll.Exec(h, StatusAccessor.Status.MyStatus.ShopID), () =>
+		Stage.SignIn();
+		Stage.Sync(h => APIMasterspGetLaborSkillMaster.Exec(h), StatusAccessor.Status.Master.SetUpLaborSkill);
+		Stage.Sync(h => APIMasterspGetLaborMaster.Exec(h), StatusAccessor.Status.Master.SetUpLabor);
+		Stage.Sync(h => APIMasterspGetLaborAbilityMaster.Exec(h), StatusAccessor.Status.Master.SetUpLaborAbility);
+		Stage.Sync(h => APILaborGetPassiveSkillStatus.Exec(h), () => { });
+		Stage.Sync(h => APILaborWorkerInfoAll.Exec(h, StatusAccessor.Status.MyStatus.ShopID), () =>
 		{
 			StatusAccessor.Status.MyStatus.LaborWorkSlot.SetUpItems();
 			StatusAccessor.Status.MyStatus.SpLaborWorkSlot.SetUpItems();
 			StatusAccessor.Status.MyStatus.TowerLaborWorkSlot.SetUpItems();
 		});
-		StoreTests.Load(h => APILaborAllLaborInfo.Exec(h, StatusAccessor.Status.MyStatus.ShopID), () => { });
+		Stage.Sync(h => APILaborAllLaborInfo.Exec(h, StatusAccessor.Status.MyStatus.ShopID), () => { });
 	}
 
 	/// <summary>

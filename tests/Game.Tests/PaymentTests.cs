@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
@@ -11,14 +10,11 @@ public class PaymentTests
 	public PaymentTests()
 	{
 		Stage.Reset();
-		Stage.Login();
-		Sync(h => APIOperationGetSettings.Exec(h), () => StatusAccessor.Status.ServerStatus.SetUpStatus());
-		Sync(h => APIOperationGetStatus.Exec(h), () => StatusAccessor.Status.MyStatus.SetStatus());
-		Sync(h => APIOperationGetShopInfo.Exec(h, "1"), () => StatusAccessor.Status.MyStatus.ShopStatus.SetUp());
-		Sync(h => APIMasterspGetSouprecipeMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpSoupRecipe());
-		Sync(h => APIMasterspGetNoodleMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpNoodle());
-		Sync(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
-		Sync(h => APIOperationGetRamenValue.Exec(h, int.Parse(StatusAccessor.Status.MyStatus.ShopID)), () => StatusAccessor.Status.MyStatus.RamenSlot.SetUpItems(true));
+		Stage.SignIn();
+		Stage.Sync(h => APIMasterspGetSouprecipeMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpSoupRecipe());
+		Stage.Sync(h => APIMasterspGetNoodleMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpNoodle());
+		Stage.Sync(h => APIMasterspGetToppingMaster.Exec(h), () => StatusAccessor.Status.Master.SetUpTopping());
+		Stage.Sync(h => APIOperationGetRamenValue.Exec(h, int.Parse(StatusAccessor.Status.MyStatus.ShopID)), () => StatusAccessor.Status.MyStatus.RamenSlot.SetUpItems(true));
 	}
 
 	[Fact]
@@ -34,8 +30,8 @@ public class PaymentTests
 		Cell().OnConfirm(null, new Hashtable { { "OK", true } });
 
 		Assert.True(Player.RunUntil(() => lStatus.RamenSlot.SlotCount == lSlots + 1, 30), "the slot did not open");
-		Assert.Equal(PaymentUtils.CreateSKUId(PaymentUtils.SKU_TYPE_EXPAND_SLOT, "1", lStatus.ShopID, (lSlots + 1).ToString()), Sent("platform/sa_payment.api", "sku_id"));
-		Assert.Equal("10", Sent("platform/sa_payment.api", "price"));
+		Assert.Equal(PaymentUtils.CreateSKUId(PaymentUtils.SKU_TYPE_EXPAND_SLOT, "1", lStatus.ShopID, (lSlots + 1).ToString()), Stage.Sent("platform/sa_payment.api", "sku_id"));
+		Assert.Equal("10", Stage.Sent("platform/sa_payment.api", "price"));
 		Assert.Equal(90, lStatus.Coin);
 	}
 
@@ -79,7 +75,7 @@ public class PaymentTests
 		lShop.itemObjList[0].SendMessage("OnBuyButtonClick");
 		Stage.Settle();
 
-		Assert.Equal("racoin100", Sent("platform/sa_android_check_racoin.api", "product_id"));
+		Assert.Equal("racoin100", Stage.Sent("platform/sa_android_check_racoin.api", "product_id"));
 		Assert.Empty(Stage.Received("platform/sa_android_buy_racoin.api"));
 		Assert.Equal(100, StatusAccessor.Status.MyStatus.Coin);
 		Assert.False(Disabler.isShown, "the error did not reach the shop");
@@ -95,9 +91,9 @@ public class PaymentTests
 		lShop.itemObjList[0].SendMessage("OnBuyButtonClick");
 
 		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.Coin == 200, 30), "no coins counted");
-		Assert.Equal("1", Sent("platform/sa_android_buy_racoin.api", "tran_id"));
-		Assert.Contains("GPA.0001", Sent("platform/sa_android_buy_racoin.api", "purchase_data"));
-		Assert.Equal("signature-0001", Sent("platform/sa_android_buy_racoin.api", "signature"));
+		Assert.Equal("1", Stage.Sent("platform/sa_android_buy_racoin.api", "tran_id"));
+		Assert.Contains("GPA.0001", Stage.Sent("platform/sa_android_buy_racoin.api", "purchase_data"));
+		Assert.Equal("signature-0001", Stage.Sent("platform/sa_android_buy_racoin.api", "signature"));
 		Assert.Equal(string.Empty, PlayerPrefs.GetString(RECEIPTS));
 	}
 
@@ -121,7 +117,7 @@ public class PaymentTests
 		BuyRacoin.androidGetQueue(null, null);
 
 		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.Coin == 200, 30), "no coins counted");
-		Assert.Contains("GPA.0002", Sent("platform/sa_android_buy_racoin.api", "purchase_data"));
+		Assert.Contains("GPA.0002", Stage.Sent("platform/sa_android_buy_racoin.api", "purchase_data"));
 		Assert.Equal(0, lShop.purchaseObj.GetComponent<RamenIAB>().GetQueue());
 	}
 
@@ -147,36 +143,10 @@ public class PaymentTests
 
 	// helpers
 
-	static void Sync<T>(Func<APIBase.IAPIBaseEventHandler, T> iExec, Action iSetUp) where T : APIBase
-	{
-		Assert.True(Stage.Call(iExec), typeof(T).Name + " failed");
-		iSetUp();
-	}
-
-	// The value of iKey in the last request's params ("time:...;key:value;...").
-	static string Sent(string iPath, string iKey)
-	{
-		foreach (string lPair in Stage.Received(iPath).Last()["params"].Split(';'))
-		{
-			if (lPair.StartsWith(iKey + ":"))
-			{
-				return lPair.Substring(iKey.Length + 1);
-			}
-		}
-		return null;
-	}
-
-	static GameObject Child(GameObject iParent, string iName)
-	{
-		GameObject lChild = new GameObject(iName);
-		lChild.transform.parent = iParent.transform;
-		return lChild;
-	}
-
 	// The locked ramen slot on the shop map.
 	static LockedCell Cell()
 	{
-		LockedCell lCell = Child(new GameObject("RamenSlot"), "LockedCell").AddComponent<LockedCell>();
+		LockedCell lCell = Stage.Child(new GameObject("RamenSlot"), "LockedCell").AddComponent<LockedCell>();
 		lCell.itemType = LockedCell.ItemType.ramen;
 		return lCell;
 	}
@@ -188,25 +158,25 @@ public class PaymentTests
 		StatusAccessor.Status.MyStatus.ClientData.SetInt(ClientData.ClientDataTypes.AgeLimit, (int)iAge);
 		GameObject lRoot = new GameObject("BuyRacoin");
 		BuyRacoin lShop = lRoot.AddComponent<BuyRacoin>();
-		lShop.banner = Child(lRoot, "Banner");
-		lShop.grid = Child(lRoot, "Grid").AddComponent<UIGrid>();
-		Child(lRoot, "Tapjoy");
-		Child(lRoot, "Cyber");
-		Child(lRoot, "GetFree");
+		lShop.banner = Stage.Child(lRoot, "Banner");
+		lShop.grid = Stage.Child(lRoot, "Grid").AddComponent<UIGrid>();
+		Stage.Child(lRoot, "Tapjoy");
+		Stage.Child(lRoot, "Cyber");
+		Stage.Child(lRoot, "GetFree");
 		GameObject lRow = new GameObject("ProductItem");
 		ProductItem lItem = lRow.AddComponent<ProductItem>();
-		lItem.mBuyButton = Child(lRow, "BuyButton").AddComponent<SGButton>();
-		lItem.mLimitLevelObj = Child(lRow, "LimitLevel");
-		lItem.mLimitLevelLabel = Child(lItem.mLimitLevelObj, "Label").AddComponent<UILabel>();
-		lItem.mLimitCountLabel = Child(lRow, "LimitCount").AddComponent<UILabel>();
-		lItem.description = Child(lRow, "OptText").AddComponent<UILabel>();
-		Child(lRow, "Name").AddComponent<UILabel>();
-		Child(lRow, "Description").AddComponent<UILabel>();
+		lItem.mBuyButton = Stage.Child(lRow, "BuyButton").AddComponent<SGButton>();
+		lItem.mLimitLevelObj = Stage.Child(lRow, "LimitLevel");
+		lItem.mLimitLevelLabel = Stage.Child(lItem.mLimitLevelObj, "Label").AddComponent<UILabel>();
+		lItem.mLimitCountLabel = Stage.Child(lRow, "LimitCount").AddComponent<UILabel>();
+		lItem.description = Stage.Child(lRow, "OptText").AddComponent<UILabel>();
+		Stage.Child(lRow, "Name").AddComponent<UILabel>();
+		Stage.Child(lRow, "Description").AddComponent<UILabel>();
 		lShop.productItemPrefab = lRow;
-		Disabler lBlocker = Child(lRoot, "Disabler").AddComponent<Disabler>();
-		lBlocker.backGround = Child(lBlocker.gameObject, "BG");
-		lBlocker.indicator = Child(lBlocker.gameObject, "Indicator");
-		lBlocker.disabler_ = Child(lBlocker.gameObject, "Guard");
+		Disabler lBlocker = Stage.Child(lRoot, "Disabler").AddComponent<Disabler>();
+		lBlocker.backGround = Stage.Child(lBlocker.gameObject, "BG");
+		lBlocker.indicator = Stage.Child(lBlocker.gameObject, "Indicator");
+		lBlocker.disabler_ = Stage.Child(lBlocker.gameObject, "Guard");
 		lBlocker.disabler_.AddComponent<Disabler_>();
 		lRoot.SendMessage("DoShowScene", new RamenPacket(string.Empty));
 		Assert.True(Player.RunUntil(() => lShop.itemObjList.Count > 0, 30), "no product list");

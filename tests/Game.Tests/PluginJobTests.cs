@@ -41,7 +41,7 @@ public class PluginJobTests
 	public void TheTutorialAnswersTheCallsOfItsStepFromItsScript()
 	{
 		Stage.Login();
-		CoreTests.WriteResource("res/text/v2tutorial.txt", @"{
+		Stage.WriteResource("res/text/v2tutorial.txt", @"{
 	""settingdata"": [ { ""key"": ""present_count"", ""value"": ""7"" } ],
 	""ignoreapidata"": [],
 	""v2tutorialdata"": [

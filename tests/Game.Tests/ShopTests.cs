@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
-using static ShopStage;
 
 public class ShopTests
 {
@@ -18,7 +15,7 @@ public class ShopTests
 	[Fact]
 	public void AMealIsCountedAndSentWithItsSlot()
 	{
-		Open();
+		Stage.LoadShop();
 		Main lMain = MainShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		SlotItemRamen lRamen = lStatus.RamenSlot.GetRamen(1);
@@ -32,7 +29,7 @@ public class ShopTests
 			"5", "135", "100", "200", "N", "5", "135", "100", "200", "N", "300", "10", "1", "1", "3001", "19", "N", "5350", "135");
 		lMain.DoMultiOmataseAndSell(false, false);
 		Assert.True(Player.RunUntil(() => lStatus.Gold == 5350, 30));
-		Assert.Contains("sell_ids:10001", Params("operation/multi_omatase_and_sell.api"));
+		Assert.Contains("sell_ids:10001", Stage.Params("operation/multi_omatase_and_sell.api"));
 		Assert.Equal(135, lStatus.Exp);
 		Assert.Equal(19, lRamen.Count);
 		Assert.Equal(0, lRamen.SellCount);
@@ -41,7 +38,7 @@ public class ShopTests
 	[Fact]
 	public void ALevelUpOpensTheSlotsThatTheCheckGives()
 	{
-		Open();
+		Stage.LoadShop();
 		Main lMain = MainShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		Stage.Respond("ramen-game/operation/multi_omatase_and_sell.api",
@@ -66,14 +63,14 @@ public class ShopTests
 	[Fact]
 	public void ASoupStartedInASlotIsDoneAfterItsTimeAndTakenIn()
 	{
-		Open();
+		Stage.LoadShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		GameObject lDialog = new GameObject("DialogSoupInfo");
 		foreach (string lButton in new[] { "Btn00_Create", "Btn01_Buy", "Btn02_Close" })
 		{
-			Child(lDialog, lButton).AddComponent<UIButton>();
+			Stage.Child(lDialog, lButton).AddComponent<UIButton>();
 		}
-		Child(lDialog, "Cost").AddComponent<UILabel>();
+		Stage.Child(lDialog, "Cost").AddComponent<UILabel>();
 		DialogSoupInfo lInfo = lDialog.AddComponent<DialogSoupInfo>();
 		lInfo.SetCreateInfo(3, "101");
 		long lGold = lStatus.Gold;
@@ -83,7 +80,7 @@ public class ShopTests
 		Assert.True(FirstScene.Tap("/DialogSoupInfo", "CreateClicked", null));
 		Assert.True(Player.RunUntil(() => lStatus.Gold != lGold, 30));
 		Assert.Equal(lGold - lCost, lStatus.Gold);
-		Assert.Contains("slot_no:3;soup_recipe_id:101", Params("soup/soup_start.api"));
+		Assert.Contains("slot_no:3;soup_recipe_id:101", Stage.Params("soup/soup_start.api"));
 
 		// The server's soups now hold the new one in slot 3, with 300 ms to go.
 		string[] lShipped = Stage.Shipped("ramen-game/soup/user_soup.api");
@@ -92,13 +89,13 @@ public class ShopTests
 		Assert.True(Stage.Call(h => APISoupUserSoup.Exec(h, lStatus.ShopID)));
 		lStatus.SoupSlot.SetUpItems();
 		SoupCell lCell = new GameObject("SoupCell").AddComponent<SoupCell>();
-		lCell.cooking = Child(lCell.gameObject, "Cooking");
-		lCell.completed = Child(lCell.gameObject, "Completed");
+		lCell.cooking = Stage.Child(lCell.gameObject, "Cooking");
+		lCell.completed = Stage.Child(lCell.gameObject, "Completed");
 		lCell.SlotNo = 3;
 		lCell.Soup = lStatus.SoupSlot.GetSoup(3);
 		Assert.True(lCell.cooking.activeSelf);
 		Assert.False(lCell.completed.activeSelf);
-		Assert.True(UntilClock(() => lCell.completed.activeSelf, 5));
+		Assert.True(Stage.RunFramesUntil(() => lCell.completed.activeSelf, 5));
 
 		// A tap on the finished soup takes it in: the server moves it into the player's soups.
 		Stage.Respond("ramen-game/soup/user_soup_comp_we.api", "2", "101", "1", "4", "102", "2", "1");
@@ -114,19 +111,19 @@ public class ShopTests
 	[Fact]
 	public void ASlotIsSoldOutForCoins()
 	{
-		Open();
+		Stage.LoadShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		SellingRamen lScreen = new GameObject("SellingRamen").AddComponent<SellingRamen>();
-		GameObject lSlots = Child(lScreen.gameObject, "Slots");
+		GameObject lSlots = Stage.Child(lScreen.gameObject, "Slots");
 		lSlots.AddComponent<UIGrid>();
 		lScreen.ramenSlot = lSlots.AddComponent<UIRamenSlot>();
-		lScreen.mSellTimeText = Child(lScreen.gameObject, "SellTime").AddComponent<UILabel>();
+		lScreen.mSellTimeText = Stage.Child(lScreen.gameObject, "SellTime").AddComponent<UILabel>();
 		lScreen.OnSelected(1);
 		Stage.Respond("ramen-game/operation/check_sell_all_ramen.api", "1", "30");
 
 		lScreen.OnPressButton(new GameObject("btnSellingRamen"));
 		Assert.True(Player.RunUntil(() => Stage.Received("operation/check_sell_all_ramen.api").Count == 1 && APICheckSellAllRamen.Price == 30, 30));
-		Assert.Contains("slot_no:1", Params("operation/check_sell_all_ramen.api"));
+		Assert.Contains("slot_no:1", Stage.Params("operation/check_sell_all_ramen.api"));
 		// The dialog's yes (its prefab can't be had) sends the sale to the screen.
 		Stage.Respond("ramen-game/operation/sell_all_ramen.api", "70", "11000", "180", "100", "200", "5", "1");
 		APISellAllRamen.Exec(lScreen, lStatus.ShopID, APICheckSellAllRamen.SlotNum);
@@ -194,21 +191,6 @@ public class ShopTests
 		return lMain;
 	}
 
-	// Runs the loop until iCondition holds by the wall clock, which the game's timers read.
-	static bool UntilClock(Func<bool> iCondition, double iSeconds)
-	{
-		Stopwatch lWatch = Stopwatch.StartNew();
-		while (lWatch.Elapsed.TotalSeconds < iSeconds)
-		{
-			Player.Step();
-			if (iCondition())
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
 	// The SWF data as the imported asset holds it (its classes have no public constructors).
 	static T Make<T>(params object[] iArgs)
 	{
@@ -241,66 +223,5 @@ public class ShopTests
 		lTag.scaleX = 1;
 		lTag.scaleY = 1;
 		return lTag;
-	}
-}
-
-/// <summary>
-/// A player in the own shop, for the shop's and the editor's tests.
-/// </summary>
-internal static class ShopStage
-{
-	// The login and the part of the start's sync that the shop reads: settings, status, shop,
-	// masters, slots and the player's items, each set up as Sender does with its answer.
-	public static void Open()
-	{
-		Stage.Login();
-		MyStatus lStatus = StatusAccessor.Status.MyStatus;
-		Master lMaster = StatusAccessor.Status.Master;
-		Assert.True(Stage.Call(h => APIOperationGetSettings.Exec(h)));
-		StatusAccessor.Status.ServerStatus.SetUpStatus();
-		Assert.True(Stage.Call(h => APIOperationGetStatus.Exec(h)));
-		lStatus.SetStatus();
-		Assert.True(Stage.Call(h => APIOperationGetShopInfo.Exec(h, "1")));
-		lStatus.ShopStatus.SetUp();
-		Assert.True(Stage.Call(h => APIMasterspGetSouprecipeMaster.Exec(h)));
-		lMaster.SetUpSoupRecipe();
-		Assert.True(Stage.Call(h => APIMasterspGetNoodleMaster.Exec(h)));
-		lMaster.SetUpNoodle();
-		Assert.True(Stage.Call(h => APIMasterspGetToppingMaster.Exec(h)));
-		lMaster.SetUpTopping();
-		Assert.True(Stage.Call(h => APIMasterspGetRamenNameMaster.Exec(h)));
-		lMaster.SetUpRamenName();
-		Assert.True(Stage.Call(h => APIOperationGetRamenValue.Exec(h, int.Parse(lStatus.ShopID))));
-		lStatus.RamenSlot.SetUpItems(true);
-		Assert.True(Stage.Call(h => APISoupUserSoup.Exec(h, lStatus.ShopID)));
-		lStatus.SoupSlot.SetUpItems();
-		Assert.True(Stage.Call(h => APIToppingUserTopping.Exec(h, "0", 0, 0)));
-		lStatus.SetUpTopping();
-		Assert.True(Stage.Call(h => APISouprecipeUserSoupRecipe.Exec(h, "0", 0, 0)));
-		lStatus.SetUpSoupRecipe();
-		Assert.True(Stage.Call(h => APISoupUserSoupCompWe.Exec(h, lStatus.ShopID, 0, 0)));
-		lStatus.SetUpSoup();
-		Assert.True(Stage.Call(h => APINoodleUserNoodle.Exec(h, "0", 0, 0)));
-		lStatus.SetUpNoodle();
-	}
-
-	public static GameObject Child(GameObject iParent, string iName)
-	{
-		GameObject lChild = new GameObject(iName);
-		lChild.transform.parent = iParent.transform;
-		return lChild;
-	}
-
-	// The params of the last request for iPath, decoded with the session's key when encoded.
-	public static string Params(string iPath)
-	{
-		List<Dictionary<string, string>> lForms = Stage.Received(iPath);
-		Assert.NotEmpty(lForms);
-		string lParams = lForms[lForms.Count - 1]["params"];
-		if (lParams.Contains("time:"))
-		{
-			return lParams;
-		}
-		return new G3Codec(uint.Parse(APIBase.SessionKey, NumberStyles.HexNumber)).Decode(lParams);
 	}
 }

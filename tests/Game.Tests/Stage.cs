@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using IOPath = System.IO.Path;
 using GameServer;
 using UnityEngine;
@@ -110,7 +112,8 @@ public static class Stage
 	}
 
 	/// <summary>
-	/// Runs the loop until every call made so far has answered.
+	/// Runs the loop for iSeconds of game time, each frame after the downloads under way: long
+	/// enough for the calls made so far to answer. For a check that something did not happen.
 	/// </summary>
 	public static void Settle(float iSeconds = 1)
 	{
@@ -127,6 +130,151 @@ public static class Stage
 		iExec(lAnswer);
 		Assert.True(Player.RunUntil(() => lAnswer.Done, 30), typeof(T).Name + " got no answer");
 		return lAnswer.Success;
+	}
+
+	/// <summary>
+	/// Runs iAct and the loop until the first API of type T that it sends has answered, to its own
+	/// handler and then to the connector's listeners.
+	/// </summary>
+	public static T Answered<T>(Action iAct) where T : APIBase
+	{
+		T lAnswer = null;
+		ServerConnector.Instance.ConnectorEvent += (iSender, iSuccess) => lAnswer = lAnswer ?? iSender as T;
+		iAct();
+		Assert.True(Player.RunUntil(() => lAnswer != null, 30), typeof(T).Name + " got no answer");
+		return lAnswer;
+	}
+
+	/// <summary>
+	/// A step of the startup sync: the call, and what Sender does with its answer.
+	/// </summary>
+	public static void Sync<T>(Func<APIBase.IAPIBaseEventHandler, T> iExec, Action iSetUp) where T : APIBase
+	{
+		Assert.True(Call(iExec), typeof(T).Name + " failed");
+		iSetUp();
+	}
+
+	/// <summary>
+	/// The login and the startup sync's first steps: the server settings, the user and the shop.
+	/// </summary>
+	public static void SignIn()
+	{
+		Login();
+		Sync(h => APIOperationGetSettings.Exec(h), StatusAccessor.Status.ServerStatus.SetUpStatus);
+		Sync(h => APIOperationGetStatus.Exec(h), StatusAccessor.Status.MyStatus.SetStatus);
+		Sync(h => APIOperationGetShopInfo.Exec(h, "1"), StatusAccessor.Status.MyStatus.ShopStatus.SetUp);
+	}
+
+	/// <summary>
+	/// A player in the own shop: SignIn and the rest of the sync that the shop and the ramen editor
+	/// read (the food masters, the ramen and soup slots, the player's food).
+	/// </summary>
+	public static void LoadShop()
+	{
+		SignIn();
+		MyStatus lStatus = StatusAccessor.Status.MyStatus;
+		Master lMaster = StatusAccessor.Status.Master;
+		Sync(h => APIMasterspGetSouprecipeMaster.Exec(h), lMaster.SetUpSoupRecipe);
+		Sync(h => APIMasterspGetNoodleMaster.Exec(h), lMaster.SetUpNoodle);
+		Sync(h => APIMasterspGetToppingMaster.Exec(h), lMaster.SetUpTopping);
+		Sync(h => APIMasterspGetRamenNameMaster.Exec(h), lMaster.SetUpRamenName);
+		Sync(h => APIOperationGetRamenValue.Exec(h, int.Parse(lStatus.ShopID)), () => lStatus.RamenSlot.SetUpItems(true));
+		Sync(h => APISoupUserSoup.Exec(h, lStatus.ShopID), lStatus.SoupSlot.SetUpItems);
+		Sync(h => APIToppingUserTopping.Exec(h, "0", 0, 0), lStatus.SetUpTopping);
+		Sync(h => APISouprecipeUserSoupRecipe.Exec(h, "0", 0, 0), lStatus.SetUpSoupRecipe);
+		Sync(h => APISoupUserSoupCompWe.Exec(h, lStatus.ShopID, 0, 0), lStatus.SetUpSoup);
+		Sync(h => APINoodleUserNoodle.Exec(h, "0", 0, 0), lStatus.SetUpNoodle);
+	}
+
+	/// <summary>
+	/// The params of the last request for iPath, decoded with the session's key when encoded.
+	/// </summary>
+	public static string Params(string iPath)
+	{
+		List<Dictionary<string, string>> lForms = Received(iPath);
+		Assert.NotEmpty(lForms);
+		string lParams = lForms[lForms.Count - 1]["params"];
+		if (lParams.Contains("time:"))
+		{
+			return lParams;
+		}
+		return new G3Codec(uint.Parse(APIBase.SessionKey, NumberStyles.HexNumber)).Decode(lParams);
+	}
+
+	/// <summary>
+	/// The value of iKey in the params of the last request for iPath ("time:...;key:value;...").
+	/// </summary>
+	public static string Sent(string iPath, string iKey)
+	{
+		foreach (string lPair in Params(iPath).Split(';'))
+		{
+			if (lPair.StartsWith(iKey + ":"))
+			{
+				return lPair.Substring(iKey.Length + 1);
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// A file that the stand-in serves as it is (under its responses folder).
+	/// </summary>
+	public static void WriteResource(string iPath, byte[] iBytes)
+	{
+		string lFile = IOPath.Combine(ResponsesDir, iPath);
+		Directory.CreateDirectory(IOPath.GetDirectoryName(lFile));
+		File.WriteAllBytes(lFile, iBytes);
+	}
+
+	public static void WriteResource(string iPath, string iText)
+	{
+		WriteResource(iPath, System.Text.Encoding.UTF8.GetBytes(iText));
+	}
+
+	/// <summary>
+	/// Runs the frames at the device's pace until iCondition holds, for iSeconds by the wall clock:
+	/// the game's timers read that clock, and WWWUtils downloads on threads that Player.RunUntil
+	/// doesn't wait for.
+	/// </summary>
+	public static bool RunFramesUntil(Func<bool> iCondition, double iSeconds)
+	{
+		System.Diagnostics.Stopwatch lWatch = System.Diagnostics.Stopwatch.StartNew();
+		while (lWatch.Elapsed.TotalSeconds < iSeconds)
+		{
+			if (Player.RunUntil(iCondition, Player.FrameTime))
+			{
+				return true;
+			}
+			Thread.Sleep((int)(Player.FrameTime * 1000));
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A tap as NGUI delivers it: what the handler throws (for a dialog prefab that can't be had)
+	/// is logged and play goes on.
+	/// </summary>
+	public static void Tap(Action iHandler)
+	{
+		UICamera.currentCamera = UICamera.mainCamera;
+		try
+		{
+			iHandler();
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
+	}
+
+	/// <summary>
+	/// An object of a screen's content, under iParent.
+	/// </summary>
+	public static GameObject Child(GameObject iParent, string iName)
+	{
+		GameObject lChild = new GameObject(iName);
+		lChild.transform.parent = iParent.transform;
+		return lChild;
 	}
 
 	/// <summary>

@@ -9,10 +9,6 @@ public class StartTests : IDisposable
 	public StartTests()
 	{
 		Stage.Reset();
-		// Static state that outlives Stage.Reset: a sync left running, and the resource list's
-		// once-a-minute limit.
-		Sender.Instance.Clear();
-		APIMasterspGetResourceList.SetForce();
 	}
 
 	// The start leaves a fresh player's tutorial running, and V2Tutorial's state is static (Stage.Reset

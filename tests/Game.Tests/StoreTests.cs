@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -29,13 +28,14 @@ public class StoreTests
 		int lPrice = lCell.skeltonref.itemToppingDataRef.PriceGold;
 		Stage.Respond(TOPPING_BUY, "401", "N", "8");
 
-		Tap(() => lShop.ItemSelected(lCell));
+		Stage.Tap(() => lShop.ItemSelected(lCell));
 		// the count the player entered in the detail dialog
 		lShop.buyCount = 3;
-		Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.BUY_GOLD));
+		Stage.Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.BUY_GOLD));
 		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.Gold != lGold, 30), "the buy was not answered");
 
-		Assert.Equal(new[] { "401", "3" }, Fields(TOPPING_BUY, "item_id", "num"));
+		Assert.Equal("401", Stage.Sent(TOPPING_BUY, "item_id"));
+		Assert.Equal("3", Stage.Sent(TOPPING_BUY, "num"));
 		Assert.Equal(lGold - lPrice * 3, StatusAccessor.Status.MyStatus.Gold);
 		Assert.Equal(8, StatusAccessor.Status.MyStatus.ItemList.GetItemCount("4", "401"));
 		Assert.Equal(8, lCell.skeltonref.itemToppingDataRef.HaveCount);
@@ -55,10 +55,10 @@ public class StoreTests
 		RamenShopShopItem lCell = Cell(lShop, "401");
 		StatusAccessor.Status.MyStatus.Gold = iGold;
 
-		Tap(() => lShop.ItemSelected(lCell));
-		Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.MAX_BUYCOUNT));
+		Stage.Tap(() => lShop.ItemSelected(lCell));
+		Stage.Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.MAX_BUYCOUNT));
 		Assert.Equal(iCount, lShop.buyCount);
-		Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.BUY_GOLD));
+		Stage.Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.BUY_GOLD));
 		Stage.Settle();
 
 		Assert.Equal(iCount == 0 ? 0 : 1, Stage.Received(TOPPING_BUY).Count);
@@ -73,9 +73,9 @@ public class StoreTests
 		long lGold = StatusAccessor.Status.MyStatus.Gold;
 		Stage.Respond(TOPPING_BUY, "{result 6100}");
 
-		Tap(() => lShop.ItemSelected(lCell));
+		Stage.Tap(() => lShop.ItemSelected(lCell));
 		lShop.buyCount = 3;
-		Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.BUY_GOLD));
+		Stage.Tap(() => lShop.GlobalDialogButtonClicked(null, GlobalDialogButton.ButtonType.BUY_GOLD));
 		Assert.True(Player.RunUntil(() => !lShop.isNowAccessingAPI, 30), "the refusal did not free the shop");
 
 		Assert.Single(Stage.Received(TOPPING_BUY));
@@ -92,13 +92,15 @@ public class StoreTests
 		lCell.skeltonref = lInventory.filteredSkeltonList.First(s => s.itemToppingDataRef.ItemId == "402");
 		Stage.Respond("ramen-game/shop/sell_item.api", "5120");
 
-		Tap(() => lInventory.ItemSelected(lCell));
-		Tap(() => lInventory.challengeInputSendNum(4));
+		Stage.Tap(() => lInventory.ItemSelected(lCell));
+		Stage.Tap(() => lInventory.challengeInputSendNum(4));
 		// the sale dialog's yes (DialogToppingSale, a prefab)
 		APIShopSellItem.Exec(RamenInventoryRoot.instance, "4", "402", lInventory.sendNum);
 		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.Gold == 5120, 30), "the sale was not answered");
 
-		Assert.Equal(new[] { "4", "402", "4" }, Fields("ramen-game/shop/sell_item.api", "type_id", "item_id", "num"));
+		Assert.Equal("4", Stage.Sent("shop/sell_item.api", "type_id"));
+		Assert.Equal("402", Stage.Sent("shop/sell_item.api", "item_id"));
+		Assert.Equal("4", Stage.Sent("shop/sell_item.api", "num"));
 		Assert.Equal(6, StatusAccessor.Status.MyStatus.ItemList.GetItemCount("4", "402"));
 	}
 
@@ -141,7 +143,7 @@ public class StoreTests
 	public void ChangingTheInteriorGivesTheShopItsLayoutAndTakesThePrice()
 	{
 		Start();
-		Load(h => APIShopintGetShopIntList.Exec(h, StatusAccessor.Status.MyStatus.ShopID, 0), StatusAccessor.Status.Master.SetUpShopInteriorList);
+		Stage.Sync(h => APIShopintGetShopIntList.Exec(h, StatusAccessor.Status.MyStatus.ShopID, 0), StatusAccessor.Status.Master.SetUpShopInteriorList);
 		ItemShopInterior lInterior = StatusAccessor.Status.Master.ShopInteriorList.Find(i => i.ItemId == "102");
 		StatusAccessor.Status.MyStatus.Gold = lInterior.Gold + 2000;
 		Stage.Respond("ramen-game/shopint/change_shop_int.api", "102", "広いお店", lInterior.Gold.ToString());
@@ -149,12 +151,13 @@ public class StoreTests
 		DialogShopChange lDialog = new GameObject("DialogShopChange").AddComponent<DialogShopChange>();
 		lDialog.itemId = "102";
 
-		Tap(lDialog.ChangeClicked);
+		Stage.Tap(lDialog.ChangeClicked);
 		Assert.True(Player.RunUntil(() => APIShopintChangeShopInt.ItemName == "広いお店", 30), "the change was not answered");
 		// DialogShopChange's handler does this after it has put up its completion dialog, a prefab.
 		StatusAccessor.Status.MyStatus.ShopStatus.ChangeShopInterior();
 
-		Assert.Equal(new[] { "1", "102" }, Fields("ramen-game/shopint/change_shop_int.api", "shop_id", "item_id"));
+		Assert.Equal("1", Stage.Sent("shopint/change_shop_int.api", "shop_id"));
+		Assert.Equal("102", Stage.Sent("shopint/change_shop_int.api", "item_id"));
 		ShopStatus lShop = StatusAccessor.Status.MyStatus.ShopStatus;
 		Assert.Equal("102", lShop.LayoutID);
 		Assert.Equal("広いお店", lShop.LayoutName);
@@ -185,29 +188,9 @@ public class StoreTests
 
 	static void Start()
 	{
-		SignIn();
-		Load(h => APIMasterspGetToppingMaster.Exec(h), StatusAccessor.Status.Master.SetUpTopping);
-		Load(h => APIToppingUserTopping.Exec(h, "0", 0, 0), StatusAccessor.Status.MyStatus.SetUpTopping);
-	}
-
-	/// <summary>
-	/// The login and the startup sync's first steps: the server settings, the user and the shop.
-	/// </summary>
-	internal static void SignIn()
-	{
-		Stage.Login();
-		Load(h => APIOperationGetSettings.Exec(h), StatusAccessor.Status.ServerStatus.SetUpStatus);
-		Load(h => APIOperationGetStatus.Exec(h), StatusAccessor.Status.MyStatus.SetStatus);
-		Load(h => APIOperationGetShopInfo.Exec(h, "1"), StatusAccessor.Status.MyStatus.ShopStatus.SetUp);
-	}
-
-	/// <summary>
-	/// A step of the startup sync: the call, and what Sender does with its answer.
-	/// </summary>
-	internal static void Load<T>(Func<APIBase.IAPIBaseEventHandler, T> iExec, Action iSetUp) where T : APIBase
-	{
-		Assert.True(Stage.Call(iExec), typeof(T).Name + " failed");
-		iSetUp();
+		Stage.SignIn();
+		Stage.Sync(h => APIMasterspGetToppingMaster.Exec(h), StatusAccessor.Status.Master.SetUpTopping);
+		Stage.Sync(h => APIToppingUserTopping.Exec(h, "0", 0, 0), StatusAccessor.Status.MyStatus.SetUpTopping);
 	}
 
 	/// <summary>
@@ -236,11 +219,11 @@ public class StoreTests
 	/// </summary>
 	static RamenZukanRoot OpenBook()
 	{
-		Load(h => APIMasterspGetSouprecipeMaster.Exec(h), StatusAccessor.Status.Master.SetUpSoupRecipe);
-		Load(h => APIMasterspGetNoodleMaster.Exec(h), StatusAccessor.Status.Master.SetUpNoodle);
-		Load(h => APISouprecipeUserSoupRecipe.Exec(h, "0", 0, 0), StatusAccessor.Status.MyStatus.SetUpSoupRecipe);
-		Load(h => APISoupUserSoupCompWe.Exec(h, StatusAccessor.Status.MyStatus.ShopID, 0, 0), StatusAccessor.Status.MyStatus.SetUpSoup);
-		Load(h => APINoodleUserNoodle.Exec(h, "0", 0, 0), StatusAccessor.Status.MyStatus.SetUpNoodle);
+		Stage.Sync(h => APIMasterspGetSouprecipeMaster.Exec(h), StatusAccessor.Status.Master.SetUpSoupRecipe);
+		Stage.Sync(h => APIMasterspGetNoodleMaster.Exec(h), StatusAccessor.Status.Master.SetUpNoodle);
+		Stage.Sync(h => APISouprecipeUserSoupRecipe.Exec(h, "0", 0, 0), StatusAccessor.Status.MyStatus.SetUpSoupRecipe);
+		Stage.Sync(h => APISoupUserSoupCompWe.Exec(h, StatusAccessor.Status.MyStatus.ShopID, 0, 0), StatusAccessor.Status.MyStatus.SetUpSoup);
+		Stage.Sync(h => APINoodleUserNoodle.Exec(h, "0", 0, 0), StatusAccessor.Status.MyStatus.SetUpNoodle);
 		RamenZukanRoot lBook = new GameObject("RamenZukanRoot").AddComponent<RamenZukanRoot>();
 		lBook.bigCategoryTab = Tab();
 		lBook.midToppingTab = Tab();
@@ -298,36 +281,5 @@ public class StoreTests
 		lGrid.AddComponent<LiteUIGrid>();
 		lGrid.AddComponent<T>();
 		return lGrid;
-	}
-
-	/// <summary>
-	/// A tap as NGUI delivers it: what the handler throws (here, for a dialog prefab that can't
-	/// be had) is logged and play goes on.
-	/// </summary>
-	internal static void Tap(Action iHandler)
-	{
-		UICamera.currentCamera = UICamera.mainCamera;
-		try
-		{
-			iHandler();
-		}
-		catch (Exception e)
-		{
-			Debug.LogException(e);
-		}
-	}
-
-	internal static string[] Fields(string iPath, params string[] iNames)
-	{
-		Dictionary<string, string> lForm = Stage.Received(iPath).Last();
-		return iNames.Select(n => Param(lForm, n)).ToArray();
-	}
-
-	/// <summary>
-	/// A parameter of a request as APIBase sends it unencoded: "name:value" pairs joined by ';'.
-	/// </summary>
-	static string Param(Dictionary<string, string> iForm, string iName)
-	{
-		return iForm["params"].Split(';').Select(p => p.Split(new[] { ':' }, 2)).First(p => p[0] == iName)[1];
 	}
 }
