@@ -5,8 +5,6 @@ public class APILaborEvolveLabor : APIBase
 {
 	// 進化後のバイトID
 	public static string LaborId { get; private set; }
-	// 進化後の所持キンカ
-	public static long Gold { get; private set; }
 
 	/// <summary>
 	/// API実行
@@ -32,6 +30,5 @@ public class APILaborEvolveLabor : APIBase
 	protected override void process()
 	{
 		LaborId = GetStrParam();
-		Gold = GetLongParam();
 	}
 }

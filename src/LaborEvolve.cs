@@ -106,7 +106,6 @@ public class LaborEvolve : SceneController, APIBase.IAPIBaseEventHandler{
 		else if(iSender is APILaborEvolveLabor){
 
 			if(iSuccess){
-				StatusAccessor.Status.MyStatus.Gold = APILaborEvolveLabor.Gold;
 				//進化時カットイン開始
 				EvolveStart();
 

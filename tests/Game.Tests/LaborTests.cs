@@ -108,7 +108,6 @@ public class LaborTests
 		Assert.Equal("1001", Stage.Sent("labor/evolve_labor.api", "instance_id"));
 		Assert.Equal(lBranch.EvolutionId, Stage.Sent("labor/evolve_labor.api", "evolution_id"));
 		Assert.Equal("602", APILaborEvolveLabor.LaborId);
-		Assert.Equal(5000 - lBranch.Cost, StatusAccessor.Status.MyStatus.Gold);
 	}
 
 	/// <summary>
