@@ -3,18 +3,6 @@
 /// </summary>
 public class APILaborAllLaborInfoWithSkill : APIBase
 {
-	/// <summary>
-	/// A consumable skill a worker holds.
-	/// </summary>
-	public struct SkillItem
-	{
-		public string SkillId;
-		public int ConsumeType;
-		public int RemainCount;
-		public long EndDate;
-		public long InstanceId;
-	}
-
 	public struct LaborItem
 	{
 		public string LaborId;
@@ -32,7 +20,7 @@ public class APILaborAllLaborInfoWithSkill : APIBase
 		public bool IsWorkable;
 		public int Attribute;
 		public int Status;
-		public SkillItem[] SkillItems;
+		public APILaborWorkerInfoAll.SkillItem[] SkillItems;
 	}
 
 	public static LaborItem[] LaborItems { get; private set; }
@@ -83,10 +71,10 @@ public class APILaborAllLaborInfoWithSkill : APIBase
 			lLabor.Attribute = GetIntParam();
 			lLabor.Status = GetIntParam();
 			int lSkillCount = GetIntParam();
-			lLabor.SkillItems = new SkillItem[lSkillCount];
+			lLabor.SkillItems = new APILaborWorkerInfoAll.SkillItem[lSkillCount];
 			for (int j = 0; j < lSkillCount; j++)
 			{
-				SkillItem lSkill = new SkillItem();
+				APILaborWorkerInfoAll.SkillItem lSkill = new APILaborWorkerInfoAll.SkillItem();
 				lSkill.SkillId = GetStrParam();
 				lSkill.ConsumeType = GetIntParam();
 				lSkill.RemainCount = GetIntParam();
