@@ -23,6 +23,11 @@ public class APIBossBossInsInfo : APIBase
 	public static int GarlicNum { get; private set; }
 	// 応援を呼んだか
 	public static bool IsCoopReq { get; private set; }
+	// 今の満足度と最大値、満足したか、自分がもてなしに参加したか
+	public static int Mnzk { get; private set; }
+	public static int MaxMnzk { get; private set; }
+	public static bool IsWin { get; private set; }
+	public static bool IsEnt { get; private set; }
 	public static AttackUser[] AttackUsers { get; private set; }
 	public static WorkingLabor[] WorkingLabors { get; private set; }
 
@@ -42,13 +47,17 @@ public class APIBossBossInsInfo : APIBase
 	}
 
 	/// <summary>
-	/// The servers come first, the one who gave the most satisfaction at the head; then the staff
-	/// bonuses. Each list is a count and its items.
+	/// The guest's state comes first; then the servers, the one who gave the most satisfaction at
+	/// the head; then the staff bonuses. Each list is a count and its items.
 	/// </summary>
 	protected override void process()
 	{
 		GarlicNum = GetIntParam();
 		IsCoopReq = GetBoolParam();
+		Mnzk = GetIntParam();
+		MaxMnzk = GetIntParam();
+		IsWin = GetBoolParam();
+		IsEnt = GetBoolParam();
 		int lUserNum = GetIntParam();
 		AttackUsers = new AttackUser[lUserNum];
 		for (int i = 0; i < lUserNum; i++)

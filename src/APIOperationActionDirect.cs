@@ -7,7 +7,6 @@ public class APIOperationActionDirect : APIBase
 {
 	// =============================================
 
-	public const int ACTION_HELP = 1;
 	public const int ACTION_EAT = 2;
 
 	public APIOperationActionDirect()

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Lists the friends who can still be given a present and lets the player pick up to the given
-/// number of them; the send button hands the pick to the inventory, closes and sends.
+/// Lists the friends who can still be given a present and lets the player pick one; the send
+/// button hands the pick to the inventory, closes and sends.
 /// </summary>
 public class DialogPresentSend : BaseDialog
 {
@@ -14,19 +14,16 @@ public class DialogPresentSend : BaseDialog
 	public GameObject friendUnit;
 	public SGButton sendButton;
 
-	// 選べる人数
-	private int selectMax = 1;
 	private List<UserItemFriend> friends = new List<UserItemFriend>();
-	private List<UserItemFriend> selectedFriends = new List<UserItemFriend>();
+	private UserItemFriend selectedFriend;
 
 	/// <summary>
 	/// One row per presentable friend, named by its index; a row's UIButtonMessage sends
-	/// OnFriendClick here.
+	/// OnFriendClick here. Its caller picks one friend (iSelectMax 1).
 	/// </summary>
 	public void SetData(OnSendDelegate onSend, int iSelectMax)
 	{
 		onSendListener = onSend;
-		selectMax = iSelectMax;
 		friends = StatusAccessor.Status.MyStatus.FriendList.GetPresentableFriendList();
 
 		for (int i = 0; i < friends.Count; i++)
@@ -44,23 +41,12 @@ public class DialogPresentSend : BaseDialog
 	}
 
 	/// <summary>
-	/// A second tap takes the pick back; past the limit the oldest pick is dropped.
+	/// A tap picks the row's friend in place of the last pick; a second tap takes it back.
 	/// </summary>
 	private void OnFriendClick(GameObject row)
 	{
 		UserItemFriend friend = friends[int.Parse(row.name)];
-		if (selectedFriends.Contains(friend))
-		{
-			selectedFriends.Remove(friend);
-		}
-		else
-		{
-			if (selectedFriends.Count >= selectMax)
-			{
-				selectedFriends.RemoveAt(0);
-			}
-			selectedFriends.Add(friend);
-		}
+		selectedFriend = selectedFriend == friend ? null : friend;
 		redraw();
 	}
 
@@ -69,14 +55,14 @@ public class DialogPresentSend : BaseDialog
 		for (int i = 0; i < grid.transform.childCount; i++)
 		{
 			Transform row = grid.transform.GetChild(i);
-			row.FindChild("Select").gameObject.SetActive(selectedFriends.Contains(friends[int.Parse(row.name)]));
+			row.FindChild("Select").gameObject.SetActive(selectedFriend == friends[int.Parse(row.name)]);
 		}
-		sendButton.isEnabled = selectedFriends.Count > 0;
+		sendButton.isEnabled = selectedFriend != null;
 	}
 
 	public UserItemFriend GetSelectFriend()
 	{
-		return selectedFriends.Count > 0 ? selectedFriends[0] : null;
+		return selectedFriend;
 	}
 
 	private void OnSendClick()

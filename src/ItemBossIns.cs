@@ -56,10 +56,14 @@ public class ItemBossIns
 	public List<ItemAttackInfo> AttackInfoList { get; private set; }
 
 	/// <summary>
-	/// Takes the servers of the guest and the help request from APIBossBossInsInfo.
+	/// Takes the guest's state, the help request and the servers from APIBossBossInsInfo.
 	/// </summary>
 	public void SetBossInsInfo()
 	{
+		Mnzk = APIBossBossInsInfo.Mnzk;
+		MaxMnzk = APIBossBossInsInfo.MaxMnzk;
+		IsWin = APIBossBossInsInfo.IsWin;
+		IsEnt = APIBossBossInsInfo.IsEnt;
 		IsCoopReq = APIBossBossInsInfo.IsCoopReq;
 		AttackInfoList.Clear();
 		for (int i = 0; i < APIBossBossInsInfo.AttackUsers.Length; i++) {

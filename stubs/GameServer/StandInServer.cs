@@ -5,9 +5,11 @@
 // - a path ending in ".api" is answered from responses/<path>.txt: the header that
 //   APIBase.preProcess reads (result code 0, the request's "ver" field, the server time in
 //   milliseconds, one per line), then the file's lines, with {self} standing for this server's
-//   base URL (ending in "/") and {now} for the time in milliseconds; a first line "{result N}"
-//   gives result code N instead of 0 (a refusal, for the tests). An API path with no file
-//   gets the header with ServerError.ERROR_OTHER (9999, "その他のエラーです") and nothing else;
+//   base URL (ending in "/"), {now} for the time in milliseconds and {NAME} for the request's
+//   field NAME (a form field, or one of the plain params "key:value;..."); a first line
+//   "{result N}" gives result code N instead of 0 (a refusal, for the tests). An API path with
+//   no file gets the header with ServerError.ERROR_OTHER (9999, "その他のエラーです") and nothing
+//   else;
 // - any other path is served from responses/<path> as it is (news text, tutorial JSON,
 //   images), or 404 when there is no such file.
 // Repeated slashes in a path count as one. Requests are POSTs of an urlencoded form (APIBase.Call)
@@ -118,7 +120,8 @@ namespace GameServer
 						Match lResult = Regex.Match(lBody, @"^\{result (\d+)\}\n?");
 						lText.Append(lResult.Success ? lResult.Groups[1].Value : "0").Append('\n').Append(lVer).Append('\n').Append(lNow);
 						lBody = lBody.Substring(lResult.Length);
-						lText.Append('\n').Append(lBody.Replace("{self}", BaseUrl).Replace("{now}", lNow));
+						lBody = lBody.Replace("{self}", BaseUrl).Replace("{now}", lNow);
+						lText.Append('\n').Append(Regex.Replace(lBody, @"\{(\w+)\}", m => Field(lRequest.Form, m.Groups[1].Value) ?? m.Value));
 					}
 					else
 					{
@@ -155,6 +158,24 @@ namespace GameServer
 					iForm[lKey] = iFields[lKey];
 				}
 			}
+		}
+
+		private static string Field(Dictionary<string, string> iForm, string iName)
+		{
+			string lValue;
+			if (iForm.TryGetValue(iName, out lValue))
+			{
+				return lValue;
+			}
+			iForm.TryGetValue("params", out lValue);
+			foreach (string lPair in (lValue ?? string.Empty).Split(';'))
+			{
+				if (lPair.StartsWith(iName + ":"))
+				{
+					return lPair.Substring(iName.Length + 1);
+				}
+			}
+			return null;
 		}
 
 		private static void Write(HttpListenerResponse iResponse, string iContentType, byte[] iBytes)

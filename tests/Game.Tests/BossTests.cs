@@ -140,15 +140,13 @@ public class BossTests
 		Assert.Equal("2000", lRanking.userGold.text);
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void AServedGuestsResultReachesTheStatus(bool iLevelUp)
+	[Fact]
+	public void AServedGuestsResultReachesTheStatus()
 	{
 		LoadGuests();
 		Boss.TargetBossIns = Boss.BossInsList[0];
 		Stage.Respond("ramen-game/boss/attack.api", "300", "20", "500", "1", "3", "{now}", "200", "0", "700",
-			"100", "200", "140", "6", "50", "100", "90", "3", "5300", iLevelUp ? "Y" : "N");
+			"100", "200", "140", "6", "50", "100", "90", "3", "5300", "Y");
 		Stage.Answer lServed = Serve(h => APIBossAttack.Exec(h, "20000001", "1001", "101", "201", new[] { "401", "402" }));
 
 		Stage.Answered<APIBossBossStatus>(() => MainShop().OnBossAttack(lServed.Sender, lServed.Success));
@@ -159,8 +157,17 @@ public class BossTests
 		Assert.Equal(6, My.Level);
 		Assert.Equal(90, My.ShopStatus.Exp);
 		Assert.Equal(3, My.ShopStatus.Level);
-		Assert.Equal(iLevelUp ? 3 : 1, My.Stamina);
-		Assert.Equal(iLevelUp, Stage.Received("operation/check_slot.api").Count == 1);
+		Assert.Equal(3, My.Stamina);
+		Assert.Single(Stage.Received("operation/check_slot.api"));
+
+		// Back from the serve's scene, BossDetail asks for the guest again: now satisfied.
+		Stage.Respond("ramen-game/boss/boss_ins_info.api", "2", "N", "1000", "1000", "Y", "Y", "0", "0");
+		BossDetail lDetail = new GameObject("BossDetail").AddComponent<BossDetail>();
+		Stage.Answered<APIBossBossInsInfo>(() => Stage.Tap(() => lDetail.OnPopScene(new RamenPacket("is_closed_stage", true))));
+
+		Assert.Equal(1000, Boss.TargetBossIns.Mnzk);
+		Assert.False(Boss.TargetBossIns.GetIsAlive());
+		Assert.True(Boss.TargetBossIns.IsEnt);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -103,15 +104,56 @@ public class FriendsTests
 		Transfer lTransfer = Add<Transfer>("Transfer");
 		lTransfer.mFilter = new GameObject("Filter");
 		lTransfer.mIssueLabel = Add<UILabel>("IssueLabel");
+		// What the two password windows took (their input is native), then the query's yes.
+		typeof(Transfer).GetField("mPasswordStr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lTransfer, "abc123");
+		typeof(Transfer).GetField("mConfirmPasswordStr", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lTransfer, "abc123");
 
-		// What Transfer.OnSetPassword sends once the two passwords agree.
-		Stage.Answered<APIPlatformSaSetMovePass>(() => APIPlatformSaSetMovePass.Exec(lTransfer, "abc123", "abc123"));
+		Stage.Answered<APIPlatformSaSetMovePass>(() => lTransfer.SendMessage("OnSetPassword", true));
 
 		G3Codec lCodec = new G3Codec(uint.Parse(APIBase.SessionKey, NumberStyles.HexNumber));
 		Assert.EndsWith(";pass:abc123;pass_confirm:abc123", lCodec.Decode(Stage.Received("platform/sa_set_move_pass.api").Single()["params"]));
 		Assert.Equal("987654321", lTransfer.mIssueLabel.text);
 		Assert.Equal("987654321", PlayerPrefs.GetString("MoveId"));
 		Assert.False(lTransfer.mFilter.activeSelf);
+	}
+
+	[Fact]
+	public void AFriendsShopIsVisitedAndARamenEatenThere()
+	{
+		Master lMaster = StatusAccessor.Status.Master;
+		Stage.Sync<APIMasterspGetSouprecipeMaster>(h => APIMasterspGetSouprecipeMaster.Exec(h), lMaster.SetUpSoupRecipe);
+		Stage.Sync<APIMasterspGetNoodleMaster>(h => APIMasterspGetNoodleMaster.Exec(h), lMaster.SetUpNoodle);
+		Stage.Sync<APIMasterspGetToppingMaster>(h => APIMasterspGetToppingMaster.Exec(h), lMaster.SetUpTopping);
+		Stage.Sync<APIOperationGetStatus>(h => APIOperationGetStatus.Exec(h), StatusAccessor.Status.MyStatus.SetStatus);
+		Assert.True(Loader.Instance.PushScene(Loader.SceneMain, new RamenPacket(string.Empty)));
+		Assert.True(Player.RunUntil(() => Loader.Instance.CurrentScene == Loader.Instance.Main, 30));
+		// The friend list's row: its shop button.
+		RamenFriendUnit lRow = Add<RamenFriendUnit>("Friend");
+		lRow.itemFriend = new UserItemFriend("20000001", "ラーメン好き", UserItemFriend.RequestStatusType.A);
+
+		Stage.Answered<APIOperationGetFriendShopDirect>(() => lRow.SendMessage("PushShop"));
+
+		Assert.Equal("20000001", Stage.Received("operation/get_friend_shop_direct.api").Single()["frid"]);
+		Assert.True(Player.RunUntil(() => Loader.Instance.CurrentScene.name == Loader.SceneFriendMain, 30));
+		FriendStatus lFriend = StatusAccessor.Status.FriendStatus;
+		Assert.Equal("ラーメン好きの店", lFriend.ShopName);
+		SlotItemRamen lRamen = lFriend.RamenSlot.GetRandomRamen();
+		Assert.Equal("1", lRamen.SoupSubCategoryId);
+		Assert.Equal(new[] { "チャーシュー", "ねぎ" }, lRamen.Toppings.Select(t => t.ToppingName));
+
+		// The friend's ramen as the shop shows it (DialogRamen), and its eat button.
+		DialogRamen lDialog = Add<DialogRamen>("DialogRamen");
+		lDialog.labelName = Add<UILabel>("Name");
+		lDialog.labelPrice = Add<UILabel>("Price");
+		lDialog.labelCount = Add<UILabel>("Count");
+		lDialog.labelExp = Add<UILabel>("Exp");
+		lDialog.eatButton = new GameObject("Eat");
+		lDialog.SetRamen(lRamen, false, false, lFriend.FriendRId);
+		Assert.True(lDialog.eatButton.activeSelf);
+		Stage.Answered<APIOperationActionDirect>(() => lDialog.OnPressButton(lDialog.eatButton));
+
+		Assert.EndsWith(";action_type:2;shop_id:22345678;ramen_id:3001;slot_no:1", Stage.Received("operation/action_direct.api").Single()["params"]);
+		Assert.Equal(2, StatusAccessor.Status.MyStatus.EatingPoint);
 	}
 
 	[Fact]
