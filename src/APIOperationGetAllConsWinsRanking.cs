@@ -14,7 +14,6 @@ public class APIOperationGetAllConsWinsRanking : APIBase
 
 	public static int SelfRanking { get; private set; }
 	public static int WinningCount { get; private set; }
-	public static int RankingCount { get; private set; }
 	public static Rankings[] Rankingss { get; private set; }
 
 	public static APIOperationGetAllConsWinsRanking Exec(IAPIBaseEventHandler iHandler)
@@ -36,9 +35,9 @@ public class APIOperationGetAllConsWinsRanking : APIBase
 	{
 		SelfRanking = GetIntParam();
 		WinningCount = GetIntParam();
-		RankingCount = GetIntParam();
-		Rankingss = new Rankings[RankingCount];
-		for (int i = 0; i < RankingCount; i++)
+		int lCount = GetIntParam();
+		Rankingss = new Rankings[lCount];
+		for (int i = 0; i < lCount; i++)
 		{
 			Rankings lItem = new Rankings();
 			lItem.RankingItem = GetArrayParam("\t");

@@ -13,6 +13,7 @@ public class UserItemMissionStatus
 	private const string KEY_COUNTER = "counter";
 
 	private Dictionary<string, long> counters_ = new Dictionary<string, long>();
+	private bool playedScenario_;
 
 	/// <summary>
 	/// A mission the user has not seen yet: new, not cleared.
@@ -41,7 +42,18 @@ public class UserItemMissionStatus
 
 	public bool IsNew { get; set; }
 
-	public bool IsPlayedScenario { get; set; }
+	/// <summary>
+	/// A changed mark is sent at once, or the next login would bring the mission back unplayed.
+	/// </summary>
+	public bool IsPlayedScenario {
+		get { return playedScenario_; }
+		set {
+			if (playedScenario_ != value) {
+				playedScenario_ = value;
+				SetMissionStatus(null);
+			}
+		}
+	}
 
 	public void SetUp(APICmissionGetMissionStatus.Mission iMission)
 	{
@@ -49,7 +61,7 @@ public class UserItemMissionStatus
 		ClearDate = iMission.ClearDate;
 		LastUpdate = iMission.LastUpdate;
 		IsNew = true;
-		IsPlayedScenario = false;
+		playedScenario_ = false;
 		counters_.Clear();
 
 		Dictionary<string, object> data = string.IsNullOrEmpty(iMission.StatusText) ? null : MiniJSON.Json.Deserialize(iMission.StatusText) as Dictionary<string, object>;
@@ -58,7 +70,7 @@ public class UserItemMissionStatus
 				IsNew = (bool)data[KEY_NEW];
 			}
 			if (data.ContainsKey(KEY_PLAYED_SCENARIO)) {
-				IsPlayedScenario = (bool)data[KEY_PLAYED_SCENARIO];
+				playedScenario_ = (bool)data[KEY_PLAYED_SCENARIO];
 			}
 			Dictionary<string, object> counters = data.ContainsKey(KEY_COUNTER) ? data[KEY_COUNTER] as Dictionary<string, object> : null;
 			if (counters != null) {

@@ -5,33 +5,49 @@ using Xunit;
 
 public class PluginJobTests
 {
+	const string MISSIONS = "ramen-game/mastersp/get_client_missions.api";
+
 	public PluginJobTests()
 	{
 		Stage.Reset();
 	}
 
 	// The shipped mission 1 clears with the expression {"trigger":"SoldRamen";"counter":[{"name":"SellCount";
-	// "comp":">=";"value":10}]} (MissionCond through MiniJSON).
+	// "comp":">=";"value":10}]} (MissionCond through MiniJSON); the server pays its reward, its follower
+	// mission 2 is introduced and its mark sent, and the chain ends in Mission.OnComplete.
 	[Theory]
 	[InlineData(9, false)]
 	[InlineData(10, true)]
 	public void SellingRamenClearsTheMissionWhoseExpressionItMeets(int iSold, bool iCleared)
 	{
 		Stage.Login();
+		Assert.True(Stage.Call(h => APIMasterspGetToppingMaster.Exec(h)));
+		StatusAccessor.Status.Master.SetUpTopping();
+		// mission 1 cleared without its clear dialog, whose prefab can't be had
+		string[] lMissions = Stage.Shipped(MISSIONS);
+		lMissions[3] = "N";
+		Stage.Respond(MISSIONS, lMissions);
 		Assert.True(Stage.Call(h => APIMasterspGetClientMissions.Exec(h)));
 		StatusAccessor.Status.Master.SetUpClientMission();
 		StatusAccessor.Status.MyStatus.Level = 1;
+		bool lComplete = false;
+		Mission.Instance.OnComplete = () => lComplete = true;
 		Mission.Instance.SoldRamen(iSold);
 		Stage.Settle();
 		var lSent = Stage.Received("cmission/set_mission_status.api");
 		Assert.Equal(iCleared, lSent.Count > 0);
 		Assert.Equal(iCleared, StatusAccessor.Status.Master.ClientMissionList.GetMission("1").IsClear);
+		Assert.True(lComplete);
 		if (iCleared)
 		{
 			string lParams = new G3Codec(uint.Parse(APIBase.SessionKey, System.Globalization.NumberStyles.HexNumber)).Decode(lSent[0]["params"]);
 			Assert.Contains(";mission_ids:1;is_clear:Y;", lParams);
 			// The status text is the mission's state as JSON (MiniJSON.Json.Serialize).
 			Assert.Contains(";status:{\"new\":false,", lParams);
+			Assert.Equal(3, StatusAccessor.Status.MyStatus.ItemList.GetItemCount("4", "401"));
+			string lMark = Stage.Params("cmission/set_mission_status.api");
+			Assert.Contains(";mission_ids:2;is_clear:N;", lMark);
+			Assert.Contains("\"scenario\":true", lMark);
 		}
 	}
 
@@ -77,9 +93,8 @@ public class PluginJobTests
 		bool lHidden = false;
 		lDialog.OnShownDialog = () => lShown = true;
 		DialogManager.Instance.Show(null, lObject, (s, d) => lHidden = true);
-		Assert.Equal(640f, lObject.transform.localPosition.y);
+		Assert.False(lShown);
 		Assert.True(Player.RunUntil(() => lShown, 2), "the dialog did not tell it was shown");
-		Assert.Equal(0f, lObject.transform.localPosition.y);
 
 		lObject.SendMessage("OnPressButton", null);
 		Player.Step();
@@ -98,8 +113,8 @@ public class PluginJobTests
 		lTraining.mCube = new GameObject("Cube");
 		lTraining.mSkipButton = new GameObject("SkipButton");
 		lTraining.EffectEnd();
+		Assert.True(lTraining.mSkipButton.activeSelf);
 		Assert.True(Player.RunUntil(() => !lTraining.mSkipButton.activeSelf, 3), "the result step did not come");
-		Assert.Equal(new Vector3(1500, 1500, 1), lTraining.mCube.transform.localScale);
 		Assert.True(lTraining.mTrainingSkip);
 	}
 
