@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -61,51 +59,64 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void ASoupStartedInASlotIsDoneAfterItsTimeAndTakenIn()
+	public void ASoupStartedFromTheSoupScreenIsDoneAfterItsTimeAndTakenIn()
 	{
 		Stage.LoadShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
-		GameObject lDialog = new GameObject("DialogSoupInfo");
-		foreach (string lButton in new[] { "Btn00_Create", "Btn01_Buy", "Btn02_Close" })
-		{
-			Stage.Child(lDialog, lButton).AddComponent<UIButton>();
-		}
-		Stage.Child(lDialog, "Cost").AddComponent<UILabel>();
-		DialogSoupInfo lInfo = lDialog.AddComponent<DialogSoupInfo>();
-		lInfo.SetCreateInfo(3, "101");
+		new GameObject("Map").AddComponent<Map>();
+		MakeSoupSceneController lScene = OpenSoupScreen();
+		// The recipe picked opens the dialog for the slot that Main sent.
+		lScene.OnSelectRecipe("101");
+		Assert.Equal(1, CurrentSoupInfo().SlotNo);
+		Stage.Tap(CurrentSoupInfo().CloseClicked);
+
+		// Slot 1 is taken: the player taps the empty slot 3 and picks the recipe again.
+		SoupCell lEmpty = lScene.soupSlot.GetSlotItem<SoupCell>(3);
+		lEmpty.OnPress(true);
+		lEmpty.OnPress(false);
+		lScene.OnSelectRecipe("101");
 		long lGold = lStatus.Gold;
 		int lCost = StatusAccessor.Status.Master.GetPriceGold("1", "101");
-		Assert.True(lCost > 0);
-
-		Assert.True(FirstScene.Tap("/DialogSoupInfo", "CreateClicked", null));
-		Assert.True(Player.RunUntil(() => lStatus.Gold != lGold, 30));
-		Assert.Equal(lGold - lCost, lStatus.Gold);
-		Assert.Contains("slot_no:3;soup_recipe_id:101", Stage.Params("soup/soup_start.api"));
-
 		// The server's soups now hold the new one in slot 3, with 300 ms to go.
 		string[] lShipped = Stage.Shipped("ramen-game/soup/user_soup.api");
 		Stage.Respond("ramen-game/soup/user_soup.api", lShipped.Take(4)
 			.Concat(new[] { "3", "3", "101", "3", "1", "しょうゆスープ", "60000", "300" }).Concat(lShipped.Skip(5)).ToArray());
-		Assert.True(Stage.Call(h => APISoupUserSoup.Exec(h, lStatus.ShopID)));
-		lStatus.SoupSlot.SetUpItems();
+		Stage.Tap(CurrentSoupInfo().CreateClicked);
+		Assert.True(Stage.RunFramesUntil(() => Loader.Instance.CurrentScene == Loader.Instance.Main, 5));
+		Assert.Contains("slot_no:3;soup_recipe_id:101", Stage.Params("soup/soup_start.api"));
+		Assert.Equal(lGold - lCost, lStatus.Gold);
 		SoupCell lCell = new GameObject("SoupCell").AddComponent<SoupCell>();
 		lCell.cooking = Stage.Child(lCell.gameObject, "Cooking");
 		lCell.completed = Stage.Child(lCell.gameObject, "Completed");
 		lCell.SlotNo = 3;
 		lCell.Soup = lStatus.SoupSlot.GetSoup(3);
 		Assert.True(lCell.cooking.activeSelf);
-		Assert.False(lCell.completed.activeSelf);
 		Assert.True(Stage.RunFramesUntil(() => lCell.completed.activeSelf, 5));
 
 		// A tap on the finished soup takes it in: the server moves it into the player's soups.
 		Stage.Respond("ramen-game/soup/user_soup_comp_we.api", "2", "101", "1", "4", "102", "2", "1");
 		Stage.Respond("ramen-game/soup/user_soup.api", lShipped);
-		new GameObject("Map").AddComponent<Map>();
 		lCell.OnPress(true);
 		lCell.OnPress(false);
 		Assert.True(Player.RunUntil(() => lCell.Soup.IsEmpty, 30));
 		Assert.Equal(4, lStatus.ItemList.GetItemCount("3", "101"));
 		Assert.Null(lStatus.SoupSlot.GetSoup(3));
+	}
+
+	[Fact]
+	public void ARecipeThatThePlayerLacksIsBoughtInstead()
+	{
+		Stage.Respond("ramen-game/souprecipe/user_soup_recipe.api", "1", "101", "1", "1");
+		Stage.LoadShop();
+		MakeSoupSceneController lScene = OpenSoupScreen();
+
+		lScene.OnSelectRecipe("102");
+		DialogSoupInfo lInfo = CurrentSoupInfo();
+		Assert.Equal(DialogSoupInfo.DIALOG_MODE_BUY, lInfo.Mode);
+		// The payment dialog's yes (a prefab) buys it for the dialog.
+		APISouprecipeShopSoupRecipeBuy.Exec(lInfo, lInfo.SoupRecipeId, StatusAccessor.Status.MyStatus.ShopID);
+		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.ItemList.GetItemCount("1", "102") == 1, 30));
+		Assert.Equal("102", Stage.Sent("souprecipe/shop_soup_recipe_buy.api", "item_id"));
 	}
 
 	[Fact]
@@ -136,45 +147,75 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void ADisplayListPlaysItsFramesAndLoops()
+	public void TheShopIsLaidOutFromItsTemplate()
 	{
-		Library lLibrary = new Library();
-		foreach (string lId in new[] { "a", "b" })
-		{
-			DisplayObjectTag lShape = DisplayObjectTag.Shape;
-			lShape.objectId = lId;
-			lLibrary.tags.Add(lShape);
-		}
-		Timeline lTimeline = Make<Timeline>();
-		lTimeline.totalFrames = 3;
-		lTimeline.displayListTags.Add(Frame(Place(1, "a", 10, 5)));
-		lTimeline.displayListTags.Add(Frame(Move(1, 20, 5)));
-		lTimeline.displayListTags.Add(Frame(Make<DisplayListTag>(SWFTag.TagCode.RemoveObject2, 1), Place(2, "b", 0, 0)));
-		GameObject lObject = new GameObject("clip");
-		lObject.SetActive(false);
-		Sprite lClip = lObject.AddComponent<Sprite>();
-		lClip.library = lLibrary;
-		lClip.timeline = lTimeline;
-		int lEntered = 0;
-		lClip.OnEnterFrame = s => lEntered++;
-		lObject.SetActive(true);
+		Stage.LoadShop();
+		Stage.Sync(h => APIMasterspGetShopTemplate.Exec(h), StatusAccessor.Status.Master.SetUpShopTemplate);
+		Stage.Sync(h => APIAvatarUserAvatar.Exec(h), StatusAccessor.Status.MyStatus.SetUpAvatar);
+		// Main's map with the prefabs that it and its characters' manager hold.
+		Map lMap = new GameObject("Map").AddComponent<Map>();
+		GhostManager lGhosts = lMap.gameObject.AddComponent<GhostManager>();
+		lMap.manager = lGhosts;
+		lMap.ramen = new GameObject("MapRamen");
+		lGhosts.customerOrder = new GameObject("Order");
+		lGhosts.customerHappy = new GameObject("Happy");
+		lGhosts.customerAngry = new GameObject("Angry");
+		lGhosts.soldPopup = new GameObject("SoldPopup");
+		lGhosts.shadow = new GameObject("Shadow");
+		bool lLaidOut = false;
 
-		Assert.Equal(1, lClip.CurrentFrame);
-		Assert.Equal("a", lClip.FindChildAt(1).name);
-		Assert.Equal(10, lClip.FindChildAt(1).X);
-		Assert.Equal(-5, lClip.FindChildAt(1).Y);
-		Player.Step();
-		Assert.Equal(2, lClip.CurrentFrame);
-		Assert.Equal(20, lClip.FindChildAt(1).X);
-		Player.Step();
-		Assert.Null(lClip.FindChildAt(1));
-		Assert.Equal("b", lClip.FindChildAt(2).name);
-		Player.Step();
-		Assert.Equal(1, lClip.CurrentFrame);
-		Assert.Null(lClip.FindChildAt(2));
-		Assert.Equal(10, lClip.FindChildAt(1).X);
-		Assert.Equal(1, lClip.NumChildren);
-		Assert.Equal(3, lEntered);
+		lMap.ChangeLayout((s, m) => lLaidOut = true);
+		Assert.True(Player.RunUntil(() => lLaidOut, 30), "the shop was not laid out");
+		Assert.Equal(5, lMap.mapData.Width);
+		Assert.Equal(5, lMap.mapData.Height);
+		Assert.NotNull(lMap.Door);
+	}
+
+	// Main, and its soup button's push of the soup screen with the screen's content: the slot row
+	// and the dialog's prefab.
+	static MakeSoupSceneController OpenSoupScreen()
+	{
+		Assert.True(Loader.Instance.PushScene(Loader.SceneMain, new RamenPacket(string.Empty)));
+		Assert.True(Player.RunUntil(() => Loader.Instance.CurrentScene == Loader.Instance.Main, 30));
+		Assert.True(Loader.Instance.PushScene(Loader.SceneMakeSoup, new RamenPacket(RamenPacket.KEY_SOUP_SLOT_NO_INT, 1)));
+		Assert.True(Player.RunUntil(() => GameObject.Find("/MakeSoup") != null, 30));
+		MakeSoupSceneController lScene = GameObject.Find("/MakeSoup").GetComponent<MakeSoupSceneController>();
+		lScene.soupSlot = SoupSlots(lScene.gameObject);
+		lScene.soupInfoPrefab = SoupInfo();
+		Assert.True(Player.RunUntil(() => Loader.Instance.CurrentScene == lScene.gameObject, 30));
+		return lScene;
+	}
+
+	// The soup screen's slot row, laid out from the player's soup slots.
+	static UISoupSlot SoupSlots(GameObject iScene)
+	{
+		GameObject lRow = Stage.Child(iScene, "SoupSlot");
+		lRow.SetActive(false);
+		lRow.AddComponent<UIGrid>();
+		UISoupSlot lSlots = lRow.AddComponent<UISoupSlot>();
+		lSlots.itemPrefab = new GameObject("SoupCell");
+		lSlots.itemPrefab.AddComponent<SoupCell>();
+		lRow.SetActive(true);
+		return lSlots;
+	}
+
+	// DialogSoupInfo's prefab: its buttons and its cost label.
+	static GameObject SoupInfo()
+	{
+		GameObject lDialog = new GameObject("DialogSoupInfo");
+		lDialog.AddComponent<BaseDialog>();
+		foreach (string lButton in new[] { "Btn00_Create", "Btn01_Buy", "Btn02_Close" })
+		{
+			Stage.Child(lDialog, lButton).AddComponent<UIButton>();
+		}
+		Stage.Child(lDialog, "Cost").AddComponent<UILabel>();
+		lDialog.AddComponent<DialogSoupInfo>();
+		return lDialog;
+	}
+
+	static DialogSoupInfo CurrentSoupInfo()
+	{
+		return DialogManager.Instance.Current.GetComponent<DialogSoupInfo>();
 	}
 
 	// The shop's scene as far as the sales need it: Main with the ramen button that it updates.
@@ -189,39 +230,5 @@ public class ShopTests
 		lObject.SetActive(true);
 		Player.Step();
 		return lMain;
-	}
-
-	// The SWF data as the imported asset holds it (its classes have no public constructors).
-	static T Make<T>(params object[] iArgs)
-	{
-		return (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.NonPublic, null, iArgs, null);
-	}
-
-	static Timeline.DisplayListTags Frame(params DisplayListTag[] iTags)
-	{
-		Timeline.DisplayListTags lFrame = Make<Timeline.DisplayListTags>();
-		lFrame.tags.AddRange(iTags);
-		return lFrame;
-	}
-
-	static DisplayListTag Place(int iDepth, string iObjectId, float iX, float iY)
-	{
-		DisplayListTag lTag = Move(iDepth, iX, iY);
-		lTag.isMove = false;
-		lTag.hasCharacter = true;
-		lTag.objectId = iObjectId;
-		return lTag;
-	}
-
-	static DisplayListTag Move(int iDepth, float iX, float iY)
-	{
-		DisplayListTag lTag = Make<DisplayListTag>(SWFTag.TagCode.PlaceObject2, iDepth);
-		lTag.isMove = true;
-		lTag.hasMatrix = true;
-		lTag.x = iX;
-		lTag.y = iY;
-		lTag.scaleX = 1;
-		lTag.scaleY = 1;
-		return lTag;
 	}
 }

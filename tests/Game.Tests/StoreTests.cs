@@ -144,12 +144,12 @@ public class StoreTests
 	{
 		Start();
 		Stage.Sync(h => APIShopintGetShopIntList.Exec(h, StatusAccessor.Status.MyStatus.ShopID, 0), StatusAccessor.Status.Master.SetUpShopInteriorList);
-		ItemShopInterior lInterior = StatusAccessor.Status.Master.ShopInteriorList.Find(i => i.ItemId == "102");
+		ItemShopInterior lInterior = StatusAccessor.Status.Master.ShopInteriorList.Find(i => i.ItemId == "1002");
 		StatusAccessor.Status.MyStatus.Gold = lInterior.Gold + 2000;
-		Stage.Respond("ramen-game/shopint/change_shop_int.api", "102", "広いお店", lInterior.Gold.ToString());
+		Stage.Respond("ramen-game/shopint/change_shop_int.api", "1002", "広いお店", lInterior.Gold.ToString());
 		// what ShopChange fills in for the interior picked
 		DialogShopChange lDialog = new GameObject("DialogShopChange").AddComponent<DialogShopChange>();
-		lDialog.itemId = "102";
+		lDialog.itemId = "1002";
 
 		Stage.Tap(lDialog.ChangeClicked);
 		Assert.True(Player.RunUntil(() => APIShopintChangeShopInt.ItemName == "広いお店", 30), "the change was not answered");
@@ -157,9 +157,9 @@ public class StoreTests
 		StatusAccessor.Status.MyStatus.ShopStatus.ChangeShopInterior();
 
 		Assert.Equal("1", Stage.Sent("shopint/change_shop_int.api", "shop_id"));
-		Assert.Equal("102", Stage.Sent("shopint/change_shop_int.api", "item_id"));
+		Assert.Equal("1002", Stage.Sent("shopint/change_shop_int.api", "item_id"));
 		ShopStatus lShop = StatusAccessor.Status.MyStatus.ShopStatus;
-		Assert.Equal("102", lShop.LayoutID);
+		Assert.Equal("1002", lShop.LayoutID);
 		Assert.Equal("広いお店", lShop.LayoutName);
 		Assert.Equal(lInterior.MaxLaborCount, lShop.LaborCount);
 		Assert.Equal(2000, StatusAccessor.Status.MyStatus.Gold);
