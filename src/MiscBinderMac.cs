@@ -1,5 +1,6 @@
 /// <summary>
-/// MiscBinder for Mac desktop players: it does what MiscBinderWin does.
+/// MiscBinder for Mac desktop players; stand-in for the native plug-in: it does what MiscBinderWin
+/// does.
 /// </summary>
 public class MiscBinderMac : MiscBinderWin
 {

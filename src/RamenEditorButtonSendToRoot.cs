@@ -17,14 +17,6 @@ public class RamenEditorButtonSendToRoot : MonoBehaviour
 	};
 	public BUTTON_TYPE buttonType;
 
-	void Start()
-	{
-	}
-
-	void Update()
-	{
-	}
-
 	void OnClick()
 	{
 		switch (RamenEditorParam.usage) {

@@ -28,12 +28,6 @@ public class RamenEditorSozaiCard : MonoBehaviour
 	/// </summary>
 	public GameObject effectiveIcon;
 
-	void Start () {
-	}
-
-	void Update () {
-	}
-
 	/// <summary>
 	/// Draws the skeleton; an empty card (no skeleton) shows only its base.
 	/// </summary>

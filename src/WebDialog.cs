@@ -1,5 +1,5 @@
 // Stands in for the native web view that the mobile builds lay over the UI (the news page of
-// DialogLoginInformation). A desktop player has none: it keeps what it is given and draws nothing.
+// DialogLoginInformation). A desktop player has none: it logs what it is given and draws nothing.
 using UnityEngine;
 
 public class WebDialog
@@ -10,8 +10,6 @@ public class WebDialog
 	public delegate void OnCallbackDelegate( string iMessage );
 
 	private static string url_;
-	private static int left_, top_, right_, bottom_;
-	private static OnCallbackDelegate onCallback_;
 
 	/// <summary>
 	/// Webビューを表示する
@@ -26,11 +24,6 @@ public class WebDialog
 	{
 		NetLog.Log.d( "WebDialog.Show ", iURL, iLeft, iTop, iRight, iBottom );
 		url_ = iURL;
-		left_ = iLeft;
-		top_ = iTop;
-		right_ = iRight;
-		bottom_ = iBottom;
-		onCallback_ = iCallback;
 	}
 
 	/// <summary>
@@ -40,7 +33,6 @@ public class WebDialog
 	{
 		NetLog.Log.d( "WebDialog.Hide ", url_ );
 		url_ = null;
-		onCallback_ = null;
 	}
 
 	/// <summary>

@@ -44,7 +44,6 @@ namespace UnityEngine
 		// Scene N is a root GameObject N holding the MonoBehaviour class N or N + "SceneController", when
 		// there is one; the engine loads a level at the end of the frame.
 		public static void LoadLevel(string name) { Load(name, false); }
-		public static void LoadLevelAdditive(string name) { Load(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Load(name, true); }
 
 		static AsyncOperation Load(string iName, bool iAdditive)

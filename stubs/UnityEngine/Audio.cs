@@ -24,7 +24,6 @@ namespace UnityEngine
 			}
 		}
 		public void Stop() { playEnd_ = -1f; }
-		public void Pause() { playEnd_ = -1f; }
 	}
 
 	public sealed class AudioListener : Behaviour {}

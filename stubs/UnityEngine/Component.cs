@@ -21,33 +21,21 @@ namespace UnityEngine
 				base.SetName(iName);
 			}
 		}
-		public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
-
-		public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObject_.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return gameObject_.GetComponents(type); }
 		public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return gameObject_.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return gameObject_.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return gameObject_.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return gameObject_.GetComponentsInChildren<T>(false); }
 
 		public void SendMessage(string methodName) { gameObject_.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { gameObject_.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObject_.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject_.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { gameObject_.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object parameter) { gameObject_.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject_.BroadcastMessage(methodName, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObject_.BroadcastMessage(methodName, parameter, options); }
 
 		// legacy shortcuts
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	public class Behaviour : Component
@@ -115,18 +103,5 @@ namespace UnityEngine
 				lCoroutine.Stop();
 			}
 		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine lCoroutine in Scene.coroutines_.Where(c => c.owner_ == this && c.routine_ == routine).ToArray()) {
-				lCoroutine.Stop();
-			}
-		}
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null && routine.owner_ == this) {
-				routine.Stop();
-			}
-		}
-		public void StopAllCoroutines() { Scene.StopCoroutines(c => c.owner_ == this); }
 	}
 }

@@ -17,13 +17,11 @@ namespace UnityEngine
 	{
 		internal AsyncOperation() {}
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner_;
-		internal readonly IEnumerator routine_;
 		internal readonly string methodName_;
 		readonly Stack<IEnumerator> stack_ = new Stack<IEnumerator>();
 		readonly List<Coroutine> waiters_ = new List<Coroutine>();
@@ -35,7 +33,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour iOwner, IEnumerator iRoutine, string iMethodName)
 		{
 			owner_ = iOwner;
-			routine_ = iRoutine;
 			methodName_ = iMethodName;
 			stack_.Push(iRoutine);
 		}

@@ -144,23 +144,10 @@ namespace UnityEngine
 		// ---- messages ----
 		public void SendMessage(string methodName) { Deliver(new[] { this }, methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { Deliver(new[] { this }, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Deliver(new[] { this }, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Deliver(new[] { this }, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName) { Deliver(Hierarchy(false).ToArray(), methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { Deliver(Hierarchy(false).ToArray(), methodName, parameter, true, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Deliver(Hierarchy(false).ToArray(), methodName, null, false, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Deliver(Hierarchy(false).ToArray(), methodName, parameter, true, options); }
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			var lObjects = new List<GameObject>();
-			for (Transform lTransform = transform_; lTransform != null; lTransform = lTransform.parent_) {
-				lObjects.Add(lTransform.gameObject_);
-			}
-			Deliver(lObjects.ToArray(), methodName, value, value != null, options);
-		}
 
 		static void Deliver(GameObject[] iObjects, string iMethod, object iValue, bool iHasValue, SendMessageOptions iOptions)
 		{

@@ -31,8 +31,6 @@ namespace UnityEngine
 			return lCopy;
 		}
 
-		public int GetInstanceID() { return id_; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object iOther) { return this == (iOther as Object) && (iOther == null || iOther is Object); }
 		public override int GetHashCode() { return id_; }
@@ -79,14 +77,6 @@ namespace UnityEngine
 			}
 			Scene.DestroyLater(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (!Alive(obj)) {
-				return;
-			}
-			Scene.DestroyNow(obj);
-		}
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -100,8 +90,6 @@ namespace UnityEngine
 
 		// ---- Find ----
 		public static Object FindObjectOfType(Type type) { return Scene.FindObjects(type).FirstOrDefault(); }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return Scene.FindObjects(type).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Scene.FindObjects(typeof(T)).Cast<T>().ToArray(); }
 	}
 

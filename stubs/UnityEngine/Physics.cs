@@ -1,13 +1,7 @@
 // Stand-in for the Unity engine: colliders and Physics. Nothing collides: ray casts hit nothing.
 namespace UnityEngine
 {
-	public struct Ray
-	{
-		Vector3 direction_;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; direction_ = direction.normalized; }
-		public Vector3 origin { get; set; }
-		public Vector3 direction { get { return direction_; } set { direction_ = value.normalized; } }
-	}
+	public struct Ray {}
 
 	public struct RaycastHit
 	{

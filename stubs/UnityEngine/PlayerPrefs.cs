@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		// Each key maps to [kind, value]: kind "int", "float" or "string".
+		// Each key maps to [kind, value]: kind "int" or "string".
 		static Dictionary<string, object> values_;
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
@@ -23,8 +23,7 @@ namespace UnityEngine
 					if (File.Exists(FilePath)) {
 						foreach (var lPair in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath))) {
 							string lValue = lPair.Value[1];
-							values_[lPair.Key] = lPair.Value[0] == "int" ? int.Parse(lValue, CultureInfo.InvariantCulture)
-								: lPair.Value[0] == "float" ? float.Parse(lValue, CultureInfo.InvariantCulture) : (object)lValue;
+							values_[lPair.Key] = lPair.Value[0] == "int" ? int.Parse(lValue, CultureInfo.InvariantCulture) : (object)lValue;
 						}
 					}
 				}
@@ -37,22 +36,17 @@ namespace UnityEngine
 		public static void Save()
 		{
 			var lOut = Values.ToDictionary(p => p.Key, p => new[] {
-				p.Value is int ? "int" : p.Value is float ? "float" : "string",
-				p.Value is float lFloat ? lFloat.ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(p.Value, CultureInfo.InvariantCulture) });
+				p.Value is int ? "int" : "string", System.Convert.ToString(p.Value, CultureInfo.InvariantCulture) });
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(lOut));
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 	}
 }

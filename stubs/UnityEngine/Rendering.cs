@@ -11,8 +11,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public bool orthographic { get; set; }
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
@@ -65,12 +63,7 @@ namespace UnityEngine
 			Rect lPixels = pixelRect;
 			return new Vector3((position.x - lPixels.x) / lPixels.width, (position.y - lPixels.y) / lPixels.height, position.z);
 		}
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			Vector3 lNear = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			Vector3 lFar = ScreenToWorldPoint(new Vector3(position.x, position.y, farClipPlane));
-			return new Ray(orthographic ? lNear : transform.position, lFar - lNear);
-		}
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(); }
 
 		public void Render() {}
 	}
@@ -80,7 +73,6 @@ namespace UnityEngine
 		Material material_;
 		bool own_;
 
-		public bool enabled { get; set; } = true;
 		// The renderer's own copy of its material, made on first use, as the engine does.
 		public Material material
 		{

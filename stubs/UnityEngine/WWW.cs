@@ -74,7 +74,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return done_; } }
-		public float progress { get { return done_ ? 1f : 0f; } }
 		public string error { get { return done_ ? error_ : null; } }
 		public byte[] bytes { get { return done_ ? bytes_ : new byte[0]; } }
 		public string text { get { return done_ ? Encoding.UTF8.GetString(bytes_) : ""; } }
@@ -104,8 +103,6 @@ namespace UnityEngine
 			}
 		}
 
-		public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
-		public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD, stream, AudioType.UNKNOWN); }
 		public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { return new AudioClip { name = Path.GetFileNameWithoutExtension(url.Split('?')[0]) }; }
 
 		public void Dispose()

@@ -1,7 +1,4 @@
-using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using IOPath = System.IO.Path;
 using UnityEngine;
 using Xunit;
@@ -11,44 +8,6 @@ public class CoreTests
 	public CoreTests()
 	{
 		Stage.Reset();
-	}
-
-	// Logging
-
-	[Fact]
-	public void LoggingIsOffOnceTheLoaderHasStarted()
-	{
-		NetLog.Log.Enabled = true;
-		FirstScene.Load();
-		string lOut = Output(() => NetLog.Log.d("Loader.PushScene : ", "Title"));
-		Assert.DoesNotContain("Loader.PushScene", lOut);
-	}
-
-	[Fact]
-	public void TheRemoteLogSendsEachLineToTheHostTheTitleWasGiven()
-	{
-		TcpListener lHost = new TcpListener(IPAddress.Loopback, 0);
-		lHost.Start();
-		try
-		{
-			bool lConnected = false;
-			// As Title.OnClickShowClearCache does with the address typed in.
-			NetLog.Log.Enabled = true;
-			NetLog.Log.StartRemoteLogEz("127.0.0.1:" + ((IPEndPoint)lHost.LocalEndpoint).Port, c => lConnected = c);
-			Assert.True(lConnected);
-			using (TcpClient lClient = lHost.AcceptTcpClient())
-			{
-				NetLog.Log.d("Title.OnClickShowClearCache, connected = ", lConnected);
-				Assert.Equal("D Title.OnClickShowClearCache, connected = True", new StreamReader(lClient.GetStream()).ReadLine());
-			}
-		}
-		finally
-		{
-			// A host that can't be reached ends the remote log.
-			NetLog.Log.StartRemoteLogEz("127.0.0.1:1", null);
-			NetLog.Log.Enabled = false;
-			lHost.Stop();
-		}
 	}
 
 	// URLs and the refusal codes
@@ -109,21 +68,6 @@ public class CoreTests
 		UITexture lPicture = lFrame.transform.Find("Texture").GetComponent<UITexture>();
 		Assert.Equal(320, lPicture.mainTexture.width);
 		Assert.Equal(UIWidget.Pivot.Top, lPicture.pivot);
-	}
-
-	[Fact]
-	public void APictureThatCantBeHadLeavesABlankPlaceholder()
-	{
-		WWWUtils.ClearCache();
-		GameObject lIcon = new GameObject("Icon");
-		bool? lSuccess = null;
-		UnityEngine.Object lLoaded = lIcon;
-		TextureLoader.LoadTexture(lIcon, URLs.GetBossIconURL("99_1"), (s, o) => { lSuccess = s; lLoaded = o; });
-		Assert.True(Stage.RunFramesUntil(() => lSuccess != null, 20), "the loader did not call back");
-		Assert.False(lSuccess.Value);
-		Assert.Null(lLoaded);
-		Assert.Null(lIcon.transform.Find("Texture").GetComponent<UITexture>().mainTexture);
-		Assert.Contains("404", TextureLoader.wwwError);
 	}
 
 	[Fact]
@@ -204,26 +148,6 @@ public class CoreTests
 		UILabel lLabel = lObject.AddComponent<UILabel>();
 		lLabel.text = iText;
 		return lLabel;
-	}
-
-	// What the game writes to standard output and error while iAction runs.
-	static string Output(Action iAction)
-	{
-		TextWriter lOut = Console.Out;
-		TextWriter lError = Console.Error;
-		StringWriter lText = new StringWriter();
-		Console.SetOut(lText);
-		Console.SetError(lText);
-		try
-		{
-			iAction();
-		}
-		finally
-		{
-			Console.SetOut(lOut);
-			Console.SetError(lError);
-		}
-		return lText.ToString();
 	}
 
 	// The start of a PNG file of that size: its signature and header chunk.

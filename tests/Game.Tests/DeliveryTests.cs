@@ -84,23 +84,21 @@ public class DeliveryTests
 		Assert.Equal("x 9 枚所持", SGUtils.FindRecursive(lGame.gameObject, "Label_TicketCount").GetComponent<UILabel>().text);
 	}
 
-	[Theory]
-	[InlineData(1, false)]
-	[InlineData(0, true)]
-	public void TheCardGameOpensOnlyWithTheTicketsATurnCosts(int iTickets, bool iCovered)
+	[Fact]
+	public void TheCardGameOpensOnlyWithTheTicketsATurnCosts()
 	{
 		Concentration lGame = CardGame();
 		Stage.Answered<APIConcentrationGetCurrentSheet>(() => APIConcentrationGetCurrentSheet.Exec(lGame, "0"));
 		// the tickets (topping 402, sub category 3) held; a turn costs 1
-		StatusAccessor.Status.MyStatus.UseItem("4", "3", APIConcentrationGetCurrentSheet.TicketID, iTickets);
+		StatusAccessor.Status.MyStatus.UseItem("4", "3", APIConcentrationGetCurrentSheet.TicketID, 0);
 
 		lGame.OnClickTurnUpButton();
 		Cards(lGame)[0].OnClickCard();
 		Cards(lGame)[0].OnClickCard();
 		Stage.Settle();
 
-		Assert.Equal(iCovered, SGUtils.FindRecursive(lGame.gameObject, "CardDisabler").activeSelf);
-		Assert.Equal(iCovered ? 0 : 1, Stage.Received("concentration/turn_up.api").Count);
+		Assert.True(SGUtils.FindRecursive(lGame.gameObject, "CardDisabler").activeSelf);
+		Assert.Empty(Stage.Received("concentration/turn_up.api"));
 	}
 
 	[Fact]

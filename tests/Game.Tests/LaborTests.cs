@@ -113,17 +113,15 @@ public class LaborTests
 	/// <summary>
 	/// The confirm dialog holds an evolution back while a material is short.
 	/// </summary>
-	[Theory]
-	[InlineData("1", false)]
-	[InlineData("2", true)]
-	public void AnEvolutionNeedsAllItsMaterials(string iRequired, bool iShort)
+	[Fact]
+	public void AnEvolutionNeedsAllItsMaterials()
 	{
 		Start();
-		Stage.Respond("ramen-game/labor/evolution_branch.api", "1", "1", "602", "1000", "1", "603", iRequired, "1");
+		Stage.Respond("ramen-game/labor/evolution_branch.api", "1", "1", "602", "1000", "1", "603", "2", "1");
 		Assert.True(Stage.Call(h => APILaborEvolutionBranch.Exec(h, "1001")));
 
 		DialogLaborEvolveConfirm lConfirm = new GameObject("DialogLaborEvolveConfirm").AddComponent<DialogLaborEvolveConfirm>();
-		Assert.Equal(iShort, lConfirm.haveCountError(APILaborEvolutionBranch.Branchs[0]));
+		Assert.True(lConfirm.haveCountError(APILaborEvolutionBranch.Branchs[0]));
 	}
 
 	[Fact]

@@ -50,7 +50,7 @@ public static class Stage
 		StatusAccessor.Status.Clear();
 		Sender.Instance.Clear();
 		APIMasterspGetResourceList.SetForce();
-		PlayerPrefs.DeleteAll();
+		File.Delete(IOPath.Combine(Application.persistentDataPath, "PlayerPrefs.json"));
 		if (Directory.Exists(ResponsesDir))
 		{
 			Directory.Delete(ResponsesDir, true);

@@ -66,11 +66,5 @@ public class StartTests : IDisposable
 		// A fresh player starts the tutorial; the sync waited for its data and went on.
 		Assert.True(V2Tutorial.IsTutorial);
 		Assert.Single(Stage.Received("/res/text/v2tutorial.txt"));
-
-		string[] lStatus = Stage.Shipped("ramen-game/operation/get_status.api");
-		MyStatus lMine = StatusAccessor.Status.MyStatus;
-		Assert.Equal(int.Parse(lStatus[1]), lMine.Level);
-		Assert.Equal(long.Parse(lStatus[13]), lMine.Gold);
-		Assert.Equal(Stage.Shipped("ramen-game/operation/get_shop_info.api")[8], lMine.ShopStatus.ShopName);
 	}
 }

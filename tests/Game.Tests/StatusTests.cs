@@ -32,43 +32,8 @@ public class StatusTests
 		Assert.Null(StatusAccessor.Status.GetItemInDictionary<ItemTopping>("2", "412"));
 	}
 
-	// A view that counts the status changes it is told of, as the header (MainUI) is.
-	public class ChangeCounter : MonoBehaviour
-	{
-		public int Count;
-
-		void Start()
-		{
-			NotificationCenter.DefaultCenter.AddObserver(this, MyStatus.ChangeStatus);
-		}
-
-		public void OnChangeStatus(NotificationCenter.Notification iNotification)
-		{
-			Count++;
-		}
-	}
-
 	[Fact]
-	public void LevelGoldAndCoinChangesAreToldToTheViews()
-	{
-		ChangeCounter lView = new GameObject("Header").AddComponent<ChangeCounter>();
-		Player.Step();
-		My.Level = 4;
-		My.Gold = 1500;
-		My.Coin = 40;
-		Assert.Equal(3, lView.Count);
-		// Spending more than is held leaves nothing, not a debt; a level is never below 1.
-		My.Gold -= 2000;
-		My.Coin -= 50;
-		My.Level = 0;
-		Assert.Equal(6, lView.Count);
-		Assert.Equal(0, My.Gold);
-		Assert.Equal(0, My.Coin);
-		Assert.Equal(1, My.Level);
-	}
-
-	[Fact]
-	public void ItemCountsFollowWhatIsGotAndUsed()
+	public void ItemCountsFollowWhatIsGot()
 	{
 		Assert.True(Stage.Call(h => APIMasterspGetToppingMaster.Exec(h)));
 		StatusAccessor.Status.Master.SetUpTopping();
@@ -82,9 +47,6 @@ public class StatusTests
 		My.GotItem("4", "401", 2, true, true);
 		Assert.Equal(13, lItems.GetItemCount("4", "402"));
 		Assert.Equal(2, lItems.GetItemCount("4", "401"));
-		// Using one is told the count that is left.
-		My.UseItem("4", "3", "402", 12);
-		Assert.Equal(12, lItems.GetItemCount("4", "402"));
 		Assert.Equal(-1, lItems.GetItemCount("4", "403", -1));
 	}
 

@@ -11,27 +11,21 @@ using System.Text.Json;
 
 public static class GoogleIAB
 {
-	public static string PublicKey { get; private set; }
-	public static bool LoggingEnabled { get; private set; }
-
 	private static readonly List<GooglePurchase> owned_ = new List<GooglePurchase>();
 	private static string testOrderId_;
 	private static string testSignature_;
 
 	public static void init(string publicKey)
 	{
-		PublicKey = publicKey;
 		GoogleIABManager.BillingSupported();
 	}
 
 	public static void unbindService()
 	{
-		PublicKey = null;
 	}
 
 	public static void enableLogging(bool shouldEnable)
 	{
-		LoggingEnabled = shouldEnable;
 	}
 
 	public static void queryInventory(string[] skus)

@@ -1,5 +1,5 @@
-// Stand-in for the Noah offer and banner SDK's Unity API (NoahUnity.Noah): keeps what it is given;
-// there is never an offer (GetOfferFlag is false), so Offer shows nothing.
+// Stand-in for the Noah offer and banner SDK's Unity API (NoahUnity.Noah): keeps nothing that it
+// is given; there is never an offer (GetOfferFlag is false), so Offer shows nothing.
 namespace NoahUnity
 {
 	public class Noah
@@ -23,12 +23,8 @@ namespace NoahUnity
 			}
 		}
 
-		public string GUID { get; private set; }
-		public bool Suspended { get; private set; }
-
 		public void SetGUID(string guid)
 		{
-			GUID = guid;
 		}
 
 		public bool GetOfferFlag()
@@ -42,12 +38,10 @@ namespace NoahUnity
 
 		public void Suspend()
 		{
-			Suspended = true;
 		}
 
 		public void Resume()
 		{
-			Suspended = false;
 		}
 
 		public void CloseBanner()

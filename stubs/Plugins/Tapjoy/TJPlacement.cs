@@ -15,16 +15,9 @@ namespace TapjoyUnity
 		public static event Action<TJPlacement> OnContentShow;
 		public static event Action<TJPlacement> OnContentDismiss;
 
-		public string Name { get; private set; }
-
-		private TJPlacement(string name)
-		{
-			Name = name;
-		}
-
 		public static TJPlacement CreatePlacement(string placementName)
 		{
-			return new TJPlacement(placementName);
+			return new TJPlacement();
 		}
 
 		public void RequestContent()
