@@ -49,6 +49,8 @@ public static class Stage
 		ServerConnector.Reset();
 		StatusAccessor.Status.Clear();
 		Sender.Instance.Clear();
+		// a new process's Transition: off until Loader first pops a scene
+		Transition.Enabled = Transition.IsShown = false;
 		APIMasterspGetResourceList.SetForce();
 		File.Delete(IOPath.Combine(Application.persistentDataPath, "PlayerPrefs.json"));
 		if (Directory.Exists(ResponsesDir))
