@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The soup screen. The slot comes with the packet, or from a tap on an empty soup cell; a recipe
 /// picked from the list opens DialogSoupInfo, to start the soup in that slot when the player holds
-/// the recipe, or else to buy it. After a start the soup slots are read again and the screen goes
+/// the recipe, or else to buy it. A slot that isn't empty gives way to the first empty one; with none
+/// empty the dialog only shows the recipe. After a start the soup slots are read again and the screen goes
 /// back to Main.
 /// </summary>
 public class MakeSoupSceneController : SceneController, APIBase.IAPIBaseEventHandler
@@ -42,8 +43,14 @@ public class MakeSoupSceneController : SceneController, APIBase.IAPIBaseEventHan
 		DialogSoupInfo soupInfo = dialog.GetComponent<DialogSoupInfo>();
 		if (StatusAccessor.Status.MyStatus.ItemList.GetItemCount("1", recipeId) > 0)
 		{
+			SoupSlot slots = StatusAccessor.Status.MyStatus.SoupSlot;
+			SlotItemSoup soup = slots.GetSoup(slotNo_);
+			if (slotNo_ < 1 || (soup != null && !soup.IsEmpty))
+			{
+				slotNo_ = slots.GetEmptySlot();
+			}
 			soupInfo.SetCreateInfo(slotNo_, recipeId);
-			soupInfo.Mode = DialogSoupInfo.DIALOG_MODE_CREATE;
+			soupInfo.Mode = slotNo_ > 0 ? DialogSoupInfo.DIALOG_MODE_CREATE : DialogSoupInfo.DIALOG_MODE_INFO;
 		}
 		else
 		{
@@ -67,6 +74,9 @@ public class MakeSoupSceneController : SceneController, APIBase.IAPIBaseEventHan
 		}
 		else
 		{
+			StatusAccessor.Status.MyStatus.Gold -= soupInfo.Cost;
+			Mission.Instance.PaidGold(soupInfo.Cost);
+			Mission.Instance.BoughtFood(soupInfo.SoupRecipeId, true);
 			StatusAccessor.Status.MyStatus.GotItem("1", soupInfo.SoupRecipeId);
 		}
 	}

@@ -61,35 +61,38 @@ public class ShopTests
 	[Fact]
 	public void ASoupStartedFromTheSoupScreenIsDoneAfterItsTimeAndTakenIn()
 	{
+		// Four slots: 1 finished, 2 cooking, 3 and 4 empty.
+		string[] lShipped = Stage.Shipped("ramen-game/soup/user_soup.api");
+		lShipped[3] = "4";
+		Stage.Respond("ramen-game/soup/user_soup.api", lShipped);
 		Stage.LoadShop();
 		MyStatus lStatus = StatusAccessor.Status.MyStatus;
 		new GameObject("Map").AddComponent<Map>();
 		MakeSoupSceneController lScene = OpenSoupScreen();
-		// The recipe picked opens the dialog for the slot that Main sent.
+		// Main sent slot 1, which is busy: the recipe picked goes to the first empty slot.
 		lScene.OnSelectRecipe("101");
-		Assert.Equal(1, CurrentSoupInfo().SlotNo);
+		Assert.Equal(3, CurrentSoupInfo().SlotNo);
 		Stage.Tap(CurrentSoupInfo().CloseClicked);
 
-		// Slot 1 is taken: the player taps the empty slot 3 and picks the recipe again.
-		SoupCell lEmpty = lScene.soupSlot.GetSlotItem<SoupCell>(3);
+		// The player taps the empty slot 4 and picks the recipe again.
+		SoupCell lEmpty = lScene.soupSlot.GetSlotItem<SoupCell>(4);
 		lEmpty.OnPress(true);
 		lEmpty.OnPress(false);
 		lScene.OnSelectRecipe("101");
 		long lGold = lStatus.Gold;
 		int lCost = StatusAccessor.Status.Master.GetPriceGold("1", "101");
-		// The server's soups now hold the new one in slot 3, with 300 ms to go.
-		string[] lShipped = Stage.Shipped("ramen-game/soup/user_soup.api");
+		// The server's soups now hold the new one in slot 4, with 300 ms to go.
 		Stage.Respond("ramen-game/soup/user_soup.api", lShipped.Take(4)
-			.Concat(new[] { "3", "3", "101", "3", "1", "しょうゆスープ", "60000", "300" }).Concat(lShipped.Skip(5)).ToArray());
+			.Concat(new[] { "3", "4", "101", "3", "1", "しょうゆスープ", "60000", "300" }).Concat(lShipped.Skip(5)).ToArray());
 		Stage.Tap(CurrentSoupInfo().CreateClicked);
 		Assert.True(Stage.RunFramesUntil(() => Loader.Instance.CurrentScene == Loader.Instance.Main, 5));
-		Assert.Contains("slot_no:3;soup_recipe_id:101", Stage.Params("soup/soup_start.api"));
+		Assert.Contains("slot_no:4;soup_recipe_id:101", Stage.Params("soup/soup_start.api"));
 		Assert.Equal(lGold - lCost, lStatus.Gold);
 		SoupCell lCell = new GameObject("SoupCell").AddComponent<SoupCell>();
 		lCell.cooking = Stage.Child(lCell.gameObject, "Cooking");
 		lCell.completed = Stage.Child(lCell.gameObject, "Completed");
-		lCell.SlotNo = 3;
-		lCell.Soup = lStatus.SoupSlot.GetSoup(3);
+		lCell.SlotNo = 4;
+		lCell.Soup = lStatus.SoupSlot.GetSoup(4);
 		Assert.True(lCell.cooking.activeSelf);
 		Assert.True(Stage.RunFramesUntil(() => lCell.completed.activeSelf, 5));
 
@@ -100,7 +103,7 @@ public class ShopTests
 		lCell.OnPress(false);
 		Assert.True(Player.RunUntil(() => lCell.Soup.IsEmpty, 30));
 		Assert.Equal(4, lStatus.ItemList.GetItemCount("3", "101"));
-		Assert.Null(lStatus.SoupSlot.GetSoup(3));
+		Assert.Null(lStatus.SoupSlot.GetSoup(4));
 	}
 
 	[Fact]
@@ -113,9 +116,11 @@ public class ShopTests
 		lScene.OnSelectRecipe("102");
 		DialogSoupInfo lInfo = CurrentSoupInfo();
 		Assert.Equal(DialogSoupInfo.DIALOG_MODE_BUY, lInfo.Mode);
+		long lGold = StatusAccessor.Status.MyStatus.Gold;
 		// The payment dialog's yes (a prefab) buys it for the dialog.
 		APISouprecipeShopSoupRecipeBuy.Exec(lInfo, lInfo.SoupRecipeId, StatusAccessor.Status.MyStatus.ShopID);
 		Assert.True(Player.RunUntil(() => StatusAccessor.Status.MyStatus.ItemList.GetItemCount("1", "102") == 1, 30));
+		Assert.Equal(lGold - StatusAccessor.Status.Master.GetPriceGold("1", "102"), StatusAccessor.Status.MyStatus.Gold);
 		Assert.Equal("102", Stage.Sent("souprecipe/shop_soup_recipe_buy.api", "item_id"));
 	}
 
