@@ -101,8 +101,7 @@ public class APIUramenRamenEntry : APIBase
 		// Topping lines are split on '#', and each line is split again on ','.
 		ToppingLines = GetArrayParam("#");
 		
-		// When ToppingCount is 0, Toppings is not assigned and still holds the previous reply's
-		// array.
+		// When ToppingCount is 0, Toppings becomes an empty array.
 		if(ToppingCount > 0)
 		{
 			// Sized by the number of lines, not by ToppingCount, so the two can differ.
@@ -124,6 +123,10 @@ public class APIUramenRamenEntry : APIBase
 				
 				Toppings[i] = topping;
 			}
+		}
+		else
+		{
+			Toppings	= new Topping[0];
 		}
 		
 		TrainingFlag 	= GetBoolParam();

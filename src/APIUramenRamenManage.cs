@@ -68,7 +68,7 @@ public class APIUramenRamenManage : APIBase
 		ToppingCount 	= GetIntParam();
 		ToppingLines	= GetArrayParam("#");
 		
-		// With ToppingCount 0, Toppings keeps the array from the previous call.
+		// With ToppingCount 0, Toppings becomes an empty array.
 		if(ToppingCount > 0)
 		{
 			// Array length comes from the '#'-separated lines, not from ToppingCount.
@@ -89,6 +89,10 @@ public class APIUramenRamenManage : APIBase
 				
 				Toppings[i] = topping;
 			}
+		}
+		else
+		{
+			Toppings	= new Topping[0];
 		}
 	}
 	
