@@ -68,7 +68,7 @@ public class APIUramenRamenRating : APIBase
 		ToppingCount 	= GetIntParam();
 		ToppingLines 	= GetArrayParam("#");
 		
-		// Toppings is left unchanged from the last reply when the count is 0.
+		// Toppings is set to an empty array when the count is 0.
 		if(ToppingCount > 0)
 		{
 			Toppings	= new Topping[ToppingLines.Length];
@@ -89,6 +89,10 @@ public class APIUramenRamenRating : APIBase
 				
 				Toppings[i] = topping;
 			}
+		}
+		else
+		{
+			Toppings	= new Topping[0];
 		}
 	}
 	
