@@ -757,6 +757,7 @@ public class Avatar
 			int count = 0;
 			while(count++ < 20)
 			{
+				g = null;
 				for (int i = 0; i < face.NumChildren; i++)
 				{
 					g = face.GetChildAt(i) as Sprite;
@@ -920,7 +921,7 @@ public class Avatar
 	public float X
 	{
 		get { return FAvatar.X; }
-		set { SetXY(value, FAvatar.Y); }
+		set { SetXY(value, FAvatar.Y + FMargin); }
 	}
 
 	public float Y
@@ -944,8 +945,9 @@ public class Avatar
 		get { return FMargin; }
 		set
 		{
+			float y = FAvatar.Y + FMargin;
 			FMargin = value;
-			SetXY(FAvatar.X, FAvatar.Y);
+			SetXY(FAvatar.X, y);
 		}
 	}
 	
@@ -1022,8 +1024,8 @@ public class Avatar
 	{
 		loadingCount--;
 		// Every Change increments the count and every handled reply decrements it. The blocker
-		// hides only when all loads have finished. Early returns in DoChangeReady skip this
-		// decrement.
+		// hides only when all loads have finished. Early returns in DoChangeReady also
+		// decrement it.
 		if(loadingCount == 0)
 		{
 			Disabler.Hide();
@@ -1076,6 +1078,7 @@ public class Avatar
 	{
 		if(iSuccess == false)
 		{
+			CountCheck();
 			return;
 		}
 		
@@ -1083,12 +1086,14 @@ public class Avatar
 		
 		if(gameObject == null)
 		{
+			CountCheck();
 			return;
 		}
 		
 		Sprite sprite = gameObject.GetComponent<Sprite>();
 		if(sprite == null)
 		{
+			CountCheck();
 			return;
 		}
 
@@ -1232,12 +1237,17 @@ public class Avatar
 				// and are kept.
 				if (num != PART_FRONT_HEAR && num != PART_BACK_HEAR)
 				{
-					result.Add(GetPartId(url));
+					result.Add(url);
 				}
 			}
 		}
 
 		result.Sort(new PartsSorter());
+
+		for (int i = 0; i < result.Count; i++)
+		{
+			result[i] = GetPartId(result[i]);
+		}
 
 		return result;
 	}
@@ -1304,7 +1314,7 @@ public class Avatar
 			return;
 		}
 
-		avatar.SetXY(avatar.FAvatar.X + offsetX, avatar.FAvatar.Y - offsetY);
+		avatar.SetXY(avatar.FAvatar.X + offsetX, avatar.FAvatar.Y + avatar.FMargin - offsetY);
 		
 		// This overrides CalcScale's sign, so a mirrored figure faces right after this call.
 		avatar.FAvatar.ScaleX = avatar.Scale * scale;
