@@ -50,7 +50,8 @@ public class AvatarBuilder
     }
     /// <summary>
     /// On failure the parent is emptied and the default labor avatar is built in its place;
-    /// iOnReady then fires from that default build, not from this one. With a null parent nothing
+    /// iOnReady then fires from that default build, not from this one. If the default build itself
+    /// fails, iOnReady is called with the failure instead. With a null parent nothing
     /// is rebuilt and iOnReady is never called.
     /// </summary>
     private static void CreateAvatar(Avatar iAvatar, Sprite iParent, List<string> iPart, Avatar.OnReady iOnReady = null, float iScale = 1f, int iMargin = 0)
@@ -59,10 +60,15 @@ public class AvatarBuilder
         {
             if (!isSuccess)
             {
-                if (null != iParent)
+                bool isDefault = iPart.Count == 1 && iPart[0] == URLs.GetLaborURL("default");
+                if (null != iParent && !isDefault)
                 {
                     iParent.RemoveAllChildren(true, true);
                     GetDefaultAvatar(iParent, iOnReady);
+                }
+                else if (null != iParent && null != iOnReady)
+                {
+                    iOnReady(avatar, isSuccess);
                 }
             } else
             {
@@ -129,8 +135,8 @@ public class AvatarBuilder
         // A new System.Random per call is seeded from the clock, so calls made very close together
         // can return the same customer.
         System.Random r = new System.Random();
-        // A total weight of zero, including an empty table, makes the modulo throw
-        // DivideByZeroException.
+        // A total weight of zero, including an empty table, returns empty.
+        if (0 == totalWeight) { return string.Empty; }
         int rand = (int)(r.NextDouble() * 1000000) % totalWeight;
         for (int i = 0; i < ai.Length; i++)
         {

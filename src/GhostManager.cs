@@ -334,7 +334,9 @@ public class GhostManager : MonoBehaviour
 						url,
 						OnCustomerPreparedEx
 					);
-					avatar.data.Add("target", sprite);
+					if (avatar != null) {
+						avatar.data.Add("target", sprite);
+					}
 				}
 			}
 		}
@@ -510,7 +512,7 @@ public class GhostManager : MonoBehaviour
 	public void OnLaborPrepared(Avatar avatar, bool isSuccess)
 	{
 		if (isSuccess == false) {
-			Sprite sprite = avatar.data["target"] as Sprite;
+			Sprite sprite = avatar.data.ContainsKey("target") ? avatar.data["target"] as Sprite : null;
 			if (sprite != null) {
 				sprite.RemoveAllChildren(true, true);
 				AvatarBuilder.GetDefaultAvatar(
@@ -737,6 +739,9 @@ public class GhostManager : MonoBehaviour
 	/// <param name="isSuccess"></param>
 	private void OnBossPrepared(Avatar avatar, bool isSuccess)
 	{
+		if (isSuccess == false) {
+			return;
+		}
 		avatar.Margin = -5;
 
 		boss_ = new Boss(this);
@@ -922,7 +927,9 @@ public class GhostManager : MonoBehaviour
 					url,
 					OnCustomerPrepared
 				);
-				avatar.data.Add("target", sprite);
+				if (avatar != null) {
+					avatar.data.Add("target", sprite);
+				}
 				customerInterval_ = GetCustomerInterval();
 			}
 		} catch (Exception e) {
