@@ -252,12 +252,14 @@ public class AvatarLoader
 
     /// <summary>
     /// Each failure invokes FOnLoaded(false) without a null check, and can do so more than once.
-    /// The final success call happens only when the last load succeeds.
+    /// The final success call happens only after every load has finished.
     /// </summary>
     private void OnReady (bool success, UnityEngine.Object obj) {
         FLoadedCount--;
         if (!success) {
+            FSuccess = false;
             FOnLoaded(this, false);
+            if (FLoadedCount < 1) goto LoadComplete;
             return;
         }
         // 最終的に成功しないと成功してない
@@ -265,13 +267,17 @@ public class AvatarLoader
 
         GameObject go = obj as GameObject;
         if (go == null) {
+            FSuccess = false;
             FOnLoaded(this, false);
+            if (FLoadedCount < 1) goto LoadComplete;
             return;
         }
 
         Sprite sprite = go.GetComponent<Sprite>();
         if (sprite == null) {
+            FSuccess = false;
             FOnLoaded(this, false);
+            if (FLoadedCount < 1) goto LoadComplete;
             return;
         }
 
@@ -283,6 +289,7 @@ public class AvatarLoader
         }
 
         // 全部読み込み終わっていたら表示を有効化してイベントを投げる
+        LoadComplete:
         if (FLoadedCount < 1) {
             // avatarのスプライトのソート基準が無いといけない。Urls利用
             // Urlsに無いのを使った場合は末尾に。
