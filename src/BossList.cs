@@ -130,7 +130,7 @@ public class BossList : SceneController, APIBase.IAPIBaseEventHandler
 	{
 		// Redraws from the status list, which ReceivedPrize has already updated.
 		showBossInsList();
-		isGotRewardWithOwn = iIsOwn;
+		isGotRewardWithOwn = isGotRewardWithOwn || iIsOwn;
 	}
 
 	// マンプク感度更新
