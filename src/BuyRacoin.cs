@@ -236,7 +236,7 @@ public class BuyRacoin : SceneController {
 
 		List<APIPlatformSaGetProducts.Product> products = obj as List<APIPlatformSaGetProducts.Product>;
 		// The product rows are built only the first time; later calls update the existing rows in
-		// order, so the product count should not grow between calls.
+		// order, adding rows or hiding unused ones when the product count changes.
 		if(itemObjList.Count <= 0) {
 			foreach(APIPlatformSaGetProducts.Product product in products) {
 				GameObject productItem = Instantiate(productItemPrefab) as GameObject;
@@ -249,8 +249,18 @@ public class BuyRacoin : SceneController {
 		else {
 			int i = 0;
 			foreach(APIPlatformSaGetProducts.Product product in products) {
+				if(i >= itemObjList.Count) {
+					GameObject productItem = Instantiate(productItemPrefab) as GameObject;
+					productItem.transform.parent = grid.transform;
+					productItem.transform.localScale = Vector3.one;
+					itemObjList.Add(productItem);
+				}
+				itemObjList[i].SetActive(true);
 				itemObjList[i].GetComponent<ProductItem>().SetItem(product);
 				i++;
+			}
+			for(; i < itemObjList.Count; i++) {
+				itemObjList[i].SetActive(false);
 			}
 		}
 
