@@ -226,10 +226,9 @@ public class Concentration : SceneController, APIBase.IAPIBaseEventHandler
                     {
                         if (APIConcentrationGetCurrentSheet.Cards[j].OpenNo == lOpenNo)
                         {
-                            // Index j into the server's card list is used as the board index here,
-                            // while InitializeOpendCards uses CardIdx; both address
-                            // ConcentrationCards.
-                            TurnUpedCards.Add(ConcentrationCards[j]);
+                            // The card's CardIdx is used as the board index here, as in
+                            // InitializeOpendCards; both address ConcentrationCards.
+                            TurnUpedCards.Add(ConcentrationCards[APIConcentrationGetCurrentSheet.Cards[j].CardIdx]);
                             lHit = true;
                             break;
                         }
