@@ -12,7 +12,6 @@ public class ConfigCheckBox : MonoBehaviour
 	public string isPushBase = string.Empty;
 
 	private void Start() {
-		this._flag = false;
 		this.targetSprite = base.gameObject.GetComponent<UISprite>();
 		this.isPushBase = targetSprite.spriteName.Substring(0, targetSprite.spriteName.Length - 1);
 	}
