@@ -364,14 +364,15 @@ public class DeliveryStage : SceneController
 			
 			// 必要なリソースをロードする
 			NetLog.Log.d("DeliveryStage.OnReadyAvatar StartLoad");
-			// Loading continues only after a successful avatar; on failure the chain stops and the
-			// scene never leaves STATE_INITIALISE.
+			// Loading continues here after a successful avatar; on failure the else branch
+			// continues the chain without it.
 			StartLoad();
 			NetLog.Log.d("DeliveryStage.OnReadyAvatar StartLoad End");
 		}
 		else
 		{
 			NetLog.Log.e("Error BossStage.OnReadyLaborAvatar");
+			StartLoad();
 		}
 	}
 	
