@@ -22,8 +22,11 @@ public class DialogApiProcessing : BaseDialog
     /// <param name="iMessage">表示メッセージ</param>
     public static void Show( OnShownDialogDelegate iOnShown, string iMessage=DEFAULT_MESSAGE )
     {
-        // Only one reference is kept, so calling Show twice loses the first dialog, and a later
-        // Hide closes only the newest.
+        // Only one reference is kept, so any dialog still shown is closed before a new one is created.
+        if( sSelfGameObject != null )
+        {
+            Hide();
+        }
         sSelfGameObject = Instantiater.Create( "DialogApiProcessing" );
         var wDialog = sSelfGameObject.GetComponent<DialogApiProcessing>();
         wDialog.OnShownDialog = iOnShown;
