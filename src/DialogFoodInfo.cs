@@ -26,6 +26,7 @@ public class DialogFoodInfo : BasicItemUtils
 		// cap of 99 with 40 owned gives 59. A missing cap gives a negative count.
 		int iMaxCount = StatusAccessor.Status.ServerStatus.GetInt("max_item_shop_num", 0);
 		Utils.SetLabelInt("Count", iMaxCount-this.Item.HaveCount);
+		this.calcPrice();
 	}
 
 	// Clicked this event at the number input purchase button
