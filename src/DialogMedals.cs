@@ -80,6 +80,7 @@ public class DialogMedals : MonoBehaviour
 
 			GameObject view = (GameObject)Instantiate(Resources.Load("ViewMedalEx"));
 			MedalEx box = view.GetComponent<MedalEx>();
+			medals.Add(box);
 			view.transform.parent = attach.transform;
 			view.transform.localPosition = new Vector3(tgtx, tgty, 0);
 			
