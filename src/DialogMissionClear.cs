@@ -103,6 +103,7 @@ public class DialogMissionClear : MonoBehaviour
 			for(int i=0;i<item.ItemNum;i++)
 			{
 				string itemName = string.Empty;
+				widget_utils = new NGUIWidgetUtils(payItem[i]);
 				
 				// アイコン 
 				GameObject itemIcon = SGUtils.FindRecursive(payItem[i], "ItemIcon");
@@ -126,8 +127,7 @@ public class DialogMissionClear : MonoBehaviour
 						ItemSoup soup = StatusAccessor.Status.Master.GetItem<ItemSoup>(item.Items[i].TypeId, item.Items[i].ItemId);
 						if (soup != null)
 						{
-							// SetLabelText searches the whole dialog by name rather than the
-							// current slot.
+							// SetLabelText searches the current slot by name.
 							widget_utils.SetLabelText("Taste", soup.Umasa.ToString());
 							itemName = soup.ItemName;
 						}
