@@ -186,6 +186,7 @@ public class DialogMissionDetail : BasicItemUtils
 			for(int i=0;i<item.ItemNum;i++)
 			{
 				string itemName = string.Empty;
+				widget_utils = new NGUIWidgetUtils(payItem[i]);
 				
 				// アイコン 
 				GameObject itemIcon = SGUtils.FindRecursive(payItem[i], "ItemIcon");
