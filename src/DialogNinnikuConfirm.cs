@@ -4,8 +4,8 @@ using UnityEngine;
 public class DialogNinnikuConfirm : BaseDialog
 {
 	/// <summary>
-	/// This is reset to false on Show but never set to true here, so the OK handler's check does
-	/// not block repeated presses.
+	/// This is reset to false on Show and set to true on the first OK press, so the OK handler's
+	/// check blocks repeated presses.
 	/// </summary>
 	public bool pressed = false;
 
@@ -47,6 +47,7 @@ public class DialogNinnikuConfirm : BaseDialog
 	{
 		if(pressed == false)
 		{
+			pressed = true;
 			// The refill runs before the dialog is hidden.
 			BossDetail.Instance.useNinniku();
 			
