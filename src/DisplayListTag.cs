@@ -64,8 +64,9 @@ public class DisplayListTag : SWFTag {
 			}else if(!hasCharacter && isMove) {
 				displayObject  = target.FindChildAt(index);
 			}else if(hasCharacter && isMove) {
-				// A replace keeps the old child's transform and alpha when the record has no
-				// matrix of its own, so swapping the character does not make it jump.
+				// A replace keeps the old child's transform when the record has no matrix of its
+				// own, and its alpha when the record has no alpha, so swapping the character does
+				// not make it jump.
 				DisplayObject srcDisplayObject = target.FindChildAt(index);
 
 				if(srcDisplayObject != null) {
@@ -76,7 +77,10 @@ public class DisplayListTag : SWFTag {
 					float tmpScaleY = srcDisplayObject.ScaleY;
 					float tmpRotation = srcDisplayObject.Rotation;
 					
-					alpha = srcDisplayObject.Alpha;
+					if(!hasAlpha) {
+						alpha = srcDisplayObject.Alpha;
+						hasAlpha = true;
+					}
 					displayObject = target.GetDisplayObject(objectId, index);
 					
 					if(!hasMatrix) {
