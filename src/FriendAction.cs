@@ -114,15 +114,14 @@ public class FriendAction : MonoBehaviour, APIBase.IAPIBaseEventHandler
     }
 
     /// <summary>
-    /// iSuccess is not checked here, so gold and help points follow ActionType even when the call
-    /// failed.
+    /// Only a successful call updates gold and help points, following ActionType.
     /// </summary>
     public void APIEventHandler(APIBase iSender, bool iSuccess)
     {
         // Hides the blocking overlay shown by DoHelp.
         Disabler.Hide();
 
-        if (iSender is APIOperationActionDirect) {
+        if (iSender is APIOperationActionDirect && iSuccess) {
             MyStatus mystatus = StatusAccessor.Status.MyStatus;
             if (APIOperationActionDirect.ActionType == 1) {
                 DialogHelp.Show(APIOperationActionDirect.GetGold);
