@@ -124,12 +124,16 @@ public class BasicItemUtils : MonoBehaviour
             // ハウス
             else if (iCategoryId == "8")
             {
-                // Find returns null when no template matches, and the next line would then throw
-                // on mst.ItemName.
+                // Find returns null when no template matches; the item then keeps the name and
+                // description read above and gets no icon.
                 var mst = StatusAccessor.Status.Master.ShopTemplateRightsList.Find(item => item.ItemId == iItemId);
-                Name = mst.ItemName;
-                Description = mst.Description;
-                wUrl = mst.IconURL;
+                wUrl = string.Empty;
+                if (mst != null)
+                {
+                    Name = mst.ItemName;
+                    Description = mst.Description;
+                    wUrl = mst.IconURL;
+                }
             }
             else
             {

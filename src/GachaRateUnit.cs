@@ -71,7 +71,7 @@ public class GachaRateUnit : MonoBehaviour
                 // Type 8 is searched by item id in the shop rights list; a missing entry leaves
                 // Find returning null.
                 itemShopTemplateRights = StatusAccessor.Status.Master.ShopTemplateRightsList.Find((ItemShopTemplateRights item) => { return item.ItemId == itemid; });
-                text = itemShopTemplateRights.ItemName;
+                text = itemShopTemplateRights != null ? itemShopTemplateRights.ItemName : string.Empty;
                 break;
         }
         return text;
