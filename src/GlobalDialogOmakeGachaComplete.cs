@@ -140,7 +140,12 @@ public class GlobalDialogOmakeGachaComplete : GlobalDialogBase
 		}
 
 		// description
-		panel1LabelDescription.text = StatusAccessor.Status.Master.GetItemDescription(getGacha2GachaItem.TypeId, getGacha2GachaItem.ItemId, "").Replace("\\n", "\n");
+		if(!shouldUseGacha2 && shouldUseBonus) {
+			panel1LabelDescription.text = StatusAccessor.Status.Master.GetItemDescription(getBonusBonusItem.TypeId, getBonusBonusItem.ItemId, "").Replace("\\n", "\n");
+		}
+		else {
+			panel1LabelDescription.text = StatusAccessor.Status.Master.GetItemDescription(getGacha2BonusItem.BonusTypeId, getGacha2BonusItem.BonusItemId, "").Replace("\\n", "\n");
+		}
 
 		dispNextCommand(nextCommand);
 		
