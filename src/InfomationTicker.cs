@@ -37,10 +37,14 @@ public class InfomationTicker : MonoBehaviour
         gameObject.SetActive(Mission.Instance.GetTickerItemMission() == null && Loader.Instance.CurrentScene == Loader.Instance.Main);
         APIInformationInformationShow.InformationItem[] info = StatusAccessor.Status.Information.ShopEvents;
         // Only a changed first event body restarts the scroll; the same text keeps its position.
+        // With no event left, the label is emptied and stops.
         if (info != null && info.Length > 0 && mLabel.text.CompareTo(info[0].Body) != 0) {
             mLabel.text = info[0].Body;
             mLabel.gameObject.transform.localPosition = new Vector3(Screen.width * 0.5f * screenRatio, mLabel.gameObject.transform.localPosition.y, mLabel.gameObject.transform.localPosition.z);
             isAnimation = true;
+        } else if (info != null && info.Length == 0) {
+            mLabel.text = string.Empty;
+            isAnimation = false;
         }
     }
 }

@@ -51,7 +51,8 @@ public class Information
 
 		Int32 m;
 
-		// When a category has no items, its previous array is kept rather than cleared to empty.
+		// A reply with no titled items keeps the previous notices (the type 2 fetch brings only
+		// shop events); one with no untitled items empties the shop events.
 		if (i > 0)
 		{
 			notifications_ = new APIInformationInformationShow.InformationItem[i];
@@ -82,6 +83,10 @@ public class Information
 					shopEvents_[m++] = k;
 				}
 			}
+		}
+		else
+		{
+			shopEvents_ = new APIInformationInformationShow.InformationItem[0];
 		}
 	}
 }
