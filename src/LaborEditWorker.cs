@@ -129,7 +129,14 @@ public class LaborEditWorker : SceneController, APIBase.IAPIBaseEventHandler
 		{
 			if (iSuccess == true)
 			{
-				Initilalize();
+				if (mLaborEditSelectObj.activeSelf == true || mLaborEditAllSelectObj.activeSelf == true)
+				{
+					OnSelectCategoryRule(mSortNum);
+				}
+				else
+				{
+					Initilalize();
+				}
 				
 				Transition.Hide(0);
 			}
@@ -1112,7 +1119,7 @@ public class LaborEditWorker : SceneController, APIBase.IAPIBaseEventHandler
 	
 	/// <summary>
 	/// Received gifts may add staff, so the list is fetched again while a picker is open. The reply
-	/// goes through Initilalize, which re-sorts the open picker.
+	/// re-sorts the open picker and keeps the current tab.
 	/// </summary>
 	public override void PresentBoxReceived()
 	{
