@@ -51,14 +51,15 @@ public class LaborEditWorkerIcon : MonoBehaviour
 		mServiceLabel.text = mItemLabor.Ability.ToString();
 
 		var root = mAvaterWindow.GetComponent<Root>();
-		// The callback reads mItemLabor when it runs, so a later Init changes which offsets it
+		// The callback uses the worker captured here, so a later Init does not change which offsets it
 		// applies.
-		AvatarBuilder.GetLaborAvatar(root, mItemLabor.ItemId, (Avatar iAvatar, bool iSuccess) => {
+		var labor = mItemLabor;
+		AvatarBuilder.GetLaborAvatar(root, labor.ItemId, (Avatar iAvatar, bool iSuccess) => {
 			if( iSuccess == true ) {
 				iAvatar.Scale = 1.4f;
 				iAvatar.SetFace("R");
 				iAvatar.SetActDir("STAND", "F");
-				Avatar.ScaleAndOffset(iAvatar, mItemLabor.OffsetX, mItemLabor.OffsetY, mItemLabor.Scale);
+				Avatar.ScaleAndOffset(iAvatar, labor.OffsetX, labor.OffsetY, labor.Scale);
 			}
 		});
 	}
@@ -84,12 +85,13 @@ public class LaborEditWorkerIcon : MonoBehaviour
 		mServiceLabel.text = mItemLabor.Ability.ToString();
 
 		var root = mAvaterWindow.GetComponent<Root>();
-		AvatarBuilder.GetLaborAvatar(root, mItemLabor.ItemId, (Avatar iAvatar, bool iSuccess) => {
+		var labor = mItemLabor;
+		AvatarBuilder.GetLaborAvatar(root, labor.ItemId, (Avatar iAvatar, bool iSuccess) => {
 			if( iSuccess == true ) {
 				iAvatar.Scale = 1.4f;
 				iAvatar.SetFace("R");
 				iAvatar.SetActDir("STAND", "F");
-				Avatar.ScaleAndOffset(iAvatar, mItemLabor.OffsetX, mItemLabor.OffsetY, mItemLabor.Scale);
+				Avatar.ScaleAndOffset(iAvatar, labor.OffsetX, labor.OffsetY, labor.Scale);
 			}
 		});
 	}
