@@ -65,6 +65,7 @@ public class LaborIcon : MonoBehaviour
 					}
 
 				}
+				cSkillObj.SetActive(true);
 				cSkillLabel.text = this.mItemLabor.cSkillList.Count.ToString();
 
 				// 最大数以上の場合は赤色
