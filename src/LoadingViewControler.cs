@@ -105,7 +105,8 @@ public class LoadingViewControler : SceneController
     }
 
     /// <summary>
-    /// Ignored while open. The callback fires from DidZoomIn, after DidOpen has started the zoom.
+    /// Ignored while open. The callback fires from DidZoomIn, after DidOpen has started the zoom,
+    /// or from DidOpen when the zoom is already in.
     /// </summary>
     public void Open(OnOpenDelegate onOpened)
     {
@@ -151,7 +152,14 @@ public class LoadingViewControler : SceneController
         if (!isOpen)
         {
             isOpen = true;
-            ZoomIn();
+            if (isZoomIn)
+            {
+                if (onOpened_ != null) onOpened_();
+            }
+            else
+            {
+                ZoomIn();
+            }
         }
     }
 
