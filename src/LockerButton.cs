@@ -185,8 +185,8 @@ public class LockerButton : MonoBehaviour
 				main.partsList["12"] = URLs.GetAvatarURL(this.itemId, 7, "12");
 				main.SelectedItem(this);
 			}
-			// isChanged reflects only this slot against the stored status. Choosing the stored
-			// item again sets it back to false.
+			// isChanged reflects every checked slot against the stored status, so it goes back to
+			// false only when all of them match it again.
 			if (StatusAccessor.Status.MyStatus.GetAvatarParts("10") != url10) {
 				main.isChanged = true;
 			} else {
@@ -291,7 +291,19 @@ public class LockerButton : MonoBehaviour
 				main.isChanged = false;
 			}
 		}
+		main.isChanged = AnyPartChanged();
 		main.isChanging = false;
+	}
+
+	private bool AnyPartChanged()
+	{
+		string[] keys = {"10", "13", "14", "15", "16", "17", "80", "90"};
+		foreach (string key in keys) {
+			if (StatusAccessor.Status.MyStatus.GetAvatarParts(key) != main.partsList[key]) {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	private void ButtonReset()
