@@ -984,6 +984,7 @@ public class Main : SceneController, APIBase.IAPIBaseEventHandler {
 
 		if ( iSender is APIInformationInformationShow ) {
 			Disabler.Hide();
+			StatusAccessor.Status.Information.Update( APIInformationInformationShow.InformationItems );
 			Loader.Instance.MainUI.GetComponent<MainUI>().infomation.GetComponent<InfomationTicker>().UpdateLabel();
 			return;
 		}
@@ -1024,8 +1025,7 @@ public class Main : SceneController, APIBase.IAPIBaseEventHandler {
 	private void UpdateBannerList()
 	{
 		List<APIUtilsGetBannerList.Banner> banners = StatusAccessor.Status.BannerList;
-		// The main banner list is rebuilt, but gacha banners are appended without clearing, so
-		// they build up over repeated fetches.
+		// The main banner list and the gacha banner list are both rebuilt on every fetch.
 		banners.Clear();
 		for (int i = 0, end = APIUtilsGetBannerList.BannerListSize; i < end; i++)
 		{
@@ -1033,6 +1033,7 @@ public class Main : SceneController, APIBase.IAPIBaseEventHandler {
 		}
 		
 		banners = StatusAccessor.Status.GachaBannerList;
+		banners.Clear();
 		for (int i = 0, end = APIUtilsGetBannerList.BannerListSizeTop; i < end; i++)
 		{
 			banners.Add(APIUtilsGetBannerList.BannerTops[i]);
