@@ -12,6 +12,7 @@ public class MapChipSeat : MapChip
 	public override void DidLoad(bool success, UnityEngine.Object obj)
 	{
 		base.DidLoad(success, obj);
+		if (Sprite == null) return;
 
 		for (int i = 0, max = Sprite.NumChildren; i < max; ++i)
 		{
