@@ -479,8 +479,10 @@ public class Mission : APIBase.IAPIBaseEventHandler
         checkMissions("LevelUp");
         // Level-up can make new missions available, so they are gathered and introduced right
         // after the level check.
+        checkMissions("without_trigger", null, 0);
+        bool result = queue_.Count > 0;
         ReleaseMissions();
-        return judge();
+        return result;
     }
 
     /// <summary>
@@ -776,9 +778,9 @@ public class Mission : APIBase.IAPIBaseEventHandler
             released_.RemoveAt(0);
             ReleaseMission(newMission);
         }
-        else if (!CheckAllItems())
+        else
         {
-            if (OnComplete != null) OnComplete();
+            CheckAllItems();
         }
     }
 
