@@ -46,7 +46,7 @@ public class PanelClipInherit : MonoBehaviour
 						// The y centre is fixed at 0 and the height gets an extra 800. Only width
 						// and height take the inspector offsets. offsetX and offsetY are not
 						// applied.
-						panel.clipRange = new Vector4(mi.x - p.x - p.x, 0, cr.z + offsetW, cr.w + offsetH + 800);
+						panel.clipRange = new Vector4(mi.x - p.x, 0, cr.z + offsetW, cr.w + offsetH + 800);
 					}
 
 				}
