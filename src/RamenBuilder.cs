@@ -47,9 +47,11 @@ public class RamenBuilder : MonoBehaviour {
 	void Update()
 	{
 		if(onLoaded_ != null ) {
-			// Keeps calling onLoaded_ every frame while count_ is 0, not just once.
+			// Calls onLoaded_ once when count_ reaches 0.
 			if(count_ == 0) {
-				onLoaded_();
+				OnLoadedDelegate cb = onLoaded_;
+				onLoaded_ = null;
+				cb();
 			}
 		}
 
