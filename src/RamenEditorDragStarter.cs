@@ -125,7 +125,7 @@ public class RamenEditorDragStarter : MonoBehaviour {
 		}
 
 		// An empty slot has no skeleton. Pressing it only reports the empty card and returns
-		// before the tap state machine runs, so release does not free the lock taken in OnPress.
+		// before the tap state machine runs; emptySozaiCardTapped frees the lock taken in OnPress.
 		if(parentSozaicard.skeltonref == null) {
 			//変更前よりスケルトンが大きすぎて入れ替えることができなかったらスロットが空の状態になる
 
@@ -148,9 +148,12 @@ public class RamenEditorDragStarter : MonoBehaviour {
 		}
 
 		// A disabled component still receives NGUI press events. This check keeps them from
-		// driving the state machine.
+		// driving the state machine; a release only resets the phase and frees the lock.
 		if(enabled == false) {
-			return;
+			if(b == true) {
+				return;
+			}
+			phase = PHASE.WAIT_TAP;
 		}
 
 		if(b == true) {
