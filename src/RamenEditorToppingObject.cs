@@ -18,8 +18,11 @@ public class RamenEditorToppingObject : MonoBehaviour {
 
 	
 	void Update () {
-		// Every frame, the tap area follows the first loaded graphic. With no graphic it is
-		// disabled and the object counts as hidden.
+		// Unless hide() was called, every frame the tap area follows the first loaded graphic.
+		// With no graphic it is disabled and the object counts as hidden.
+		if (_hiddenByHide) {
+			return;
+		}
 		if (graphicObject.transform.childCount > 0) {
 			colliderObject.transform.localScale = graphicObject.transform.GetChild(0).localScale;
 			colliderObject.collider.enabled = true;
@@ -142,6 +145,7 @@ public class RamenEditorToppingObject : MonoBehaviour {
 			colliderObject.transform.localScale = new Vector3(1, 1, 1);
 		}
 		isHidden = false;
+		_hiddenByHide = false;
 	}
 	
 	/// <summary>
@@ -152,6 +156,7 @@ public class RamenEditorToppingObject : MonoBehaviour {
 		// A zero scale together with the disabled collider means the slot cannot be hit.
 		colliderObject.transform.localScale = Vector3.zero;
 		isHidden = true;
+		_hiddenByHide = true;
 		// Passing false keeps lastGraphicURL, because the caller still needs the topping
 		// information.
 		if (doDeleteGraphicURL) {
@@ -163,4 +168,5 @@ public class RamenEditorToppingObject : MonoBehaviour {
 	public bool isHidden = true;
 	private string lastGraphicURL = string.Empty;
 	private int lastLoadID = -1;
+	private bool _hiddenByHide = false;
 }
