@@ -109,6 +109,11 @@ public class RamenFreePresentRoot : MonoBehaviour, APIBase.IAPIBaseEventHandler
             // すでにアラートが出ているので何もしない
             return;
         }
+        if (!iSuccess)
+        {
+            tryTransitionRemove();
+            return;
+        }
 
         if (iSender is APIPresentGetFreePresentList)
         {

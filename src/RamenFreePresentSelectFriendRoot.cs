@@ -99,6 +99,12 @@ public class RamenFreePresentSelectFriendRoot : MonoBehaviour, APIBase.IAPIBaseE
     {
         isNowAccessingAPI = false;
 
+        if (!iSuccess)
+        {
+            tryTransitionRemove();
+            return;
+        }
+
         // The order matters: the list is filtered before the grid is built, and the label and send
         // button are computed from that list.
         if (iSender is APIPresentGetTodayFreePresentReceiver )
