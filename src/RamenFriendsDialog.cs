@@ -50,12 +50,16 @@ public class RamenFriendsDialog : BaseDialog, APIBase.IAPIBaseEventHandler
 	///--------------------------------------
 	void APIBase.IAPIBaseEventHandler.APIEventHandler(APIBase iSender, bool iSuccess)
 	{
-		// Transition is hidden even on failure. The Disabler is hidden only in the newcomer
-		// branch.
+		// Transition is hidden even on failure. The Disabler is hidden only for the newcomer
+		// request.
 		Transition.Hide();
 
 		if (!iSuccess)
 		{
+			if (iSender is APIPlatformSaSearchByNewcomer)
+			{
+				Disabler.Hide();
+			}
 			return;
 		}
 
