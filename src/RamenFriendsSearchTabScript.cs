@@ -54,8 +54,9 @@ public class RamenFriendsSearchTabScript : MonoBehaviour
 
 
         List<int> lNewIndexes = new List<int>();
-        foreach (int idx in sSelf.indexes)
+        for (int i = 0; i < sSelf.realCount; i++)
         {
+            int idx = sSelf.indexes[i];
             APIPlatformSaSearchByLevel.UserData lData = APIPlatformSaSearchByLevel.UserDatas [idx];
             if (lData.UserRId == iRID)
                 continue;
