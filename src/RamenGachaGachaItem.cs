@@ -352,6 +352,7 @@ public class RamenGachaGachaItem : RamenGachaItemBaseClass {
 
 	public void prizeListButtonClicked()
 	{
+		if(RamenGachaRoot.instance == null)return;
 		RamenGachaRoot.instance.prizeListButtonClicked(this);
 	}
 
