@@ -292,6 +292,10 @@ public class RamenInventoryRoot : MonoBehaviour, IGlobalDialogMessageReceive,
 
 		if (iSender is APIShopSellItem)
         {
+			if (!iSuccess) {
+				isNowOpenDialog = false;
+				return;
+			}
 			// Gold is taken from the sell API's static result, not computed here.
 			StatusAccessor.Status.MyStatus.Gold = APIShopSellItem.Gold;
 			consumeSentItem();
@@ -505,8 +509,8 @@ public class RamenInventoryRoot : MonoBehaviour, IGlobalDialogMessageReceive,
 		if (iSender.ResultCode == 0) {
 			itemDataHolder.isGet4 = true;
 		}
-		// Entries are appended to the holder's lists. To avoid duplicates, a fresh holder must
-		// replace the old one before a refetch.
+		// The list is emptied first, so a refetch after a failed one does not repeat entries.
+		itemDataHolder.array4.Clear();
 		for (int i = 0; i < APIToppingUserTopping.ItemCount; i++) {
 			APIToppingUserTopping.ToppingItem item = APIToppingUserTopping.ToppingItems[i];
 			// One skeleton per server entry. Its held count and level lock come from the response
@@ -531,6 +535,7 @@ public class RamenInventoryRoot : MonoBehaviour, IGlobalDialogMessageReceive,
 		if (iSender.ResultCode == 0) {
 			itemDataHolder.isGet2 = true;
         }
+		itemDataHolder.array2.Clear();
 		for (int i = 0; i < APINoodleUserNoodle.ItemCount; i++) {
 			APINoodleUserNoodle.UserNoodleItem item = APINoodleUserNoodle.UserNoodleItems[i];
 			RamenInventoryInventoryItemSkelton skelton = new RamenInventoryInventoryItemSkelton();
@@ -552,6 +557,7 @@ public class RamenInventoryRoot : MonoBehaviour, IGlobalDialogMessageReceive,
 		if (iSender.ResultCode == 0) {
 			itemDataHolder.isGet1 = true;
 		}
+		itemDataHolder.array1.Clear();
 		for (int i = 0; i < APISouprecipeUserSoupRecipe.ItemCount; i++) {
 			APISouprecipeUserSoupRecipe.SoupRecipeItem item = APISouprecipeUserSoupRecipe.SoupRecipeItems[i];
 			RamenInventoryInventoryItemSkelton skelton = new RamenInventoryInventoryItemSkelton();
