@@ -213,6 +213,7 @@ public class RamenPresentBoxDialog : BaseDialog , IGlobalDialogMessageReceive , 
 		if( iSender is APIOperationGetNotification )
 		{
 			getUserPresentCount();
+			isNowAccessingAPI = true;
 			APIPresentGetUserPresentList.Exec(this);
 		}
 

@@ -317,6 +317,7 @@ public class RamenShopRoot : MonoBehaviour, IGlobalDialogMessageReceive , APIBas
 		// Loading the category list always goes on to fetch the special tab items. The list is
 		// built from that second response, not from this one.
 		if (iSender is APIShopGetShopCategoryNew){
+			isNowAccessingAPI = true;
 			APIShopGetShopSpTabItems.Exec(this, StatusAccessor.Status.MyStatus.ShopID, 1);
 		}else if (iSender is APIShopGetShopSpTabItems){
 			getSPNewListHandler(iSender);
