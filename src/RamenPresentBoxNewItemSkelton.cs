@@ -47,10 +47,11 @@ public class RamenPresentBoxAbstractItem
 		case "2":
 		{
 			ItemNoodle itemInDictionary = StatusAccessor.Status.GetItemInDictionary<ItemNoodle>("2", APIBottleReceiveItem.ItemId);
-			// warningForGetNull does nothing, so a missing item still throws on the next line.
+			// warningForGetNull does nothing; a missing item leaves every field null.
 			if (itemInDictionary == null)
 			{
 				this.warningForGetNull("2", APIBottleReceiveItem.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary.ItemCategory;
 			this.SubCategoryId = itemInDictionary.ItemSubCategory;
@@ -65,6 +66,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary2 == null)
 			{
 				this.warningForGetNull("4", APIBottleReceiveItem.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary2.ItemCategory;
 			this.SubCategoryId = itemInDictionary2.ItemSubCategory;
@@ -93,6 +95,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary == null)
 			{
 				this.warningForGetNull("1", item.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary.ItemCategory;
 			this.SubCategoryId = itemInDictionary.ItemSubCategory;
@@ -107,6 +110,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary2 == null)
 			{
 				this.warningForGetNull("2", item.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary2.ItemCategory;
 			this.SubCategoryId = itemInDictionary2.ItemSubCategory;
@@ -123,6 +127,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary3 == null)
 			{
 				this.warningForGetNull("3(1)", item.ItemId);
+				return;
 			}
 			this.CategoryId = "3";
 			this.SubCategoryId = itemInDictionary3.ItemSubCategory;
@@ -137,6 +142,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary4 == null)
 			{
 				this.warningForGetNull("4", item.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary4.ItemCategory;
 			this.SubCategoryId = itemInDictionary4.ItemSubCategory;
@@ -151,6 +157,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary5 == null)
 			{
 				this.warningForGetNull("6", item.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary5.ItemCategory;
 			this.SubCategoryId = itemInDictionary5.ItemSubCategory;
@@ -165,6 +172,7 @@ public class RamenPresentBoxAbstractItem
 			if (itemInDictionary6 == null)
 			{
 				this.warningForGetNull("7", item.ItemId);
+				return;
 			}
 			this.CategoryId = itemInDictionary6.ItemCategory;
 			this.SubCategoryId = itemInDictionary6.ItemSubCategory;
@@ -175,11 +183,16 @@ public class RamenPresentBoxAbstractItem
 		}
 		case "8":
 		{
-			// Found by ItemId in the template rights list; no match gives null and the next line
-			// throws.
+			// Found by ItemId in the template rights list; no match leaves every field
+			// null.
 			ItemShopTemplateRights itemShopTemplateRights = StatusAccessor.Status.Master.ShopTemplateRightsList.Find((ItemShopTemplateRights irights) => {
 				return irights.ItemId == item.ItemId;
 			});
+			if (itemShopTemplateRights == null)
+			{
+				this.warningForGetNull("8", item.ItemId);
+				return;
+			}
 			this.CategoryId = itemShopTemplateRights.ItemCategory;
 			this.SubCategoryId = itemShopTemplateRights.ItemSubCategory;
 			this.ItemId = itemShopTemplateRights.ItemId;
