@@ -583,6 +583,7 @@ public class RamenShopRoot : MonoBehaviour, IGlobalDialogMessageReceive , APIBas
 		if(iSender.ResultCode == 0){
 			itemDataHolder.isGetNew = true;
 		}
+		itemDataHolder.arrayNew = new List<RamenShopShopItemSkelton>();
 		for(int i = 0; i < APIShopGetShopSpTabItems.ItemCount; i++){
 			APIShopGetShopSpTabItems.TabItem item = APIShopGetShopSpTabItems.TabItems[i];
 			// An item counts as owned only when its HasCount is positive. A zero or negative count
