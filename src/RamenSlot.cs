@@ -285,11 +285,11 @@ public class RamenSlot : List<SlotItemRamen>
 					int[] count = new int[Count];
 					NetLog.Log.d("time "+diff+ " count "+sum);
 					
-					Mission.Instance.SoldRamen((int)sum);
+					long total = sum;
 
 					// Sales go round-robin across the eligible slots, one per slot per pass, until
-					// sum runs out or nothing sellable is left. Mission progress was credited with
-					// the full sum before this loop.
+					// sum runs out or nothing sellable is left. Mission progress is credited with
+					// the bowls actually sold after this loop.
 					while (sum > 0) {
 						bool tmp = false;
 						foreach (SlotItemRamen ramen in this) {
@@ -312,6 +312,7 @@ public class RamenSlot : List<SlotItemRamen>
 							break;
 						}
 					}
+					Mission.Instance.SoldRamen((int)(total - sum));
 				}
   			}
 		}catch (Exception e){
