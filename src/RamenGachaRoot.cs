@@ -1208,7 +1208,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
         }
     }
     /// <summary>
-    /// Matches by GachaId across the current filtered rows. If there is no match, the previous way
+    /// Matches by GachaId and TypeId across the current filtered rows. If there is no match, the previous way
     /// objects are kept.
     /// </summary>
     private void refreshLastselectedgachaway()
@@ -1225,7 +1225,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
                     while (enumerator2.MoveNext())
                     {
                         ItemGacha2.ItemGacha2Way current2 = enumerator2.Current;
-                        if (current2.GachaId == gachaId)
+                        if (current2.GachaId == gachaId && current2.TypeId == typeId)
                         {
                             this.lastselectedgachaway = current2;
                             this._selectedGacha2way = current2;

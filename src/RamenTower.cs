@@ -459,6 +459,7 @@ public class RamenTower : SceneController, IGlobalDialogMessageReceive, APIBase.
 						challengeGotItem(gi.BonusTypeId, Mission.Instance.GetSubCategory(gi.BonusTypeId), gi.BonusItemId, gi.BonusNum, gi.IsBonusFirst);
 					}
 					getGacha2BonusItems = APIGacha2DrawGacha.BonusItems;
+					getBonusBonusItems = null;
 					// Each drawn item and each bonus item adds one to the present box count. Two
 					// items plus one bonus add 3.
 					StatusAccessor.Status.MyStatus.PresentBoxCount += APIGacha2DrawGacha.GachaItems.Length + APIGacha2DrawGacha.BonusItems.Length;
@@ -521,6 +522,11 @@ public class RamenTower : SceneController, IGlobalDialogMessageReceive, APIBase.
 					// "0" or empty.
 					if (drawOmakeGachaID != "0" && drawOmakeGachaID != string.Empty) {
 						APIBonusGetBonus.Exec(this,drawOmakeGachaID);
+					} else {
+						getGacha2BonusItems = null;
+						getBonusBonusItems = null;
+						isRayoutUpdate = true;
+						APIGacha2GetGachaList.Exec(this,8,"0");
 					}
 				}
 				if (iSender is APIBonusGetBonusList) {
@@ -881,9 +887,9 @@ public class RamenTower : SceneController, IGlobalDialogMessageReceive, APIBase.
 
 		foreach (var ig in igs) {
 			foreach (var wway in ig.WayItems) {
-				// The first way whose GachaId matches is used. If none matches, the previous way
+				// The first way whose GachaId and TypeId match is used. If none matches, the previous way
 				// is kept.
-				if (wway.GachaId == wId) {
+				if (wway.GachaId == wId && wway.TypeId == typeId) {
 					lastselectedgachaway = wway;
 					_selectedGacha2way = wway;
 					return;
