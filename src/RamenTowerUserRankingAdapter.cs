@@ -32,9 +32,10 @@ public class RamenTowerUserRankingAdapter : LiteUIGridAdapter
 			gObj.transform.FindChild("RankerLine").GetComponent<UISprite>().spriteName = "rnk_line1";
 		}
 		else {
-			// The own row leaves the button's userId as it was, so a reused pooled row may still
-			// hold another player's id.
+			// The own row clears the button's userId, so a reused pooled row does not keep another
+			// player's id.
 			gObj.transform.FindChild("RankerName").GetComponent<UILabel>().text = items[position].Nickname;
+			gObj.transform.FindChild("RankerName").GetComponent<RankingTowerButton>().userId = "";
 			gObj.transform.FindChild("RankerLine").GetComponent<UISprite>().spriteName = "rnk_line0";
 			if(gObj.GetComponent<UIPanel>()) {
 				GameObject.Destroy(gObj.GetComponent<UIPanel>());

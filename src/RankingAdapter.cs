@@ -42,6 +42,7 @@ public class RankingAdapter : LiteUIGridAdapter
 		else
 		{
 			go.transform.FindChild("RankerName").GetComponent<UILabel>().text = items[position][3];
+			go.transform.FindChild("RankerName").GetComponent<RankingButton>().userId = "";
 			go.transform.FindChild("RankerLine").GetComponent<UISprite>().spriteName = "rnk_line0";
 			
 			if (go.GetComponent<UIPanel>())

@@ -33,8 +33,8 @@ public class RankingTowerButton : MonoBehaviour
 					{
 						if(mouseStart.x+10 > Input.mousePosition.x)
 						{
-							// Rows for the player's own entry never set userId, so only rows for
-							// other players can jump.
+							// Rows for the player's own entry set an empty userId, so only rows
+							// for other players can jump.
 							if(userId != string.Empty){
 								APIOperationGetFriendShopDirect.Exec(Loader.Instance.Main.GetComponent<Main>(), userId, "1", string.Empty);
 							}
