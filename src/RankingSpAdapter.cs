@@ -32,7 +32,7 @@ public class RankingSpAdapter : LiteUIGridAdapter
 			gObj.transform.FindChild("RankerLevel").GetComponent<UILabel>().text = "-";
 		}
 		// Rows are matched to the player by MUId. Only other players' rows get an id set on
-		// RankingSpButton.
+		// RankingSpButton; the own row gets an empty one.
 		if (StatusAccessor.Status.MyStatus.MUId != items[position].MUId) {
 			gObj.transform.FindChild("RankerSelf").gameObject.SetActive(false);
 			gObj.transform.FindChild("RankerName").GetComponent<UILabel>().text = "[0000FF]"+items[position].Name;
@@ -41,6 +41,7 @@ public class RankingSpAdapter : LiteUIGridAdapter
 		}
 		else {
 			gObj.transform.FindChild("RankerName").GetComponent<UILabel>().text = items[position].Name;
+			gObj.transform.FindChild("RankerName").GetComponent<RankingSpButton>().userId = "";
 			gObj.transform.FindChild("RankerLine").GetComponent<UISprite>().spriteName = "rnk_line0";
 			// The UIPanel is removed only on the own row. Other rows keep theirs.
 			if(gObj.GetComponent<UIPanel>()) {
