@@ -127,6 +127,8 @@ public class SGUIBind : MonoBehaviour {
 		float		screen_left		= 0f;
 		float		screen_right	= 0f;
 		
+		float		cur_width		= (widget_ == null && panel_ != null) ? panel_.clipRange.z : transform_.localScale.x;
+		
 		// Binding both edges stretches the width. Binding one edge keeps the current width.
 		if(((side & Side.Left) != 0) && ((side & Side.Right) != 0))
 		{
@@ -135,11 +137,11 @@ public class SGUIBind : MonoBehaviour {
 		}else if((side & Side.Left) != 0)
 		{
 			screen_left			= left  + left_							* ((keepRatio & Side.Left)   == 0 ? 1f : scaleProc);
-			screen_right		= screen_left + transform_.localScale.x;
+			screen_right		= screen_left + cur_width;
 		}else if((side & Side.Right) != 0)
 		{
 			screen_right		= right - right_						* ((keepRatio & Side.Right)  == 0 ? 1f : scaleProc);
-			screen_left			= screen_right - transform_.localScale.x;
+			screen_left			= screen_right - cur_width;
 		}
 
 		// Rounded to whole pixels.
