@@ -442,6 +442,7 @@ public class SGUtils
 							// separators is split only on '&'.
 							if(skillC.Length >= 2){
 								for(int i=0; i<skillC.Length; i++){
+									succFlg = false;
 									string categoryType = skillC[i].Substring(0, 2);
 									string categoryName = skillC[i].Substring(2);
 
@@ -805,7 +806,7 @@ public class SGUtils
 								switch(categoryType){
 								case "BI":
 									// A BI id of "0" matches any boss.
-									if(categoryName == boss.BossRBID || categoryName == "0"){
+									if(boss != null && (categoryName == boss.BossRBID || categoryName == "0")){
 										succFlg = true;
 									}
 									break;
@@ -852,11 +853,12 @@ public class SGUtils
 									break; 
 								}
 								if(!succFlg){
+									rate_skill = 0;
 									break;
 								}else{
 									// The rate is written on every passing condition. It counts
 									// only when the chain reaches its end without a break, because
-									// a break leaves the last value set.
+									// a break resets it to 0.
 									rate_skill = int.Parse(skillW[1]);
 								}
 							}
@@ -866,7 +868,7 @@ public class SGUtils
 							string categoryName = skillW[0].Substring(2);
 							switch(categoryType){
 							case "BI":
-								if(categoryName == boss.BossRBID || categoryName == "0"){
+								if(boss != null && (categoryName == boss.BossRBID || categoryName == "0")){
 									rate_skill = int.Parse(skillW[1]);
 								}
 								break;
