@@ -342,8 +342,11 @@ public class Scenario : SceneController
 		iScenarioData = iScenarioData.Replace("\\n", "\n");
 
 		scenarioStrDatas.Add(iScenarioData);
-		hideAttachStage(attachStage0);
-		hideAttachStage(attachStage1);
+		if(IsShow == false)
+		{
+			hideAttachStage(attachStage0);
+			hideAttachStage(attachStage1);
+		}
 		ShowNextScenario();
 	}
 
@@ -373,9 +376,9 @@ public class Scenario : SceneController
 			setBGType(0);
 			SetBGCircle(0f,0f,0f,0f);
 			SetCollisionHole(0f,0f,0f,0f);
-			// iIsForth is passed on so that removing the last animation does not chain into
+			// Removal is forced so that removing the last animation does not chain into
 			// EndScenario and the next queued scenario.
-			RemoveAllScenarioAnimation(iIsForth);
+			RemoveAllScenarioAnimation(true);
 			SGUtils.DestroyChildren(currentAttachStage);
 
 			// The callback is copied and cleared before it runs. That way a callback that calls
