@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class ItemLabor : ItemBaseItem
 {
@@ -333,13 +334,13 @@ public class ItemLabor : ItemBaseItem
                         switch (param[0])
                         {
                             case "scale":
-                                _scale = float.Parse(param[1]);
+                                _scale = float.Parse(param[1], CultureInfo.InvariantCulture);
                                 break;
                             case "offsetx":
-                                _offsetX = float.Parse(param[1]);
+                                _offsetX = float.Parse(param[1], CultureInfo.InvariantCulture);
                                 break;
                             case "offsety":
-                                _offsetY = float.Parse(param[1]);
+                                _offsetY = float.Parse(param[1], CultureInfo.InvariantCulture);
                                 break;
                             default:
                                 NetLog.Log.d("Unknown Option");

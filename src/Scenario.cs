@@ -1333,7 +1333,7 @@ public class Scenario : SceneController
 			// A value equal to a whole entry of SPECIAL_TAGS is replaced before parsing.
 			// float.Parse and int.Parse throw on text that is not a number.
 			string data = getSpecialTagOption(iOneScenarioData[iOptionKey].ToString());
-			option = float.Parse(data);
+			option = float.Parse(data, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		return option;
@@ -1375,7 +1375,7 @@ public class Scenario : SceneController
 			{
 				case "[PRESENTBOXBUTTON_Y]":
 				{
-					returnValue = Menu.GetButtonY("menu_btn_present").ToString();
+					returnValue = Menu.GetButtonY("menu_btn_present").ToString(System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				}
 			}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Key/value settings sent by the server, read as text and converted on demand. Keys that are
@@ -217,10 +218,10 @@ public class ServerStatus
 	{
 		string value = GetString(key, string.Empty);
 
-		// float.Parse follows the current culture. Where the decimal separator is a comma, text
-		// like "1.5" can fail or read differently.
+		// float.Parse uses the invariant culture, so text like "1.5" reads the same on every
+		// device whatever its decimal separator.
 		if (value != string.Empty)
-			return float.Parse(value);
+			return float.Parse(value, CultureInfo.InvariantCulture);
 
 		return defaultValue;
 	}
