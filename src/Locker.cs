@@ -174,7 +174,7 @@ public class Locker : SceneController, APIBase.IAPIBaseEventHandler
 
 	/// <summary>
 	/// Copies the stored look into partsList and builds the preview from it. The Disabler shown
-	/// here is hidden only once the first parts list arrives through OnReady.
+	/// here is hidden once the first parts list arrives through OnReady, or when the build fails.
 	/// </summary>
 	private void CreateAvatar() {
 		Disabler.Show(true, true);
@@ -246,7 +246,8 @@ public class Locker : SceneController, APIBase.IAPIBaseEventHandler
 
 	/// <summary>
 	/// On success, the preview is posed facing front at 1.7 scale and the hair list ("1") is
-	/// requested, matching the hair tab chosen in OnShowScene. On failure no request is made.
+	/// requested, matching the hair tab chosen in OnShowScene. On failure no request is made and
+	/// the transition and the Disabler are lifted, so the screen can be left.
 	/// </summary>
 	public void OnReady(Avatar iAvatar, bool iSuccess)
 	{
@@ -257,6 +258,9 @@ public class Locker : SceneController, APIBase.IAPIBaseEventHandler
 			iAvatar.StopAll(iAvatar.AvatarClip);
 			iAvatar.AvatarClip.OnEnterFrame = OnEnterFrame;
 			APIAvatarUserAvatarParts.Exec(this, "1", 0, 0);
+		} else {
+			Transition.Hide();
+			Disabler.Hide();
 		}
 	}
 

@@ -178,9 +178,13 @@ public class ShopInfo : SceneController
 			iAvatar.Scale			=1.7f;
 			iAvatar.AvatarClip.OnEnterFrame = OnEnterFrame;
 
-			// The loading transition only hides on success, so a failed build leaves it showing.
+			// The loading transition is hidden whether or not the build succeeds.
 			Transition.Hide();
 			iAvatar.StopAll(iAvatar.AvatarClip);
+		}
+		else
+		{
+			Transition.Hide();
 		}
 	}
 
