@@ -49,10 +49,14 @@ public class SynthPot : SceneController, APIBase.IAPIBaseEventHandler {
 	public void APIEventHandler(APIBase iSender, bool iSuccess)
 	{
 		if (iSender is APISynthGetSynthList) {
-			// On failure the blocker stays up and the prices stay unset.
+			// A transport error shows RetryDialog, whose retry answers here again. Any other failure
+			// releases the blocker and closes the scene; the list is fetched again on next show.
 			if (iSuccess) {
 				Disabler.Hide();
 				SetSynth();
+			}else if (!RetryDialog.Shown) {
+				Disabler.Hide();
+				RemoveSelf(new RamenPacket());
 			}
 		}
 	}
