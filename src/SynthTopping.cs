@@ -198,10 +198,22 @@ public class SynthTopping : SceneController, APIBase.IAPIBaseEventHandler
 								OnSelectCategoryRule(categoryIndex);
 								Transition.Hide (0);
 						}
+						else if ( !RetryDialog.Shown )
+						{
+								// A refused list lifts the cover too, so the scene can be closed.
+								Transition.Hide (0);
+						}
 				}
 
 				if ( iSender is APISynthSynth )
 				{
+						// A transport error shows RetryDialog, whose retry answers here again.
+						if ( !iSuccess && !RetryDialog.Shown )
+						{
+								isSynth = false;
+								Disabler.Hide ();
+								SetCheck ();
+						}
 						if ( iSuccess )
 						{
 								// This must equal the number of SpriteLoader.LoadSprite calls
@@ -288,7 +300,7 @@ public class SynthTopping : SceneController, APIBase.IAPIBaseEventHandler
 						NetLog.Log.d( "***** SynthTopping.OnDecide" );
 						// While isSynth is true, OnClose does nothing, so the player cannot leave
 						// during the server call or the animation. StartSynth clears it at the
-						// end.
+						// end, and a refused synth clears it at once.
 						isSynth = true;
 						Disabler.Show (true, true);
 
@@ -320,7 +332,7 @@ public class SynthTopping : SceneController, APIBase.IAPIBaseEventHandler
 						// "4".
 						APISynthSynth.Exec (this, APISynthGetSynthList.SynthItems[this.synthId].SynthId, "4", this.leftSlotCategotyId, this.leftSlotItemId, this.leftSlotNum, "4", this.rightSlotCategotyId, this.rightSlotItemId, this.rightSlotNum);
       		// The button stays disabled until SetCheck runs again. That happens when the scene is
-      		// shown anew.
+      		// shown anew or the synth is refused.
       		decideButton.GetComponent<SGButton>().isEnabled = false;
 				}
 
