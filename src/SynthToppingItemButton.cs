@@ -234,9 +234,9 @@ public class SynthToppingItemButton : MonoBehaviour
                 isJudge = false;
                 this.dragPanelContents.draggablePanel = this.dragPanel;
             }
-            // The reference point moves with each event, so the threshold is measured per event,
-            // not from the press point.
-            this.clickPosition = Input.mousePosition;
+            // The reference point stays at the press point until the gesture is decided, so the
+            // threshold is measured from the press point, not per event.
+            if(!isJudge) this.clickPosition = Input.mousePosition;
         }
         
         if(isDrag)
