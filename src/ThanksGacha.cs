@@ -219,6 +219,7 @@ public class ThanksGacha : SceneController, IGlobalDialogMessageReceive, APIBase
                             "他のユーザーにプレゼントを送ってお礼ポイントをためよう！");
             } else {
                 isWait = true;
+                this.playedGachaID = Convert.ToString (iItemGacha.Id);
                 Disabler.Show (true, true);
                 APIGacha2DrawGacha.Exec (this, iItemGacha.Id, 4);
             }
