@@ -18,7 +18,7 @@ public class Training : SceneController,
 
 
     // 修行地方リスト
-    private List<AreaUnit> areaUnits;
+    private List<AreaUnit> areaUnits = new List<AreaUnit>();
 
     // 修行数
     private UILabel trainingNumberLabel;
