@@ -159,8 +159,7 @@ public class TrainingCheatSheet : MonoBehaviour
             }
             else
             {
-                // Input stays blocked until OnGotUserSyugyoPrefStatus succeeds; on failure nothing
-                // hides the Disabler or the indicator.
+                // Input stays blocked until OnGotUserSyugyoPrefStatus is called back.
                 Disabler.Show(true, true);
                 TrainingManager.Instance.GetUserSyugyoPrefStatus(OnGotUserSyugyoPrefStatus, StatusAccessor.Status.TrainingStatus.ChallengePrefectureID);
             }
@@ -214,6 +213,12 @@ public class TrainingCheatSheet : MonoBehaviour
                 mCheatSheetUnitArray[i].GetComponent<TrainingCheatSheetUnit>().Initalize(item.TrainingMissions[i]);
             }
             mGrid.GetComponent<UIGrid>().repositionNow = true;
+            Disabler.Hide();
+            TrainingCheatSheetIndicator.Instance.SetActive(false);
+            GetComponent<TweenPosition>().Play(true);
+        }
+        else
+        {
             Disabler.Hide();
             TrainingCheatSheetIndicator.Instance.SetActive(false);
             GetComponent<TweenPosition>().Play(true);
