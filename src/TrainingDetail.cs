@@ -344,6 +344,10 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 		else
 		{
 			Transition.Hide(0L);
+			if (!this.isFirstLoad)
+			{
+				Disabler.Hide();
+			}
 			this.OnClickCloseButton();
 		}
 	}
