@@ -91,12 +91,13 @@ class LoginSaSp : APIBase {
 
 	class ExecOnUnityHandler : IAPIBaseEventHandler {
 		/// <summary>
-		/// Runs after the challenge request whatever iSuccess is; an id not in the table ends here
-		/// without a login and without calling debugHandler.
+		/// Runs once the challenge request has succeeded (a transport error's retry answers here
+		/// again); a failure or an id not in the table ends here without a login and without
+		/// calling debugHandler.
 		/// </summary>
 		public void APIEventHandler(APIBase iSender, bool iSuccess) {
 			string mukey;
-			if(!ids.TryGetValue(debugId, out mukey)) 
+			if(!iSuccess || !ids.TryGetValue(debugId, out mukey)) 
 				return;
 			// Same login as Exec but answers with the debug key and also sends the id as name and
 			// the key as muid.

@@ -73,7 +73,10 @@ public class Transfer : SceneController, APIBase.IAPIBaseEventHandler
 		{
 			// The challenge response is computed from the stored MUKey before sending the ID and
 			// password; transfer runs only after the token request succeeds.
-			APIDispatchMoveUser.Exec(this, GetChallengeToken.Challenge, GetChallengeToken.GetResponse(CreatePlatformUser.MUKey), mIssueIdStr, mIssuePasswordStr);
+			if (iSuccess != false)
+			{
+				APIDispatchMoveUser.Exec(this, GetChallengeToken.Challenge, GetChallengeToken.GetResponse(CreatePlatformUser.MUKey), mIssueIdStr, mIssuePasswordStr);
+			}
 		}
 
 	}
