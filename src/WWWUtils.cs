@@ -342,9 +342,10 @@ public class WWWUtils
             string	time = filename.Substring( idx + 1 );
 		    NetLog.Log.d("WWWUtils.CreateCache.file.has.t, t = ", time );
             long	filetime = 0, lastfiletime = 0;
-		    // Example with new t=200 and an existing file @100. At now=150 the old file is still
-		    // valid and is kept. At now=250 the @100 files are deleted and @200 is downloaded.
-		    // With no existing file, lastfiletime stays 0 and this forces a download.
+		    // t is the time the cached file expires. Example with new t=200 and an existing file
+		    // @100. At now=50 the old file is still valid and is kept. At now=150 the @100 files
+		    // are deleted and @200 is downloaded. With no existing file, last is the computed name
+		    // itself, so nothing is deleted and it is downloaded below.
 		    if( long.TryParse( time, out filetime ) ){
 			    string	last = GetFileFromDirectory( filename, idx );
 			    idx = last.IndexOf( EXP_SEP );
@@ -353,7 +354,7 @@ public class WWWUtils
 				    long.TryParse( time, out lastfiletime );
 			    }
         		NetLog.Log.d("WWWUtils.CreateCache.NewT = ", filetime, ", OldT = ", lastfiletime );
-                if( filetime == lastfiletime || lastfiletime < APIBase.GetEpochMills() ) {
+                if( lastfiletime < APIBase.GetEpochMills() ) {
         		    NetLog.Log.d("WWWUtils.CreateCache.Force");
 				    force = true;
                     if( filetime != lastfiletime ) {
@@ -451,7 +452,7 @@ public class WWWUtils
     {
 		// Matches files sharing everything before EXP_SEP. With several matches, whichever
 		// GetFiles lists first is taken.
-		string[] files = Directory.GetFiles(WWWUtils.GetCacheDir(), filename.Substring( 0, index ) + "*");
+		string[] files = Directory.GetFiles(WWWUtils.GetCacheDir(), System.IO.Path.GetFileName( filename.Substring( 0, index ) ) + "*");
 		if (files.Length > 0){
 			filename = files[0];
 		}
