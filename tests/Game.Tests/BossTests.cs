@@ -60,6 +60,22 @@ public class BossTests
 	}
 
 	[Fact]
+	public void ASecondOkOnTheGarlicDialogUsesNoSecondGarlic()
+	{
+		new GameObject("BossDetail").AddComponent<BossDetail>();
+		Player.Step();
+		DialogNinnikuConfirm lDialog = new GameObject("DialogNinnikuConfirm").AddComponent<DialogNinnikuConfirm>();
+		DialogManager.Instance.Show(lDialog.gameObject);
+
+		// Two taps on OK before the dialog is gone.
+		Stage.Tap(lDialog.OnPressOKButton);
+		Stage.Tap(lDialog.OnPressOKButton);
+		Stage.Settle(2);
+
+		Assert.Single(Stage.Received("boss/heal_stamina.api"));
+	}
+
+	[Fact]
 	public void AClaimedRewardLeavesTheListAndSetsTheBossPoints()
 	{
 		LoadGuests();

@@ -98,6 +98,33 @@ public class CoreTests
 		Assert.Contains(";last_update:1700000000000;", lSent[1]["params"]);
 	}
 
+	[Fact]
+	public void AnExpiringPictureIsKeptUntilItsExpiryAndThenFetchedAgain()
+	{
+		WWWUtils.ClearCache();
+		Stage.WriteResource("res/imagedata/banner/1.png", Png(8, 8));
+		string lUrl = URLs.ResURL + "imagedata/banner/1.png";
+		long lNow = APIBase.GetEpochMills();
+		// As BannerController asks: t is the time the cached copy expires.
+		System.Func<long, bool> lCache = t =>
+		{
+			bool lDone = false;
+			bool lCached = WWWUtils.CreateCache(lUrl + "?t=" + t, (u, s, e) => lDone = true);
+			Assert.True(lCached || Stage.RunFramesUntil(() => lDone, 20), "no download");
+			return lCached;
+		};
+
+		Assert.False(lCache(lNow + 600000));
+		Assert.True(lCache(lNow + 600000));
+		Assert.True(lCache(lNow + 700000));
+		Assert.Single(Stage.Received("/res/imagedata/banner/1.png"));
+
+		WWWUtils.ClearCache();
+		Assert.False(lCache(lNow - 1000));
+		Assert.False(lCache(lNow + 600000));
+		Assert.Equal(3, Stage.Received("/res/imagedata/banner/1.png").Count);
+	}
+
 	// The shared dialogs on the API path
 
 	[Fact]

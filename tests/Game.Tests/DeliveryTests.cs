@@ -126,6 +126,30 @@ public class DeliveryTests
 		Assert.Equal(5 - APISynthGetSynthList.SynthItems[0].Price + 1, lItems.GetItemCount("4", "401"));
 	}
 
+	[Fact]
+	public void ARefusedSynthFreesTheScreenAndTakesNothing()
+	{
+		Assert.True(Stage.Call(h => APISynthGetSynthList.Exec(h)));
+		Stage.Respond("ramen-game/synth/synth.api", "{result 9625}");
+		SynthTopping lSynth = Synth();
+		lSynth.leftSlotItemId = "402";
+		lSynth.leftSlotCategotyId = "3";
+		lSynth.leftSlotNum = 2;
+		lSynth.rightSlotItemId = "403";
+		lSynth.rightSlotCategotyId = "4";
+		lSynth.rightSlotNum = 1;
+		UserItemList lItems = StatusAccessor.Status.MyStatus.ItemList;
+		int l401 = lItems.GetItemCount("4", "401");
+		int l402 = lItems.GetItemCount("4", "402");
+
+		Stage.Answered<APISynthSynth>(() => lSynth.gameObject.SendMessage("OnDecide"));
+
+		// the decide button works again
+		Assert.True(lSynth.decideButton.GetComponent<SGButton>().isEnabled);
+		Assert.Equal(l401, lItems.GetItemCount("4", "401"));
+		Assert.Equal(l402, lItems.GetItemCount("4", "402"));
+	}
+
 	// helpers
 
 	// The delivery screen's list, as DeliveryManager gets it, and the area the player taps.

@@ -157,6 +157,39 @@ public class FriendsTests
 	}
 
 	[Fact]
+	public void AHelpTheServerRefusesCreditsNothing()
+	{
+		// An eat before it leaves its action type in APIOperationActionDirect's results.
+		Assert.True(Stage.Call(h => APIOperationActionDirect.Exec(h, "20000001", APIOperationActionDirect.ACTION_EAT, "22345678", "3001", 1)));
+		Stage.Settle();
+		Stage.Respond("ramen-game/operation/action_direct.api", "{result 900}");
+		MyStatus lMy = StatusAccessor.Status.MyStatus;
+		long lGold = lMy.Gold;
+		int lHelpPoint = lMy.HelpPoint;
+		long lHelpCount = StatusAccessor.Status.MissionCounter.HelpCount;
+		HelpedListener lListener = Add<HelpedListener>("Listener");
+		NotificationCenter.DefaultCenter.AddObserver(lListener, FriendAction.Helped);
+		FriendAction lAction = Add<FriendAction>("FriendAction");
+
+		Stage.Answered<APIOperationActionDirect>(() => APIOperationActionDirect.Exec(lAction, "20000001", 1, "22345678", "3001", 1));
+
+		Assert.Equal(lGold, lMy.Gold);
+		Assert.Equal(lHelpPoint, lMy.HelpPoint);
+		Assert.Equal(lHelpCount, StatusAccessor.Status.MissionCounter.HelpCount);
+		Assert.Equal(0, lListener.Count);
+	}
+
+	class HelpedListener : MonoBehaviour
+	{
+		public int Count;
+
+		void OnHelped()
+		{
+			Count++;
+		}
+	}
+
+	[Fact]
 	public void AFriendCodeThatFindsNoOneShowsTheNotFoundMessage()
 	{
 		RamenFriendSearchDialog lSearch = SearchDialog();
@@ -172,6 +205,24 @@ public class FriendsTests
 		Assert.Equal(0, lSearch.adapter.GetItemCount());
 		Assert.Equal(string.Empty, GameObject.Find("NoInputMessage").GetComponent<UILabel>().text);
 		Assert.Equal(lReloads, Stage.Received("friend2/get_friends.api").Count);
+	}
+
+	[Fact]
+	public void AFailedNewcomerReloadLeavesTheFriendsScreenUsable()
+	{
+		RamenFriendsDialog lFriends = Add<RamenFriendsDialog>("RamenFriends");
+		lFriends.reloadButton = lFriends.gameObject.AddComponent<SGButton>();
+		Disabler lBlocker = Add<Disabler>("Disabler");
+		lBlocker.backGround = Stage.Child(lBlocker.gameObject, "BG");
+		lBlocker.indicator = Stage.Child(lBlocker.gameObject, "Indicator");
+		lBlocker.disabler_ = Stage.Child(lBlocker.gameObject, "Guard");
+		lBlocker.disabler_.AddComponent<Disabler_>();
+		Player.Step();
+		Stage.Respond("ramen-entry/platform/sa_search_by_newcomer.api", "{result 9999}");
+
+		Stage.Answered<APIPlatformSaSearchByNewcomer>(() => lFriends.SendMessage("OnClickReload"));
+
+		Assert.False(Disabler.isShown);
 	}
 
 	// The search dialog as its prefab holds it (the friend panel, the two tabs and their labels),

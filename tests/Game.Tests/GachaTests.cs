@@ -86,6 +86,25 @@ public class GachaTests
 		AssertShown(lRanking, "3位", "1200", "麺屋いちばん", "ラーメン好き");
 	}
 
+	// A rates row whose prize is a shop right (type 8) that the rights master doesn't list shows an
+	// empty name, and the rest of the row is filled.
+	[Fact]
+	public void ARatesRowOfAnUnlistedShopRightShowsAnEmptyName()
+	{
+		Stage.SignIn();
+		Stage.Sync(h => APIMasterspGetShopTemplateRightsMaster.Exec(h), StatusAccessor.Status.Master.SetUpShopTemplateRights);
+		GachaRateUnit lRow = new GameObject("GachaRateUnit").AddComponent<GachaRateUnit>();
+		lRow.nameLabel = Stage.Child(lRow.gameObject, "Name").AddComponent<UILabel>();
+		lRow.numLabel = Stage.Child(lRow.gameObject, "Num").AddComponent<UILabel>();
+		lRow.rateLabel = Stage.Child(lRow.gameObject, "Rate").AddComponent<UILabel>();
+
+		lRow.Initialize(new APIGacha2GetGachaContent.GachaItemProbability { TypeId = "8", ItemId = "9999", Num = 1, Probability = "12.5" });
+
+		Assert.Equal(string.Empty, lRow.nameLabel.text);
+		Assert.Equal("1", lRow.numLabel.text);
+		Assert.Equal("12.5%", lRow.rateLabel.text);
+	}
+
 	static void AssertShown(Ranking iRanking, string iRank, string iGold, params string[] iNames)
 	{
 		Assert.Equal(iRank, iRanking.userRank.text);

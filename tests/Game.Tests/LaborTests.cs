@@ -148,6 +148,34 @@ public class LaborTests
 		Assert.Equal(new[] { 1, 2 }, StatusAccessor.Status.MyStatus.LaborWorkSlot.Select(s => s.SlotNo));
 	}
 
+	// Gifts received while the picker is open on the hospitality tab refetch the staff; the tab
+	// stays, so the crew is then saved as deck 1.
+	[Fact]
+	public void GiftsReceivedInThePickerKeepTheHospitalityTab()
+	{
+		Start();
+		LaborEditWorker lEditor = Wire(new GameObject("LaborEditWorker").AddComponent<LaborEditWorker>(), "mDecideAllSelectButton", "mMainObj",
+			"mLaborEditSelectObj", "mLaborEditAllSelectObj", "mOKButton", "mSelectSortLabel", "mAllSelectSortLabel", "mAdapter");
+		lEditor.mAdapter.gameObject.AddComponent<UIPanel>();
+		lEditor.mAdapter.gameObject.AddComponent<LiteUIGrid>();
+		lEditor.mSortStr = Enumerable.Range(0, 14).Select(i => "sort" + i).ToArray();
+		lEditor.mMainObj.SetActive(false);
+		lEditor.mLaborEditAllSelectObj.SetActive(false);
+		lEditor.isShopDeck = false;
+		lEditor.isMotenashiDeck = true;
+		LaborEditWorkerIcon lIcon = new GameObject("Icon").AddComponent<LaborEditWorkerIcon>();
+		lIcon.mItemLabor = Staff("1001");
+		lEditor.mLaborEditWorkerIconList.Add(lIcon.gameObject);
+
+		Stage.Answered<APILaborAllLaborInfoWithSkill>(() => Stage.Tap(lEditor.PresentBoxReceived));
+		Stage.Tap(() => lEditor.SendMessage("PushClose"));
+		Stage.Tap(() => lEditor.SendMessage("PushDecide"));
+		Assert.True(Player.RunUntil(() => Stage.Received("labor/edit_worker.api").Count > 0, 30), "the crew was not sent");
+
+		Assert.True(lEditor.isMotenashiDeck);
+		Assert.Equal("1", Stage.Sent("labor/edit_worker.api", "deck_no"));
+	}
+
 	static void Start()
 	{
 		Stage.SignIn();

@@ -141,6 +141,23 @@ public class PaymentTests
 		Assert.Equal(iBought ? 1 : 0, Stage.Received("platform/sa_android_check_racoin.api").Count);
 	}
 
+	[Fact]
+	public void ARefreshedProductListWithMoreProductsGetsARowForEach()
+	{
+		BuyRacoin lShop = Shop();
+		// the list that the refresh after a purchase gets: a third product
+		Stage.Respond("ramen-entry/platform/sa_android_get_products.api", "1", "0", "N", "3",
+			"1", "racoin100", "ラーコイン100枚", "100", "", "0", "0", "0", "0", "0", "0", "1",
+			"2", "racoin500", "ラーコイン500枚", "500", "", "0", "0", "0", "0", "0", "0", "2",
+			"3", "racoin1000", "ラーコイン1000枚", "1000", "", "0", "0", "0", "0", "0", "0", "3");
+
+		lShop.purchaseObj.GetComponent<RamenIAB>().Prepare(lShop.gameObject);
+		Stage.Settle();
+
+		Assert.Equal(new[] { "racoin100", "racoin500", "racoin1000" }, lShop.itemObjList.Select(o => o.GetComponent<ProductItem>().item.ProductId));
+		Assert.All(lShop.itemObjList, o => Assert.True(o.activeSelf));
+	}
+
 	// helpers
 
 	// The locked ramen slot on the shop map.

@@ -83,6 +83,36 @@ public class PluginJobTests
 		}
 	}
 
+	// A scenario queued while another is shown waits; the shown one stays on its stage.
+	[Fact]
+	public void AScenarioQueuedWhileOneIsShownLeavesTheShownOneOnTheStage()
+	{
+		GameObject lRoot = new GameObject("Scenario");
+		foreach (string lName in new[] { "Indicator", "Stage", "Camera", "ViewObjects", "AttachStage0", "AttachStage1", "BG" })
+		{
+			Stage.Child(lRoot, lName);
+		}
+		foreach (string lName in new[] { "BG_C", "BG_L", "BG_T", "BG_R", "BG_B", "CollisionRect" })
+		{
+			Stage.Child(lRoot, lName).AddComponent<UISprite>();
+		}
+		foreach (string lName in new[] { "Collision_C", "Collision_L", "Collision_R", "Collision_T", "Collision_B" })
+		{
+			Stage.Child(lRoot, lName).AddComponent<BoxCollider>();
+		}
+		Scenario lScenario = lRoot.AddComponent<Scenario>();
+		Player.Step();
+		lScenario.OnShowScene(new RamenPacket(string.Empty));
+		Transform lShown = lRoot.transform.Find("AttachStage1");
+
+		Scenario.Play("#CL");
+		Assert.Equal(new Vector3(0f, 0f, -10f), lShown.localPosition);
+		Scenario.Play("#CL");
+
+		Assert.True(Scenario.IsShow);
+		Assert.Equal(new Vector3(0f, 0f, -10f), lShown.localPosition);
+	}
+
 	// Every dialog slides in from above (iTween.MoveTo) and tells when it is in place; its button closes it.
 	[Fact]
 	public void ADialogSlidesInTellsItIsShownAndClosesOnItsButton()

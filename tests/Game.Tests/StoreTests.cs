@@ -105,6 +105,28 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void ASaleThatTheServerRefusesKeepsTheGoldAndTheCount()
+	{
+		Start();
+		RamenInventoryRoot lInventory = OpenInventory();
+		RamenInventoryInventoryItem lCell = new GameObject("Cell").AddComponent<RamenInventoryInventoryItem>();
+		lCell.skeltonref = lInventory.filteredSkeltonList.First(s => s.itemToppingDataRef.ItemId == "402");
+		long lGold = StatusAccessor.Status.MyStatus.Gold;
+		Stage.Respond("ramen-game/shop/sell_item.api", "{result 6001}");
+
+		Stage.Tap(() => lInventory.ItemSelected(lCell));
+		Stage.Tap(() => lInventory.challengeInputSendNum(4));
+		// the sale dialog's yes (DialogToppingSale, a prefab)
+		APIShopSellItem.Exec(RamenInventoryRoot.instance, "4", "402", lInventory.sendNum);
+		Stage.Settle();
+
+		Assert.Single(Stage.Received("shop/sell_item.api"));
+		Assert.Equal(lGold, StatusAccessor.Status.MyStatus.Gold);
+		Assert.Equal(10, StatusAccessor.Status.MyStatus.ItemList.GetItemCount("4", "402"));
+		Assert.False(lInventory.isNowOpenDialog);
+	}
+
+	[Fact]
 	public void TheCollectionBookMarksTheToppingsTheUserHas()
 	{
 		Stage.Respond("ramen-game/topping/user_topping.api", UserToppings("401", "403"));
