@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class PluginJobTests
+public class PluginTests
 {
 	const string MISSIONS = "ramen-game/mastersp/get_client_missions.api";
 
-	public PluginJobTests()
+	public PluginTests()
 	{
 		Stage.Reset();
 	}
