@@ -32,13 +32,12 @@ public class DialogMissionDetail : BasicItemUtils
 		if (mItem != null && mItem.HasTimeLift)
 		{
 			// TimeLeft is in milliseconds, so dividing by 1000 gives whole seconds. For 3725000 ms
-			// that is 3725 s, which splits into h=1, mi=2, s=5 and shows 1:02:05.
+			// that is 3725 s, which splits into h=1, minutes=2, seconds=5 and shows 1:02:05.
 			long leftms = mItem.TimeLeft/1000;
 			int h = (int)Math.Floor((double)(leftms/3600));
-			// Despite its name, m holds the seconds left over after whole hours.
-			int m = (int)(leftms - h * 3600);
-			int mi =(int)Math.Floor((double)(m/60));
-			int s = m - mi*60;
+			int secAfterHours = (int)(leftms - h * 3600);
+			int minutes =(int)Math.Floor((double)(secAfterHours/60));
+			int seconds = secAfterHours - minutes*60;
 			int day = h/24 ;
 			if (mItem.TimeLeft > 0)
 			{
@@ -48,24 +47,24 @@ public class DialogMissionDetail : BasicItemUtils
 					timeLeftLabel.text = "ミッションは終了まであと"+day+"日";
 					timeLeftLabel.color = new Color(0f,0f,0f);
 				}
-				else if (s >= 0)
+				else if (seconds >= 0)
 				{
 					timeLeftLabel.color = new Color(1f,0f,0f);
-					string str1 = string.Empty;
-					string str2 = string.Empty;
-					if(mi > 9){
-						str2 = mi.ToString();
+					string secText = string.Empty;
+					string minText = string.Empty;
+					if(minutes > 9){
+						minText = minutes.ToString();
 					}
 					else{
-						str2 = "0" + mi.ToString();
+						minText = "0" + minutes.ToString();
 					}
-					if(s > 9){
-						str1 = s.ToString();
+					if(seconds > 9){
+						secText = seconds.ToString();
 					}
 					else{
-						str1 = "0" + s.ToString();
+						secText = "0" + seconds.ToString();
 					}
-					timeLeftLabel.text = "ミッションは終了まであと"+ h + ":" + str2 + ":" + str1;
+					timeLeftLabel.text = "ミッションは終了まであと"+ h + ":" + minText + ":" + secText;
 				}
 			}
 			else

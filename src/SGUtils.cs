@@ -162,15 +162,14 @@ public class SGUtils
 	}
 
 	/// <summary>
-	/// Despite the names, "min" holds the seconds left after whole hours, "sec" holds whole
-	/// minutes, and "restSec" holds seconds. Example: 3725 gives "1時間 2分 5秒".
+	/// Example: 3725 gives "1時間 2分 5秒".
 	/// </summary>
 	public static string getTimeStringBySeconds(long iSec, bool iIsOmitMin = false, bool iIsOmitSec = false, bool iExistSec = true)
 	{
 		int hour = (int)Math.Floor((double)(iSec / 3600));
-		int min = (int)(iSec - hour * 3600);
-		int sec = (int)Math.Floor((double)(min / 60));
-		int restSec = min - sec * 60;
+		int secAfterHours = (int)(iSec - hour * 3600);
+		int minutes = (int)Math.Floor((double)(secAfterHours / 60));
+		int seconds = secAfterHours - minutes * 60;
 		string timeString = string.Empty;
 		if (hour > 0) {
 			timeString += hour.ToString() + "時間 ";
@@ -178,13 +177,13 @@ public class SGUtils
 
 		// Minutes are dropped only when they are zero and iIsOmitMin is true. Seconds follow the
 		// same rule with iIsOmitSec.
-		if (sec != 0 || iIsOmitMin == false) {
-			timeString += sec.ToString() + "分 ";
+		if (minutes != 0 || iIsOmitMin == false) {
+			timeString += minutes.ToString() + "分 ";
 		}
 		
 		if (iExistSec) {
-			if (restSec != 0 || iIsOmitSec == false) {
-				timeString += restSec.ToString() + "秒 ";
+			if (seconds != 0 || iIsOmitSec == false) {
+				timeString += seconds.ToString() + "秒 ";
 			}
 		}
 
@@ -208,21 +207,21 @@ public class SGUtils
 		// shown only when under an hour. An input of 0 gives an empty string. Output can end in a
 		// space.
 		int hour = (int)Math.Floor((double)(iSec / 3600));
-		int min = (int)(iSec - hour * 3600);
-		int sec = (int)Math.Floor((double)(min / 60));
-		int restSec = min - sec * 60;
+		int secAfterHours = (int)(iSec - hour * 3600);
+		int minutes = (int)Math.Floor((double)(secAfterHours / 60));
+		int seconds = secAfterHours - minutes * 60;
 		string timeString = string.Empty;
 		if (hour > 0) {
 			timeString += hour.ToString() + "時間 ";
 		}
 
-		if (sec != 0) {
-			timeString += sec.ToString() + "分 ";
+		if (minutes != 0) {
+			timeString += minutes.ToString() + "分 ";
 		}
 		
 		if (hour <= 0) {
-			if (restSec != 0) {
-				timeString += restSec.ToString() + "秒";
+			if (seconds != 0) {
+				timeString += seconds.ToString() + "秒";
 			}
 		}
 
@@ -373,9 +372,9 @@ public class SGUtils
 		// empty string.
 		long dif = (now - lastAccess) / 1000;
 		int hours = (int)Math.Floor((double)(dif / 3600));
-		int min = (int)(dif - hours * 3600);
-		int sec = (int)Math.Floor((double)(min / 60));
-		int restSec = min - sec * 60;
+		int secAfterHours = (int)(dif - hours * 3600);
+		int minutes = (int)Math.Floor((double)(secAfterHours / 60));
+		int seconds = secAfterHours - minutes * 60;
 		int days = hours / 24;
 		if (days > 0){
 			if(days < 300){
@@ -385,10 +384,10 @@ public class SGUtils
 			}
 		} else if (hours > 0) {
 			return lastAccessStr+ hours +"時間前";
-		} else if (sec > 0) {
-			return lastAccessStr+ sec +"分前";
-		} else if (restSec > 0) {
-			return lastAccessStr+ restSec +"秒前";
+		} else if (minutes > 0) {
+			return lastAccessStr+ minutes +"分前";
+		} else if (seconds > 0) {
+			return lastAccessStr+ seconds +"秒前";
 		} else {
 			return string.Empty;
 		}
