@@ -291,15 +291,14 @@ public class BasicItemUtils : MonoBehaviour
         {
             this.time = value;
             
-            // Despite its name, this is milliseconds per minute (60000). For example, 5400000 ms
-            // gives hour 1 and minute 30, so the label reads "1時間30分".
-            int perMillsec = (1000*60);
+            // For example, 5400000 ms gives hour 1 and minute 30, so the label reads "1時間30分".
+            int millisPerMinute = (1000*60);
             // 一時間の時間
-            int timePerHour = perMillsec * 60;
+            int timePerHour = millisPerMinute * 60;
 
             // 残り時間を計算
             int hour   = (int)( value / timePerHour        );
-            int minute = (int)( (value - (hour * timePerHour)) / perMillsec );
+            int minute = (int)( (value - (hour * timePerHour)) / millisPerMinute );
 
             string hourStr   = string.Empty;
             string minuteStr = string.Empty;
