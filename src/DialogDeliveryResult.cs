@@ -55,15 +55,14 @@ public class DialogDeliveryResult : BaseDialog {
 		}
 
 		// 報酬
-		for(int skillId=0; skillId<APIDeliveryDeliveryResult.RewardLists.Length; skillId++)
+		for(int rewardIndex=0; rewardIndex<APIDeliveryDeliveryResult.RewardLists.Length; rewardIndex++)
 		{
-			// One reward panel is created per reward entry under the content object. Despite the
-			// loop variable's name, it indexes RewardLists.
+			// One reward panel is created per reward entry under the content object.
 			GameObject iPanel = GameObject.Instantiate(rewardItemPanelPrefab) as GameObject;
 			iPanel.transform.SetParent(content.transform);
 			iPanel.transform.localPosition = new Vector3(0,0,0);
 
-			iPanel.GetComponent<DeliveryItemGetPanel>().SetItemEx(APIDeliveryDeliveryResult.RewardLists[skillId].TypeId, APIDeliveryDeliveryResult.RewardLists[skillId].ItemId, APIDeliveryDeliveryResult.RewardLists[skillId].Num, false, false, true);
+			iPanel.GetComponent<DeliveryItemGetPanel>().SetItemEx(APIDeliveryDeliveryResult.RewardLists[rewardIndex].TypeId, APIDeliveryDeliveryResult.RewardLists[rewardIndex].ItemId, APIDeliveryDeliveryResult.RewardLists[rewardIndex].Num, false, false, true);
 		}
 
 		limitedIconObj.SetActive(DeliveryManager.Instance.SelectedDeliveryItem.GetIsSpecial());
