@@ -96,10 +96,10 @@ public class DialogManpukuGacha : MonoBehaviour,IGlobalDialogMessageReceive,APIB
 				// The point cost is deducted locally with the same count of 5 that was sent to the
 				// server, so the shown balance can drift if the two disagree. Example: 300 points
 				// and a price of 250 leave 50.
-				int cac = selectedGacha.getProperPrice(5);
+				int price = selectedGacha.getProperPrice(5);
 				string item_boss_blind = item_boss.BossRBID;
 				int now_point = item_boss.GachaPoint;
-				int next_point = now_point - cac;
+				int next_point = now_point - price;
 				item_boss.GachaPoint = next_point;
 
 

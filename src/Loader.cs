@@ -1224,12 +1224,12 @@ public class Loader : MonoBehaviour {
 	public void Notification(string message, int second) {
 		int type = 0;
 
-		long pusha = APIBase.GetEpochMillsAdjustServer() + second * 1000L;
-		NetLog.Log.d(new object[]{"Android Pushtime:" + pusha});
+		long pushTime = APIBase.GetEpochMillsAdjustServer() + second * 1000L;
+		NetLog.Log.d(new object[]{"Android Pushtime:" + pushTime});
 
 #if UNITY_ANDROID
 
-		androidNotification.Call("sendNotification", message, pusha, primary_key, type);
+		androidNotification.Call("sendNotification", message, pushTime, primary_key, type);
 		primary_key++;
 #endif
 	}

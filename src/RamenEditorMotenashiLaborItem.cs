@@ -235,10 +235,10 @@ public class RamenEditorMotenashiLaborItem : MonoBehaviour
 		}
 		// ボス時「*」処理
 		else {
-			float testSt1 = (iBase + iMotenashiBonus);
-			float testSt2 = iBonusRate * 1f / 10000f;
+			float baseWithBonus = (iBase + iMotenashiBonus);
+			float bonusRate = iBonusRate * 1f / 10000f;
 			
-			int _value = (int)(testSt1 * testSt2);
+			int _value = (int)(baseWithBonus * bonusRate);
 			
 			result = _value;
 			

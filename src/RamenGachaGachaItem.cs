@@ -138,13 +138,13 @@ public class RamenGachaGachaItem : RamenGachaItemBaseClass {
 				}else{
 					gachaRemainImageObject.transform.localPosition = new Vector3(280 +430, -292+ -48, 0);
 				}
-				Vector3 tmp1 = gachaRemainImageObject.transform.localPosition;
+				Vector3 remainImagePos = gachaRemainImageObject.transform.localPosition;
 
-				labelGachaRemain.transform.localPosition = new Vector3(tmp1.x-40, -280+ -48, -62);
+				labelGachaRemain.transform.localPosition = new Vector3(remainImagePos.x-40, -280+ -48, -62);
 
 				gachaRemainNinUnitObject.SetActive(true);
 
-				gachaRemainNinUnitObject.transform.localPosition = new Vector3(tmp1.x-10, -292+ -48, 0);
+				gachaRemainNinUnitObject.transform.localPosition = new Vector3(remainImagePos.x-10, -292+ -48, 0);
 
 			}else if(itemgacha2ref.MaxCount > 0){
 				isGachaLimit = true;
@@ -158,9 +158,9 @@ public class RamenGachaGachaItem : RamenGachaItemBaseClass {
 				}else{
 					gachaRemainImageObject.transform.localPosition = new Vector3(280 +430, -292+ -48, 0);
 				}
-				Vector3 tmp2 = gachaRemainImageObject.transform.localPosition;
+				Vector3 remainImagePos = gachaRemainImageObject.transform.localPosition;
 
-				labelGachaRemain.transform.localPosition = new Vector3(tmp2.x-14, -280+ -48, -62);
+				labelGachaRemain.transform.localPosition = new Vector3(remainImagePos.x-14, -280+ -48, -62);
 
 			}else{
 				//なにもなけりゃなにもないでしょ
@@ -327,10 +327,10 @@ public class RamenGachaGachaItem : RamenGachaItemBaseClass {
 	}
 
 	private void resetThumbnail(){
-		int ccc = thumbnailAttachTarget.transform.childCount;
+		int childCount = thumbnailAttachTarget.transform.childCount;
 		// Destroy is deferred to the end of the frame, so indexing by i stays valid during the
 		// loop.
-		for(int i=0;i<ccc;i++){
+		for(int i=0;i<childCount;i++){
 			Object.Destroy(thumbnailAttachTarget.transform.GetChild(i).gameObject);
 		}
 	}

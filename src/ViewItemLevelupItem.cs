@@ -25,9 +25,9 @@ public class ViewItemLevelupItem : UnityEngine.MonoBehaviour
 		// 更新
 		//--------------------
 		UnityEngine.GameObject		aName	 = aInstance.Name;
-		UILabel one = 	aName.GetComponent<UILabel>	();
+		UILabel nameLabel = 	aName.GetComponent<UILabel>	();
 
-		one.text	= iItemName;
+		nameLabel.text	= iItemName;
 
 		// -1 hides the attribute object; any other value shows it.
 		aInstance.Attribute.SetActive( iAttribute != -1 );
