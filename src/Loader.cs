@@ -281,7 +281,7 @@ public class Loader : MonoBehaviour {
 			if (loadedScene == null) {
 				processPushScene_ = false;
 				Transition.HideForce();
-				FatalErrorDialog.Show("シーンの読み込みに失敗しました", 0);
+				FatalErrorDialog.Show("シーンの読み込みに失敗しました", FatalErrorDialog.TYPE_ERROR);
 			} else {
 				if (!dict_.ContainsKey(sceneName_)) {
 					dict_.Add(sceneName_, loadedScene);
