@@ -252,9 +252,8 @@ public class RamenGachaGachaItem : RamenGachaItemBaseClass {
 		thumbnailAttachTarget.transform.localPosition = new Vector3(thumbnailAttachTarget.transform.localPosition.x,thumbnailAttachTarget.transform.localPosition.y,-13);
 
 		//引っ張った距離を返す
-		float one = posBufferY;
 		// The returned value is the negative total height and is used to stack the next item.
-		return one;
+		return posBufferY;
 	}
 
 

@@ -304,14 +304,12 @@ public class SGUtils
 	/// </summary>
 	public static string GetRamdomURLStr (int iSecond = 60){
 		long val = APIBase.GetEpochMillsAdjustServer();
-		string ret = "?t="+(val/(iSecond*1000));
-		return ret;
+		return "?t="+(val/(iSecond*1000));
 	}
 
 	public static string GetRamdomURLStrAmp (int iSecond = 60){
 		long val = APIBase.GetEpochMillsAdjustServer();
-		string ret = "&t="+(val/(iSecond*1000));
-		return ret;
+		return "&t="+(val/(iSecond*1000));
 	}
 
 	/// <summary>
@@ -514,10 +512,9 @@ public class SGUtils
 												exp = exp + c;
 												break;
 											case ItemLaborSkill.TargetType.UMASA_PLUS:
-												long d = new Int64();
 												// The value is read in tenths. "25" adds 2 exp, and
 												// anything below 10 still adds 1.
-												d = Int32.Parse(skillW[1]) / 10;
+												long d = Int32.Parse(skillW[1]) / 10;
 												d = d < 1 ? 1 : d;
 												exp = exp + d;
 												break;
@@ -598,8 +595,7 @@ public class SGUtils
 											exp = exp + c;
 											break;
 										case ItemLaborSkill.TargetType.UMASA_PLUS:
-											long d = new Int64();
-											d = Int32.Parse(skillW[1]) / 10;
+											long d = Int32.Parse(skillW[1]) / 10;
 											d = d < 1 ? 1 : d;
 											exp = exp + d;
 											break;
@@ -674,8 +670,7 @@ public class SGUtils
 										exp = exp + c;
 										break;
 									case ItemLaborSkill.TargetType.UMASA_PLUS:
-										long d = new Int64();
-										d = Int32.Parse(skillW[1]) / 10;
+										long d = Int32.Parse(skillW[1]) / 10;
 										d = d < 1 ? 1 : d;
 										exp = exp + d;
 										break;
