@@ -215,21 +215,21 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 			if (this.lastSelectedPointType == 6)
 			{
 				string itemId = this.lastselectedgachaway.ItemId;
-				int num = this.hasCountListGetCount(itemId);
+				int heldCount = this.hasCountListGetCount(itemId);
 				int price = this.lastselectedgachaway.Price;
-				this.hasCountListSetCount(itemId, num - price);
+				this.hasCountListSetCount(itemId, heldCount - price);
 				Mission.Instance.UsedGachaTicket(itemId);
 			}
 			if (this.lastSelectedPointType == 9)
 			{
-				string itemId2 = this.lastselectedgachaway.ItemId;
-				int num2 = this.hasCountListGetCount(itemId2);
-				int price2 = this.lastselectedgachaway.Price;
-				this.hasCountListSetCount(itemId2, num2 - price2);
+				string itemId = this.lastselectedgachaway.ItemId;
+				int heldCount = this.hasCountListGetCount(itemId);
+				int price = this.lastselectedgachaway.Price;
+				this.hasCountListSetCount(itemId, heldCount - price);
 				string itemSubCategory = StatusAccessor.Status.Master.GetItem<ItemTopping>("4", this.lastselectedgachaway.ItemId).ItemSubCategory;
 				// Type 9 also writes the new remaining count into the inventory under category
 				// "4".
-				StatusAccessor.Status.MyStatus.UseItem("4", itemSubCategory, itemId2, num2 - price2, false);
+				StatusAccessor.Status.MyStatus.UseItem("4", itemSubCategory, itemId, heldCount - price, false);
 			}
 			Gold.ShowWithZOrder(-1200f, true);
 			// Each won item is passed to mission tracking before the arrays are kept for the
@@ -357,14 +357,14 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		if (catid == "2")
 		{
 			bool flag = true;
-			UserItemNoodle item2 = StatusAccessor.Status.MyStatus.ItemList.GetItem<UserItemNoodle>(itemid);
-			if (item2 == null)
+			UserItemNoodle item = StatusAccessor.Status.MyStatus.ItemList.GetItem<UserItemNoodle>(itemid);
+			if (item == null)
 			{
 				flag = false;
 			}
 			else
 			{
-				if (item2.HasCount == -1)
+				if (item.HasCount == -1)
 				{
 					flag = false;
 				}
@@ -374,14 +374,14 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		if (catid == "3")
 		{
 			bool flag = true;
-			UserItemSoup item3 = StatusAccessor.Status.MyStatus.ItemList.GetItem<UserItemSoup>(itemid);
-			if (item3 == null)
+			UserItemSoup item = StatusAccessor.Status.MyStatus.ItemList.GetItem<UserItemSoup>(itemid);
+			if (item == null)
 			{
 				flag = false;
 			}
 			else
 			{
-				if (item3.HasCount == -1)
+				if (item.HasCount == -1)
 				{
 					flag = false;
 				}
@@ -402,10 +402,10 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		{
 			while (enumerator.MoveNext())
 			{
-				RamenGachaRoot.ItemCount current = enumerator.Current;
-				if (current.ItemID == initemid)
+				RamenGachaRoot.ItemCount itemCount = enumerator.Current;
+				if (itemCount.ItemID == initemid)
 				{
-					current.hasCount = incount;
+					itemCount.hasCount = incount;
 					return;
 				}
 			}
@@ -456,10 +456,10 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 	{
 		this.tabNowSelectedIndex = -1;
 		this.tabGachaTypeClicked(0, true);
-		bool flag = false;
-		bool flag2 = false;
-		bool flag3 = false;
-		bool flag4 = false;
+		bool isNewShugyou = false;
+		bool isNewGuest = false;
+		bool isNewTeiban = false;
+		bool isNewSpecial = false;
 		for (int i = 0; i < APIGacha2GetGachaList.GachaItems.Length; i++)
 		{
 			APIGacha2GetGachaList.GachaItem gachaItem = APIGacha2GetGachaList.GachaItems[i];
@@ -470,10 +470,10 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 			// Milliseconds since the period started. A draw counts as new when that value lies
 			// between 0 and gacha_new_ttl hours. Example: ttl 24 gives a window of 86,400,000 ms;
 			// ttl 0 means nothing is ever new.
-			long num = APIBase.LastReceivedTime - gachaItem.PeriodBegin;
-			long num2 = APIBase.LastReceivedTime - gachaItem.PeriodEnd;
-			MonoBehaviour.print(num.ToString() + "<-  ->" + num2.ToString());
-			if (num >= 0L && num < 3600000 * (long)StatusAccessor.Status.ServerStatus.GetInt("gacha_new_ttl", 0))
+			long sinceBegin = APIBase.LastReceivedTime - gachaItem.PeriodBegin;
+			long sinceEnd = APIBase.LastReceivedTime - gachaItem.PeriodEnd;
+			MonoBehaviour.print(sinceBegin.ToString() + "<-  ->" + sinceEnd.ToString());
+			if (sinceBegin >= 0L && sinceBegin < 3600000 * (long)StatusAccessor.Status.ServerStatus.GetInt("gacha_new_ttl", 0))
 			{
 				// A level bound of 0 means no bound on that side.
 				if (minLevel == 0 || StatusAccessor.Status.MyStatus.Level >= minLevel)
@@ -482,18 +482,18 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 					{
 						if (gachaItem.IsSpecial)
 						{
-							flag4 = true;
+							isNewSpecial = true;
 						}
 						switch (gachaItem.TabName)
 						{
 						case 1:
-							flag = true;
+							isNewShugyou = true;
 							break;
 						case 2:
-							flag2 = true;
+							isNewGuest = true;
 							break;
 						case 3:
-							flag3 = true;
+							isNewTeiban = true;
 							break;
 						}
 					}
@@ -501,10 +501,10 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 			}
 		}
 		// Badge order matches the tabs: 0 for TabName 1, 1 for 2, 2 for 3, and 3 for special.
-		this.NewIconObjects[0].SetActive(flag);
-		this.NewIconObjects[1].SetActive(flag2);
-		this.NewIconObjects[2].SetActive(flag3);
-		this.NewIconObjects[3].SetActive(flag4);
+		this.NewIconObjects[0].SetActive(isNewShugyou);
+		this.NewIconObjects[1].SetActive(isNewGuest);
+		this.NewIconObjects[2].SetActive(isNewTeiban);
+		this.NewIconObjects[3].SetActive(isNewSpecial);
 		// Players below syugyo_min_level (default 10) always start on tab 2. Otherwise the order
 		// is: new special, then new tabs 1, 2, 3, then tab 0.
 		if ((long)StatusAccessor.Status.MyStatus.Level < (long)StatusAccessor.Status.ServerStatus.GetInt("syugyo_min_level", 10))
@@ -514,28 +514,28 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		}
 		else
 		{
-			if (flag4)
+			if (isNewSpecial)
 			{
 				MonoBehaviour.print("-> isNewSPECIAL");
 				this.tabGachaTypeClicked(3, false);
 			}
 			else
 			{
-				if (flag)
+				if (isNewShugyou)
 				{
 					MonoBehaviour.print("-> isNewSHUGYOU");
 					this.tabGachaTypeClicked(0, false);
 				}
 				else
 				{
-					if (flag2)
+					if (isNewGuest)
 					{
 						MonoBehaviour.print("-> isNewGUEST");
 						this.tabGachaTypeClicked(1, false);
 					}
 					else
 					{
-						if (flag3)
+						if (isNewTeiban)
 						{
 							MonoBehaviour.print("-> isNewTEIBAN");
 							this.tabGachaTypeClicked(2, false);
@@ -576,8 +576,8 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 	private void makeGachaList2()
 	{
 		this.itemCountList = new List<RamenGachaRoot.ItemCount>();
-		int num = this.tabNowSelectedIndex + 1;
-		MonoBehaviour.print("makeGachaList2:" + num.ToString());
+		int tabName = this.tabNowSelectedIndex + 1;
+		MonoBehaviour.print("makeGachaList2:" + tabName.ToString());
 		int level = (int)StatusAccessor.Status.MyStatus.Level;
 		long adjustedTime = 0L;
 		// The day number since the epoch seeds Unity's random, so any random use is stable for a
@@ -611,7 +611,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 				}
 				else
 				{
-					if (num == 4)
+					if (tabName == 4)
 					{
 						if (!itemGacha.IsSpecial)
 						{
@@ -620,24 +620,24 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 					}
 					else
 					{
-						if (itemGacha.TabName != num)
+						if (itemGacha.TabName != tabName)
 						{
 							continue;
 						}
 					}
 					MonoBehaviour.print("added:" + itemGacha.Caption);
-					ItemGacha2 itemGacha2 = null;
+					ItemGacha2 groupRow = null;
 					for (int j = 0; j < this.filteredGacha2Items.Count; j++)
 					{
 						if (this.filteredGacha2Items[j].GroupId == itemGacha.GroupId)
 						{
-							itemGacha2 = this.filteredGacha2Items[j];
+							groupRow = this.filteredGacha2Items[j];
 							break;
 						}
 					}
 					// Draws sharing a GroupId become one row. The first one seen keeps its own
 					// ways; each later one adds its WayNum ways to that row.
-					if (itemGacha2 == null)
+					if (groupRow == null)
 					{
 						this.filteredGacha2Items.Add(itemGacha);
 					}
@@ -645,7 +645,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 					{
 						for (int j = 0; j < itemGacha.WayNum; j++)
 						{
-							itemGacha2.addWay(APIGacha2GetGachaList.GachaItems[i].WayItems[j], APIGacha2GetGachaList.GachaItems[i]);
+							groupRow.addWay(APIGacha2GetGachaList.GachaItems[i].WayItems[j], APIGacha2GetGachaList.GachaItems[i]);
 						}
 					}
 				}
@@ -654,8 +654,8 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 	}
 	/// <summary>
 	/// Stacks rows inside the scroll panel in this order: concentration banners, then top banners,
-	/// then draw rows, then the billboard. num3 is the running offset, grown by each row's reported
-	/// height.
+	/// then draw rows, then the billboard. offsetY is the running offset, grown by each row's
+	/// reported height.
 	/// </summary>
 	private void displayItem2()
 	{
@@ -665,99 +665,99 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		this.puttingVerticalObjects = new List<GameObject>();
 		Vector4 clipRange = this.itemScrollPanel.clipRange;
 		// Left edge and top of the clip area. Example: 720 x 851 gives x = -360, y = 425.5.
-		float num = clipRange.z / 2f * -1f;
-		float num2 = this.itemScrollPanel.clipRange.w / 2f * 1f;
-		float num3 = 0f;
+		float left = clipRange.z / 2f * -1f;
+		float top = this.itemScrollPanel.clipRange.w / 2f * 1f;
+		float offsetY = 0f;
 		this.itemObjectPool.reserveObject(this.itemDataHolder.array.Count);
 		this.bannerObjectPool.reserveObject(APIUtilsGetBannerList.BannerTops.Length);
-		bool flag = false;
+		bool dispMawasuButton = false;
 		MonoBehaviour.print("APIGacha2GetGachaList.ConcNum:" + APIGacha2GetGachaList.ConcNum);
 		MonoBehaviour.print("APIGacha2GetGachaList.ConcItems:" + APIGacha2GetGachaList.ConcItems.Length);
 		for (int i = 0; i < APIGacha2GetGachaList.ConcNum; i++)
 		{
 			APIGacha2GetGachaList.ConcItem concItem = APIGacha2GetGachaList.ConcItems[i];
 			MonoBehaviour.print("APIGacha2GetGachaList.ConcItem:" + concItem.ConcId);
-			long num4 = APIBase.LastReceivedTime - concItem.ConcBeginDate;
-			long num5 = APIBase.LastReceivedTime - concItem.ConcEndData;
+			long sinceConcBegin = APIBase.LastReceivedTime - concItem.ConcBeginDate;
+			long sinceConcEnd = APIBase.LastReceivedTime - concItem.ConcEndData;
 			// A concentration banner shows only while begin ≤ server time ≤ end.
-			if (num4 >= 0L && num5 <= 0L)
+			if (sinceConcBegin >= 0L && sinceConcEnd <= 0L)
 			{
-				GameObject instantiatedObject = this.concBannerObjectPool.getInstantiatedObject();
-				instantiatedObject.SetActive(true);
-				instantiatedObject.transform.parent = this.itemScrollPanel.transform;
-				instantiatedObject.transform.localScale = new Vector3(1f, 1f, 1f);
-				instantiatedObject.transform.localPosition = new Vector3(num, num2 + num3, 0f);
-				RamenGachaGachaConcBanner component = instantiatedObject.GetComponent<RamenGachaGachaConcBanner>();
-				this.puttingVerticalObjects.Add(instantiatedObject);
-				float num6 = component.disp(concItem);
-				num3 += num6;
+				GameObject concBannerObject = this.concBannerObjectPool.getInstantiatedObject();
+				concBannerObject.SetActive(true);
+				concBannerObject.transform.parent = this.itemScrollPanel.transform;
+				concBannerObject.transform.localScale = new Vector3(1f, 1f, 1f);
+				concBannerObject.transform.localPosition = new Vector3(left, top + offsetY, 0f);
+				RamenGachaGachaConcBanner concBanner = concBannerObject.GetComponent<RamenGachaGachaConcBanner>();
+				this.puttingVerticalObjects.Add(concBannerObject);
+				float num6 = concBanner.disp(concItem);
+				offsetY += num6;
 			}
 		}
 		int level = (int)StatusAccessor.Status.MyStatus.Level;
 		if (APIUtilsGetBannerList.BannerTops.Length == 0)
 		{
-			flag = true;
+			dispMawasuButton = true;
 		}
 		for (int i = 0; i < APIUtilsGetBannerList.BannerTops.Length; i++)
 		{
 			APIUtilsGetBannerList.Banner banner = APIUtilsGetBannerList.BannerTops[i];
 			if (BannerController.HasRange(banner.Opt))
 			{
-				int num7 = BannerController.MinLevel(banner.Opt);
-				int num8 = BannerController.MaxLevel(banner.Opt);
+				int minLevel = BannerController.MinLevel(banner.Opt);
+				int maxLevel = BannerController.MaxLevel(banner.Opt);
 				// Banners that carry a level range are skipped outside it.
-				if (level < num7 || level > num8)
+				if (level < minLevel || level > maxLevel)
 				{
 					continue;
 				}
 			}
-			GameObject instantiatedObject2 = this.bannerObjectPool.getInstantiatedObject();
-			instantiatedObject2.SetActive(true);
-			instantiatedObject2.transform.parent = this.itemScrollPanel.transform;
-			instantiatedObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-			instantiatedObject2.transform.localPosition = new Vector3(num, num2 + num3, 0f);
-			RamenGachaGachaBanner component2 = instantiatedObject2.GetComponent<RamenGachaGachaBanner>();
-			this.puttingVerticalObjects.Add(instantiatedObject2);
-			float num9 = component2.disp(banner);
-			num3 += num9;
+			GameObject bannerObject = this.bannerObjectPool.getInstantiatedObject();
+			bannerObject.SetActive(true);
+			bannerObject.transform.parent = this.itemScrollPanel.transform;
+			bannerObject.transform.localScale = new Vector3(1f, 1f, 1f);
+			bannerObject.transform.localPosition = new Vector3(left, top + offsetY, 0f);
+			RamenGachaGachaBanner gachaBanner = bannerObject.GetComponent<RamenGachaGachaBanner>();
+			this.puttingVerticalObjects.Add(bannerObject);
+			float num9 = gachaBanner.disp(banner);
+			offsetY += num9;
 		}
-		// flag ends up true when there are no top banners or when any banner height was placed. It
-		// is passed to every draw row.
-		if (num3 > 0f)
+		// dispMawasuButton ends up true when there are no top banners or when any banner height
+		// was placed. It is passed to every draw row.
+		if (offsetY > 0f)
 		{
-			flag = true;
+			dispMawasuButton = true;
 		}
 		for (int i = 0; i < this.filteredGacha2Items.Count; i++)
 		{
-			GameObject instantiatedObject3 = this.itemObjectPool.getInstantiatedObject();
-			instantiatedObject3.SetActive(true);
-			instantiatedObject3.transform.parent = this.itemScrollPanel.transform;
-			instantiatedObject3.transform.localScale = new Vector3(1f, 1f, 1f);
-			instantiatedObject3.transform.localPosition = new Vector3(num, num2 + num3, 0f);
-			RamenGachaGachaItem component3 = instantiatedObject3.GetComponent<RamenGachaGachaItem>();
-			if (component3 != null)
+			GameObject itemObject = this.itemObjectPool.getInstantiatedObject();
+			itemObject.SetActive(true);
+			itemObject.transform.parent = this.itemScrollPanel.transform;
+			itemObject.transform.localScale = new Vector3(1f, 1f, 1f);
+			itemObject.transform.localPosition = new Vector3(left, top + offsetY, 0f);
+			RamenGachaGachaItem gachaItem = itemObject.GetComponent<RamenGachaGachaItem>();
+			if (gachaItem != null)
 			{
-				component3.itemgacha2ref = this.filteredGacha2Items[i];
+				gachaItem.itemgacha2ref = this.filteredGacha2Items[i];
 			}
-			this.puttingVerticalObjects.Add(instantiatedObject3);
-			float num10 = component3.disp2(flag, true, true);
-			num3 += num10;
+			this.puttingVerticalObjects.Add(itemObject);
+			float num10 = gachaItem.disp2(dispMawasuButton, true, true);
+			offsetY += num10;
 		}
 		// Flattens z on all children before the billboard is added at z -30.
 		this.resetZposOfItems();
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.bottomBillboard) as GameObject;
-		gameObject.transform.parent = this.itemScrollPanel.transform;
-		gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-		gameObject.transform.localPosition = new Vector3(num, num2 + num3, -30f);
-		TextureLoader.LoadTexture(gameObject, URLs.ResURL + "imagedata/info/gachakokuchi.png", new TextureLoader.OnTextrueLoadedDelegate(this.OnBillboardLoaded), 1, true);
-		this.puttingVerticalObjects.Add(gameObject);
+		GameObject billboard = UnityEngine.Object.Instantiate(this.bottomBillboard) as GameObject;
+		billboard.transform.parent = this.itemScrollPanel.transform;
+		billboard.transform.localScale = new Vector3(1f, 1f, 1f);
+		billboard.transform.localPosition = new Vector3(left, top + offsetY, -30f);
+		TextureLoader.LoadTexture(billboard, URLs.ResURL + "imagedata/info/gachakokuchi.png", new TextureLoader.OnTextrueLoadedDelegate(this.OnBillboardLoaded), 1, true);
+		this.puttingVerticalObjects.Add(billboard);
 		// The transition cover is removed only once the rows exist.
 		this.tryTransitionRemove();
-		UIDraggablePanel component4 = this.itemScrollPanel.GetComponent<UIDraggablePanel>();
-		if (component4 != null)
+		UIDraggablePanel draggablePanel = this.itemScrollPanel.GetComponent<UIDraggablePanel>();
+		if (draggablePanel != null)
 		{
-			component4.currentMomentum = Vector3.zero;
-			component4.UpdateScrollbars(true);
+			draggablePanel.currentMomentum = Vector3.zero;
+			draggablePanel.UpdateScrollbars(true);
 		}
 	}
 	public void ConcBannerTapped(APIGacha2GetGachaList.ConcItem citem)
@@ -776,16 +776,16 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 	public void repositionGachaItems()
 	{
 		Vector4 clipRange = this.itemScrollPanel.clipRange;
-		float num = clipRange.z / 2f * -1f;
-		float num2 = this.itemScrollPanel.clipRange.w / 2f * 1f;
-		float num3 = 0f;
+		float left = clipRange.z / 2f * -1f;
+		float top = this.itemScrollPanel.clipRange.w / 2f * 1f;
+		float offsetY = 0f;
 		using (List<GameObject>.Enumerator enumerator = this.puttingVerticalObjects.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				GameObject current = enumerator.Current;
-				RamenGachaItemBaseClass component = current.GetComponent<RamenGachaItemBaseClass>();
-				if (component == null)
+				GameObject placedObject = enumerator.Current;
+				RamenGachaItemBaseClass item = placedObject.GetComponent<RamenGachaItemBaseClass>();
+				if (item == null)
 				{
 					NetLog.Log.w(new object[]
 					{
@@ -794,17 +794,17 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 				}
 				else
 				{
-					component.transform.localPosition = new Vector3(num, num2 + num3, -30f);
-					component.reLayout();
-					num3 += component.posBufferY;
+					item.transform.localPosition = new Vector3(left, top + offsetY, -30f);
+					item.reLayout();
+					offsetY += item.posBufferY;
 				}
 			}
 		}
 	}
 	public void OnBillboardLoaded(bool succeed, UnityEngine.Object obj)
 	{
-		GameObject gameObject = (GameObject)obj;
-		gameObject.transform.localPosition = new Vector3(360f, -150f, -30f);
+		GameObject textureObject = (GameObject)obj;
+		textureObject.transform.localPosition = new Vector3(360f, -150f, -30f);
 	}
 	/// <summary>
 	/// Destroys the tracked rows and then every remaining child of the panel, so nothing from an
@@ -815,16 +815,16 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		MonoBehaviour.print("clearDisplayItem");
 		for (int i = 0; i < this.puttingVerticalObjects.Count; i++)
 		{
-			GameObject gameObject = this.puttingVerticalObjects[i];
-			MonoBehaviour.print(gameObject.name);
-			UnityEngine.Object.Destroy(gameObject);
+			GameObject placedObject = this.puttingVerticalObjects[i];
+			MonoBehaviour.print(placedObject.name);
+			UnityEngine.Object.Destroy(placedObject);
 		}
 		this.puttingVerticalObjects = new List<GameObject>();
 		SGUtils.DestroyChildren(this.itemScrollPanel.gameObject);
-		UIDraggablePanel component = this.itemScrollPanel.GetComponent<UIDraggablePanel>();
-		if (component != null)
+		UIDraggablePanel draggablePanel = this.itemScrollPanel.GetComponent<UIDraggablePanel>();
+		if (draggablePanel != null)
 		{
-			component.ResetPosition();
+			draggablePanel.ResetPosition();
 		}
 	}
 	private void resetZposOfItems()
@@ -840,13 +840,13 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 	{
 		for (int i = 0; i < this.itemScrollPanel.transform.childCount; i++)
 		{
-			GameObject gameObject = this.itemScrollPanel.transform.GetChild(i).gameObject;
-			if (gameObject.activeSelf)
+			GameObject child = this.itemScrollPanel.transform.GetChild(i).gameObject;
+			if (child.activeSelf)
 			{
-				RamenGachaGachaItem component = gameObject.GetComponent<RamenGachaGachaItem>();
-				if (!(component == null))
+				RamenGachaGachaItem gachaItem = child.GetComponent<RamenGachaGachaItem>();
+				if (!(gachaItem == null))
 				{
-					gameObject.GetComponent<RamenGachaGachaItem>().labelItemDescription.text = string.Empty;
+					child.GetComponent<RamenGachaGachaItem>().labelItemDescription.text = string.Empty;
 				}
 			}
 		}
@@ -930,16 +930,16 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 	}
 	private void tabDispTabButton(int n, bool isOn)
 	{
-		GameObject gameObject = this.tabObjects[n];
-		UISprite component = gameObject.GetComponent<UISprite>();
+		GameObject tabObject = this.tabObjects[n];
+		UISprite sprite = tabObject.GetComponent<UISprite>();
 		if (isOn)
 		{
-			component.spriteName = this.tabOnSpriteNames[n];
-			component.depth = this.tabOnDepth[n];
+			sprite.spriteName = this.tabOnSpriteNames[n];
+			sprite.depth = this.tabOnDepth[n];
 			return;
 		}
-		component.spriteName = this.tabOffSpriteNames[n];
-		component.depth = this.tabOffDepth[n];
+		sprite.spriteName = this.tabOffSpriteNames[n];
+		sprite.depth = this.tabOffDepth[n];
 	}
 	private bool isSPGachaExist()
 	{
@@ -1219,16 +1219,16 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
         {
             while (enumerator.MoveNext())
             {
-                ItemGacha2 current = enumerator.Current;
-                using (List<ItemGacha2.ItemGacha2Way>.Enumerator enumerator2 = current.WayItems.GetEnumerator())
+                ItemGacha2 row = enumerator.Current;
+                using (List<ItemGacha2.ItemGacha2Way>.Enumerator enumerator2 = row.WayItems.GetEnumerator())
                 {
                     while (enumerator2.MoveNext())
                     {
-                        ItemGacha2.ItemGacha2Way current2 = enumerator2.Current;
-                        if (current2.GachaId == gachaId && current2.TypeId == typeId)
+                        ItemGacha2.ItemGacha2Way way = enumerator2.Current;
+                        if (way.GachaId == gachaId && way.TypeId == typeId)
                         {
-                            this.lastselectedgachaway = current2;
-                            this._selectedGacha2way = current2;
+                            this.lastselectedgachaway = way;
+                            this._selectedGacha2way = way;
                             return;
                         }
                     }
