@@ -507,7 +507,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 		this.NewIconObjects[3].SetActive(isNewSpecial);
 		// Players below syugyo_min_level (default 10) always start on tab 2. Otherwise the order
 		// is: new special, then new tabs 1, 2, 3, then tab 0.
-		if ((long)StatusAccessor.Status.MyStatus.Level < (long)StatusAccessor.Status.ServerStatus.GetInt("syugyo_min_level", 10))
+		if (StatusAccessor.Status.MyStatus.Level < (long)StatusAccessor.Status.ServerStatus.GetInt("syugyo_min_level", 10))
 		{
 			MonoBehaviour.print("-> isNewTEIBAN");
 			this.tabGachaTypeClicked(2, false);
@@ -689,8 +689,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 				concBannerObject.transform.localPosition = new Vector3(left, top + offsetY, 0f);
 				RamenGachaGachaConcBanner concBanner = concBannerObject.GetComponent<RamenGachaGachaConcBanner>();
 				this.puttingVerticalObjects.Add(concBannerObject);
-				float num6 = concBanner.disp(concItem);
-				offsetY += num6;
+				offsetY += concBanner.disp(concItem);
 			}
 		}
 		int level = (int)StatusAccessor.Status.MyStatus.Level;
@@ -718,8 +717,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 			bannerObject.transform.localPosition = new Vector3(left, top + offsetY, 0f);
 			RamenGachaGachaBanner gachaBanner = bannerObject.GetComponent<RamenGachaGachaBanner>();
 			this.puttingVerticalObjects.Add(bannerObject);
-			float num9 = gachaBanner.disp(banner);
-			offsetY += num9;
+			offsetY += gachaBanner.disp(banner);
 		}
 		// dispMawasuButton ends up true when there are no top banners or when any banner height
 		// was placed. It is passed to every draw row.
@@ -740,8 +738,7 @@ public class RamenGachaRoot : MonoBehaviour, IGlobalDialogMessageReceive, APIBas
 				gachaItem.itemgacha2ref = this.filteredGacha2Items[i];
 			}
 			this.puttingVerticalObjects.Add(itemObject);
-			float num10 = gachaItem.disp2(dispMawasuButton, true, true);
-			offsetY += num10;
+			offsetY += gachaItem.disp2(dispMawasuButton, true, true);
 		}
 		// Flattens z on all children before the billboard is added at z -30.
 		this.resetZposOfItems();
