@@ -175,14 +175,14 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 				component.Initialize(iTrainingMission, this.attachTrainingMissions, i);
 			}
 		}
-		// Example: 3 missions give num 1200, so the base is scaled to 1600 tall, the banner sits
-		// at y -1500 and the bottom unit at y -1547.
-		int num = 400 * selectedPrefecture.TrainingMissions.Count;
-		this.prefecturesBase.transform.localScale = new Vector3(this.prefecturesBase.transform.localScale.x, (float)(400 + num), 1f);
-		this.trainingGachaBanner.transform.localPosition = new Vector3(0f, (float)(-300 - num), -1f);
-		this.bottomUnit.transform.localPosition = new Vector3(0f, (float)(-347 - num), -1.5f);
-		string iUrl = URLs.TrainingURL + "training_icon/training_rewardtitle.png";
-		SGUtils.DestoroyChildrenAndLoadTexture(this.attachTrainingRewardTitle, iUrl, new TextureLoader.OnTextrueLoadedDelegate(this.OnLoadTrainingRewardTitle), true, false);
+		// Example: 3 missions give missionsHeight 1200, so the base is scaled to 1600 tall, the
+		// banner sits at y -1500 and the bottom unit at y -1547.
+		int missionsHeight = 400 * selectedPrefecture.TrainingMissions.Count;
+		this.prefecturesBase.transform.localScale = new Vector3(this.prefecturesBase.transform.localScale.x, (float)(400 + missionsHeight), 1f);
+		this.trainingGachaBanner.transform.localPosition = new Vector3(0f, (float)(-300 - missionsHeight), -1f);
+		this.bottomUnit.transform.localPosition = new Vector3(0f, (float)(-347 - missionsHeight), -1.5f);
+		string rewardTitleUrl = URLs.TrainingURL + "training_icon/training_rewardtitle.png";
+		SGUtils.DestoroyChildrenAndLoadTexture(this.attachTrainingRewardTitle, rewardTitleUrl, new TextureLoader.OnTextrueLoadedDelegate(this.OnLoadTrainingRewardTitle), true, false);
 		SGUtils.DestroyChildren(this.attachFooter);
 		TextureLoader.LoadTexture(this.attachFooter, URLs.TrainingURL + "traingdetail_footer.png", new TextureLoader.OnTextrueLoadedDelegate(this.onLoadedFooter), 1, true);
 		// Scroll collider height is 640 + base height + 650, centred so its top stays at y 400.
@@ -191,54 +191,54 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 		float z = 640f + this.prefecturesBase.transform.localScale.y + 650f;
 		this.scrollObjects.GetComponent<BoxCollider>().size = new Vector3(960f, z, 0f);
 		this.scrollObjects.GetComponent<BoxCollider>().center = new Vector3(0f, -z * 0.5f + 400f, 0f);
-		GameObject gameObject2 = SGUtils.FindRecursive(base.gameObject, "ItemRewardN");
-		GameObject gameObject3 = SGUtils.FindRecursive(base.gameObject, "TrainingDetailQIconN");
-		gameObject2.SetActive(selectedPrefecture.IsClear);
-		gameObject3.SetActive(!selectedPrefecture.IsClear);
+		GameObject rewardN = SGUtils.FindRecursive(base.gameObject, "ItemRewardN");
+		GameObject questionIconN = SGUtils.FindRecursive(base.gameObject, "TrainingDetailQIconN");
+		rewardN.SetActive(selectedPrefecture.IsClear);
+		questionIconN.SetActive(!selectedPrefecture.IsClear);
 		// The normal-clear reward is shown only after a normal clear; before that a question-mark
 		// icon stands in its place.
 		if (selectedPrefecture.IsClear)
 		{
-			GameObject iObject = gameObject2.transform.FindChild("Thumb_Layer1/Attach_Thumbnail").gameObject;
+			GameObject thumbnailN = rewardN.transform.FindChild("Thumb_Layer1/Attach_Thumbnail").gameObject;
 			string itemIconUrl = StatusAccessor.Status.Master.GetItemIconUrl(selectedPrefecture.BonusItemCategoryID, selectedPrefecture.BonusItemID, string.Empty);
 			int umasa = StatusAccessor.Status.Master.GetUmasa(selectedPrefecture.BonusItemCategoryID, selectedPrefecture.BonusItemID, -1);
-			SGUtils.DestoroyChildrenAndLoadTexture(iObject, itemIconUrl, null, true, false);
-			UILabel component2 = gameObject2.transform.FindChild("Thumb_Layer2/Label_Umasa").GetComponent<UILabel>();
-			UILabel component3 = gameObject2.transform.FindChild("Thumb_Layer2/Label_Count").GetComponent<UILabel>();
-			component2.text = umasa.ToString();
-			component3.text = "x" + selectedPrefecture.BonusItemNum.ToString();
+			SGUtils.DestoroyChildrenAndLoadTexture(thumbnailN, itemIconUrl, null, true, false);
+			UILabel umasaLabelN = rewardN.transform.FindChild("Thumb_Layer2/Label_Umasa").GetComponent<UILabel>();
+			UILabel countLabelN = rewardN.transform.FindChild("Thumb_Layer2/Label_Count").GetComponent<UILabel>();
+			umasaLabelN.text = umasa.ToString();
+			countLabelN.text = "x" + selectedPrefecture.BonusItemNum.ToString();
 		}
-		GameObject gameObject4 = SGUtils.FindRecursive(base.gameObject, "ItemRewardL");
-		GameObject gameObject5 = SGUtils.FindRecursive(base.gameObject, "TrainingDetailQIconL");
-		gameObject4.SetActive(selectedPrefecture.IsCompClear);
-		gameObject5.SetActive(!selectedPrefecture.IsCompClear);
+		GameObject rewardL = SGUtils.FindRecursive(base.gameObject, "ItemRewardL");
+		GameObject questionIconL = SGUtils.FindRecursive(base.gameObject, "TrainingDetailQIconL");
+		rewardL.SetActive(selectedPrefecture.IsCompClear);
+		questionIconL.SetActive(!selectedPrefecture.IsCompClear);
 		// The same for the large (full) clear reward.
 		if (selectedPrefecture.IsCompClear)
 		{
-			GameObject iObject2 = gameObject4.transform.FindChild("Thumb_Layer1/Attach_Thumbnail").gameObject;
-			string itemIconUrl2 = StatusAccessor.Status.Master.GetItemIconUrl(selectedPrefecture.CompBonusItemCategoryID, selectedPrefecture.CompBonusItemID, string.Empty);
-			int umasa2 = StatusAccessor.Status.Master.GetUmasa(selectedPrefecture.CompBonusItemCategoryID, selectedPrefecture.CompBonusItemID, -1);
-			SGUtils.DestoroyChildrenAndLoadTexture(iObject2, itemIconUrl2, null, true, false);
-			UILabel component4 = gameObject4.transform.FindChild("Thumb_Layer2/Label_Umasa").GetComponent<UILabel>();
-			UILabel component5 = gameObject4.transform.FindChild("Thumb_Layer2/Label_Count").GetComponent<UILabel>();
-			component4.text = umasa2.ToString();
-			component5.text = "x" + selectedPrefecture.CompBonusItemNum.ToString();
+			GameObject thumbnailL = rewardL.transform.FindChild("Thumb_Layer1/Attach_Thumbnail").gameObject;
+			string itemIconUrl = StatusAccessor.Status.Master.GetItemIconUrl(selectedPrefecture.CompBonusItemCategoryID, selectedPrefecture.CompBonusItemID, string.Empty);
+			int umasa = StatusAccessor.Status.Master.GetUmasa(selectedPrefecture.CompBonusItemCategoryID, selectedPrefecture.CompBonusItemID, -1);
+			SGUtils.DestoroyChildrenAndLoadTexture(thumbnailL, itemIconUrl, null, true, false);
+			UILabel umasaLabelL = rewardL.transform.FindChild("Thumb_Layer2/Label_Umasa").GetComponent<UILabel>();
+			UILabel countLabelL = rewardL.transform.FindChild("Thumb_Layer2/Label_Count").GetComponent<UILabel>();
+			umasaLabelL.text = umasa.ToString();
+			countLabelL.text = "x" + selectedPrefecture.CompBonusItemNum.ToString();
 		}
-		UILabel component6 = SGUtils.FindRecursive(base.gameObject, "Label_ClearNumberN").GetComponent<UILabel>();
-		UILabel component7 = SGUtils.FindRecursive(base.gameObject, "Label_ClearNumberL").GetComponent<UILabel>();
-		component6.text = selectedPrefecture.ClearNum.ToString();
-		component7.text = selectedPrefecture.CompClearNum.ToString();
+		UILabel clearNumberLabelN = SGUtils.FindRecursive(base.gameObject, "Label_ClearNumberN").GetComponent<UILabel>();
+		UILabel clearNumberLabelL = SGUtils.FindRecursive(base.gameObject, "Label_ClearNumberL").GetComponent<UILabel>();
+		clearNumberLabelN.text = selectedPrefecture.ClearNum.ToString();
+		clearNumberLabelL.text = selectedPrefecture.CompClearNum.ToString();
 		// Both info panels show the same area text.
-		GameObject gameObject6 = SGUtils.FindRecursive(base.gameObject, "TrainingDetailInfo0");
-		GameObject gameObject7 = SGUtils.FindRecursive(base.gameObject, "TrainingDetailInfo1");
-		UILabel component8 = gameObject6.transform.FindChild("Label_DetailInfo0").GetComponent<UILabel>();
-		UILabel component9 = gameObject6.transform.FindChild("Label_DetailInfo1").GetComponent<UILabel>();
-		UILabel component10 = gameObject6.transform.FindChild("Label_DetailInfo2").GetComponent<UILabel>();
-		UILabel component11 = gameObject7.transform.FindChild("Label_DetailInfo0").GetComponent<UILabel>();
-		UILabel component12 = gameObject7.transform.FindChild("Label_DetailInfo1").GetComponent<UILabel>();
-		UILabel component13 = gameObject7.transform.FindChild("Label_DetailInfo2").GetComponent<UILabel>();
-		TrainingManager.Instance.DrawInfoText(selectedArea, component8, component9, component10);
-		TrainingManager.Instance.DrawInfoText(selectedArea, component11, component12, component13);
+		GameObject detailInfo0 = SGUtils.FindRecursive(base.gameObject, "TrainingDetailInfo0");
+		GameObject detailInfo1 = SGUtils.FindRecursive(base.gameObject, "TrainingDetailInfo1");
+		UILabel info0Label0 = detailInfo0.transform.FindChild("Label_DetailInfo0").GetComponent<UILabel>();
+		UILabel info0Label1 = detailInfo0.transform.FindChild("Label_DetailInfo1").GetComponent<UILabel>();
+		UILabel info0Label2 = detailInfo0.transform.FindChild("Label_DetailInfo2").GetComponent<UILabel>();
+		UILabel info1Label0 = detailInfo1.transform.FindChild("Label_DetailInfo0").GetComponent<UILabel>();
+		UILabel info1Label1 = detailInfo1.transform.FindChild("Label_DetailInfo1").GetComponent<UILabel>();
+		UILabel info1Label2 = detailInfo1.transform.FindChild("Label_DetailInfo2").GetComponent<UILabel>();
+		TrainingManager.Instance.DrawInfoText(selectedArea, info0Label0, info0Label1, info0Label2);
+		TrainingManager.Instance.DrawInfoText(selectedArea, info1Label0, info1Label1, info1Label2);
 	}
 
 	/// <summary>
@@ -246,10 +246,10 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 	/// </summary>
 	private void drawClearMark(bool iIsNormal, bool iIsLarge)
 	{
-		string text = (!iIsNormal) ? "0" : "1";
-		this.clearMarkN.spriteName = "syugo02_stampn" + text;
-		string text2 = (!iIsLarge) ? "0" : "1";
-		this.clearMarkL.spriteName = "syugo02_stampl" + text2;
+		string normalStamp = (!iIsNormal) ? "0" : "1";
+		this.clearMarkN.spriteName = "syugo02_stampn" + normalStamp;
+		string largeStamp = (!iIsLarge) ? "0" : "1";
+		this.clearMarkL.spriteName = "syugo02_stampl" + largeStamp;
 	}
 
 	/// <summary>
@@ -381,26 +381,26 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 	private string getNextPrefectureID(string iPrefectureID, int iOffset)
 	{
 		ItemArea selectedArea = StatusAccessor.Status.TrainingStatus.GetSelectedArea();
-		int num = int.Parse(iPrefectureID);
-		string text = (num + iOffset).ToString();
-		bool flag = false;
-		ItemPrefecture prefectureByID = StatusAccessor.Status.TrainingStatus.GetPrefectureByID(text);
+		int prefectureNo = int.Parse(iPrefectureID);
+		string nextId = (prefectureNo + iOffset).ToString();
+		bool isInArea = false;
+		ItemPrefecture prefectureByID = StatusAccessor.Status.TrainingStatus.GetPrefectureByID(nextId);
 		if (prefectureByID != null && prefectureByID.AreaID == selectedArea.Id)
 		{
-			flag = true;
+			isInArea = true;
 		}
-		if (!flag)
+		if (!isInArea)
 		{
 			if (iOffset > 0)
 			{
-				text = selectedArea.Prefectures[0].Id;
+				nextId = selectedArea.Prefectures[0].Id;
 			}
 			else
 			{
-				text = selectedArea.Prefectures[selectedArea.Prefectures.Count - 1].Id;
+				nextId = selectedArea.Prefectures[selectedArea.Prefectures.Count - 1].Id;
 			}
 		}
-		return text;
+		return nextId;
 	}
 
 	/// <summary>
@@ -426,46 +426,46 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 				// twice.
 				if (int.Parse(StatusAccessor.Status.TrainingStatus.SeqID) != StatusAccessor.Status.MyStatus.ClientData.GetInt(ClientData.ClientDataTypes.TrainingId, 0))
 				{
-					int num = StatusAccessor.Status.MyStatus.ClientData.GetInt(ClientData.ClientDataTypes.EventCount, 0);
-					num++;
-					StatusAccessor.Status.MyStatus.ClientData.SetInt(ClientData.ClientDataTypes.EventCount, num);
+					int eventCount = StatusAccessor.Status.MyStatus.ClientData.GetInt(ClientData.ClientDataTypes.EventCount, 0);
+					eventCount++;
+					StatusAccessor.Status.MyStatus.ClientData.SetInt(ClientData.ClientDataTypes.EventCount, eventCount);
 					StatusAccessor.Status.MyStatus.ClientData.SetInt(ClientData.ClientDataTypes.TrainingId, int.Parse(StatusAccessor.Status.TrainingStatus.SeqID));
 					StatusAccessor.Status.MyStatus.ClientData.Save();
 					// Tapjoy cohort 5 gets the exact count below 13, then buckets of six up to 60,
 					// then "61～".
-					if (num < 13)
+					if (eventCount < 13)
 					{
-						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, num.ToString());
+						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, eventCount.ToString());
 					}
-					else if (num <= 18)
+					else if (eventCount <= 18)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "13～18");
 					}
-					else if (num <= 24)
+					else if (eventCount <= 24)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "19～24");
 					}
-					else if (num <= 30)
+					else if (eventCount <= 30)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "25～30");
 					}
-					else if (num <= 36)
+					else if (eventCount <= 36)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "31～36");
 					}
-					else if (num <= 42)
+					else if (eventCount <= 42)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "37～42");
 					}
-					else if (num <= 48)
+					else if (eventCount <= 48)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "43～48");
 					}
-					else if (num <= 54)
+					else if (eventCount <= 54)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "49～54");
 					}
-					else if (num <= 60)
+					else if (eventCount <= 60)
 					{
 						TapjoyUnity.Tapjoy.SetUserCohortVariable(5, "55～60");
 					}
