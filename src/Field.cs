@@ -153,17 +153,17 @@ public class Field
 		{
 			for (int l = 0; l < Width; l++)
 			{
-				int num2 = Mathf.Min(data_[k][l].Length, 2);
-				for (int num = 0; num < num2; num++)
+				int layerCount = Mathf.Min(data_[k][l].Length, 2);
+				for (int layer = 0; layer < layerCount; layer++)
 				{
-					string text = data_[k][l][num];
-					if (text == null)
+					string code = data_[k][l][layer];
+					if (code == null)
 					{
 						continue;
 					}
 					// The cases "continue" straight past the floor fallback below, so only codes
 					// with no case here give a cost of 1 to a tile still at 0.
-					switch (text.Substring(0, 1))
+					switch (code.Substring(0, 1))
 					{
 					case "D":
 						costs_[k][l] = 100000;
@@ -172,7 +172,7 @@ public class Field
 						costs_[k][l] = 100;
 						// The fifth character is parsed as a direction, but CreateSeat replaces it
 						// with the side the table is on.
-						Seats.Add(CreateSeat(l, k, int.Parse(text.Substring(4, 1))));
+						Seats.Add(CreateSeat(l, k, int.Parse(code.Substring(4, 1))));
 						continue;
 					case "J":
 						costs_[k][l] = 100000;
@@ -181,7 +181,7 @@ public class Field
 						costs_[k][l] = 100000;
 						// The fifth character says which side of this tile the chef stands on;
 						// ChefDirection is set to face back toward this tile.
-						switch (int.Parse(text.Substring(4, 1)))
+						switch (int.Parse(code.Substring(4, 1)))
 						{
 						case 0:
 							costs_[k][l + 1] = 100;
@@ -230,26 +230,26 @@ public class Field
 		{
 			nodes_[m] = new List<Node>();
 		}
-		for (int n = 0; n < Height; n++)
+		for (int y = 0; y < Height; y++)
 		{
-			for (int num3 = 0; num3 < Width; num3++)
+			for (int x = 0; x < Width; x++)
 			{
-				AddLink(num3, n);
+				AddLink(x, y);
 			}
 		}
-		bool[][] array = new bool[Height][];
-		for (int num4 = 0; num4 < Height; num4++)
+		bool[][] reachableFlags = new bool[Height][];
+		for (int y = 0; y < Height; y++)
 		{
-			array[num4] = new bool[Width];
-			for (int num5 = 0; num5 < Width; num5++)
+			reachableFlags[y] = new bool[Width];
+			for (int x = 0; x < Width; x++)
 			{
-				array[num4][num5] = false;
+				reachableFlags[y][x] = false;
 			}
 		}
 		// The flood fill runs after every cost is set, because it only walks tiles of cost 1 or
 		// less.
-		CreateReachable(ReachableIndices, array, DoorPosition.x, DoorPosition.y);
-		array = null;
+		CreateReachable(ReachableIndices, reachableFlags, DoorPosition.x, DoorPosition.y);
+		reachableFlags = null;
 	}
 
 	private Table CreateTable(int x, int y)
@@ -504,14 +504,14 @@ public class Field
 	/// </summary>
 	public int Heuristic(Point src, Point dest)
 	{
-		int num = dest.x - src.x;
-		int num2 = dest.y - src.y;
-		return ((num >= 0) ? num : (-num)) + ((num2 >= 0) ? num2 : (-num2));
+		int dx = dest.x - src.x;
+		int dy = dest.y - src.y;
+		return ((dx >= 0) ? dx : (-dx)) + ((dy >= 0) ? dy : (-dy));
 	}
 
 	public int GetEmptySeatCount()
 	{
-		int num = 0;
+		int count = 0;
 		using (List<Seat>.Enumerator enumerator = Seats.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
@@ -519,11 +519,11 @@ public class Field
 				Seat current = enumerator.Current;
 				if (!current.IsFull)
 				{
-					num++;
+					count++;
 				}
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public Seat GetEmptySeat()
