@@ -61,8 +61,8 @@ public class LiteUIGrid : MonoBehaviour
 			this.repositionNow = false;
 			this.Reposition();
 		}
-		List<Transform> list = new List<Transform>();
-		List<Transform> list2 = new List<Transform>();
+		List<Transform> overFront = new List<Transform>();
+		List<Transform> overLast = new List<Transform>();
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
 			Transform child = base.transform.GetChild(i);
@@ -70,17 +70,17 @@ public class LiteUIGrid : MonoBehaviour
 			// at the start.
 			if (this.IsPanelOverFront(child))
 			{
-				list.Add(child);
+				overFront.Add(child);
 			}
 			else if (this.IsPanelOverLast(child))
 			{
-				list2.Add(child);
+				overLast.Add(child);
 			}
 		}
 		// Lowest unitId first, so the oldest view is reused first. Children without a
 		// LiteUIGridUnit sort ahead.
-		list.Sort(new Comparison<Transform>(LiteUIGrid.SortByIdFront));
-		for (int j = 0; j < list.Count; j++)
+		overFront.Sort(new Comparison<Transform>(LiteUIGrid.SortByIdFront));
+		for (int j = 0; j < overFront.Count; j++)
 		{
 			// Past the last item there is nothing to fill. Leftover children stay where they are.
 			if (this.lastViewPosition + 1 >= this.adapter.GetItemCount())
@@ -93,22 +93,22 @@ public class LiteUIGrid : MonoBehaviour
 				this.horizonalPosition = 0;
 			}
 			this.isScrollUp = false;
-			GameObject gameObject = list[j].gameObject;
+			GameObject viewObject = overFront[j].gameObject;
 			LiteUIGridUnit liteUIGridUnit;
-			if (gameObject.GetComponent<LiteUIGridUnit>())
+			if (viewObject.GetComponent<LiteUIGridUnit>())
 			{
-				liteUIGridUnit = gameObject.GetComponent<LiteUIGridUnit>();
+				liteUIGridUnit = viewObject.GetComponent<LiteUIGridUnit>();
 			}
 			else
 			{
-				liteUIGridUnit = gameObject.AddComponent<LiteUIGridUnit>();
+				liteUIGridUnit = viewObject.AddComponent<LiteUIGridUnit>();
 			}
 			Transform view;
 			// maxPerLine must be nonzero here. For example, 23 items with 5 per line have complete
 			// lines covering 0..19; items 20..22 take the else branch.
 			if (this.lastViewPosition + 1 < this.adapter.GetItemCount() - this.adapter.GetItemCount() % this.maxPerLine)
 			{
-				this.adapter.PushToPool(list[j].gameObject);
+				this.adapter.PushToPool(overFront[j].gameObject);
 				this.frontViewPosition++;
 				view = this.adapter.GetView(++this.lastViewPosition);
 				view.transform.parent = base.transform;
@@ -134,8 +134,8 @@ public class LiteUIGrid : MonoBehaviour
 				this.verticalPosition++;
 			}
 		}
-		list2.Sort(new Comparison<Transform>(LiteUIGrid.SortByIdBack));
-		for (int k = 0; k < list2.Count; k++)
+		overLast.Sort(new Comparison<Transform>(LiteUIGrid.SortByIdBack));
+		for (int k = 0; k < overLast.Count; k++)
 		{
 			// Nothing comes before item 0.
 			if (this.frontViewPosition - 1 < 0)
@@ -149,38 +149,38 @@ public class LiteUIGrid : MonoBehaviour
 				this.horizonalPosition = this.maxPerLine - 1;
 			}
 			this.isScrollUp = true;
-			GameObject gameObject2 = list2[k].gameObject;
-			LiteUIGridUnit liteUIGridUnit2;
-			if (gameObject2.GetComponent<LiteUIGridUnit>())
+			GameObject viewObject = overLast[k].gameObject;
+			LiteUIGridUnit liteUIGridUnit;
+			if (viewObject.GetComponent<LiteUIGridUnit>())
 			{
-				liteUIGridUnit2 = gameObject2.GetComponent<LiteUIGridUnit>();
+				liteUIGridUnit = viewObject.GetComponent<LiteUIGridUnit>();
 			}
 			else
 			{
-				liteUIGridUnit2 = gameObject2.AddComponent<LiteUIGridUnit>();
+				liteUIGridUnit = viewObject.AddComponent<LiteUIGridUnit>();
 			}
 			if (this.lastViewPosition < this.adapter.GetItemCount() - this.adapter.GetItemCount() % this.maxPerLine)
 			{
-				this.adapter.PushToPool(list2[k].gameObject);
+				this.adapter.PushToPool(overLast[k].gameObject);
 				this.lastViewPosition--;
 				this.frontViewPosition--;
-				Transform view3 = this.adapter.GetView(this.frontViewPosition);
-				view3.transform.parent = base.transform;
-				view3.localPosition = this.GetPutViewPosition(view3.localPosition.z, this.isScrollUp);
+				Transform view = this.adapter.GetView(this.frontViewPosition);
+				view.transform.parent = base.transform;
+				view.localPosition = this.GetPutViewPosition(view.localPosition.z, this.isScrollUp);
 				if (--this.horizonalPosition < 0 && this.maxPerLine > 0)
 				{
 					this.horizonalPosition = this.maxPerLine - 1;
 					this.verticalPosition--;
 				}
-				liteUIGridUnit2.unitId = this.frontViewPosition;
+				liteUIGridUnit.unitId = this.frontViewPosition;
 			}
 			else
 			{
 				// Here the child is destroyed rather than pooled, and no view is added at the
 				// front.
-				UnityEngine.Object.Destroy(list2[k].gameObject);
+				UnityEngine.Object.Destroy(overLast[k].gameObject);
 				this.lastViewPosition--;
-				liteUIGridUnit2.unitId = this.frontViewPosition;
+				liteUIGridUnit.unitId = this.frontViewPosition;
 			}
 		}
 	}
