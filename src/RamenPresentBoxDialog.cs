@@ -447,7 +447,7 @@ public class RamenPresentBoxDialog : BaseDialog , IGlobalDialogMessageReceive , 
 
 		MainUI.UpdateBadges();
 	}
-	private static Dictionary<string, int> pj;
+	private static Dictionary<string, int> categoryHandlers;
 	/// <summary>
 	/// Updates the player status first, so status is updated even when cat is null; mission hooks
 	/// run only for categories 1, 2 and 4 (soup recipe, noodle, topping).
@@ -462,16 +462,16 @@ public class RamenPresentBoxDialog : BaseDialog , IGlobalDialogMessageReceive , 
 		}
 
 		// Category-to-handler table, built once and shared by all instances.
-		if(pj==null){
-			pj = new Dictionary<string,int>(3);
-			pj.Add("1",0);
-			pj.Add("2",1);
-			pj.Add("4",2);
+		if(categoryHandlers==null){
+			categoryHandlers = new Dictionary<string,int>(3);
+			categoryHandlers.Add("1",0);
+			categoryHandlers.Add("2",1);
+			categoryHandlers.Add("4",2);
 		}
 
-		int gtsub;
-		if(pj.TryGetValue(cat,out gtsub)){
-			switch(gtsub){
+		int handlerIndex;
+		if(categoryHandlers.TryGetValue(cat,out handlerIndex)){
+			switch(handlerIndex){
 			case 0:
 				Mission.Instance.GotSoupRecipe(itemid, isfirst);
 				break;

@@ -22,13 +22,13 @@ public class RamenPresentBoxItemDataHolder
 	/// </summary>
 	public void destroyPresentBoxItem()
 	{
-		foreach (List<RamenPresentBoxPresentBoxItemSkelton> current in this.allArrayArray)
+		foreach (List<RamenPresentBoxPresentBoxItemSkelton> presentList in this.allArrayArray)
 		{
-			foreach (RamenPresentBoxPresentBoxItemSkelton current2 in current)
+			foreach (RamenPresentBoxPresentBoxItemSkelton skelton in presentList)
 			{
-				current2.destroy();
+				skelton.destroy();
 			}
-			current.Clear();
+			presentList.Clear();
 		}
 		this.allArrayArray.Clear();
 		this.isGetNormal = false;

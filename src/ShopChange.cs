@@ -247,11 +247,11 @@ public class ShopChange : SceneController, APIBase.IAPIBaseEventHandler
 				});
 				this.towerUpBg.SetActive(true);
 			}
-			bool flag = StatusAccessor.Status.MyStatus.Level >= this.selectItem.itemData.Level;
-			bool flag2 = this.selectItem.itemData.Gold < StatusAccessor.Status.MyStatus.Gold;
+			bool hasLevel = StatusAccessor.Status.MyStatus.Level >= this.selectItem.itemData.Level;
+			bool hasGold = this.selectItem.itemData.Gold < StatusAccessor.Status.MyStatus.Gold;
 			// Remodelling needs the required level, enough gold, and an item other than the layout
 			// already in use.
-			if (flag && flag2 && this.selectItem.itemData.ItemId != StatusAccessor.Status.MyStatus.ShopStatus.LayoutID)
+			if (hasLevel && hasGold && this.selectItem.itemData.ItemId != StatusAccessor.Status.MyStatus.ShopStatus.LayoutID)
 			{
 				this.isRemodelling = true;
 				this.RemodellingButton.isEnabled = true;
