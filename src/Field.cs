@@ -166,51 +166,51 @@ public class Field
 					switch (code.Substring(0, 1))
 					{
 					case "D":
-						costs_[k][l] = 100000;
+						costs_[k][l] = CostHigh;
 						continue;
 					case "C":
-						costs_[k][l] = 100;
+						costs_[k][l] = CostMiddle;
 						// The fifth character is parsed as a direction, but CreateSeat replaces it
 						// with the side the table is on.
 						Seats.Add(CreateSeat(l, k, int.Parse(code.Substring(4, 1))));
 						continue;
 					case "J":
-						costs_[k][l] = 100000;
+						costs_[k][l] = CostHigh;
 						continue;
 					case "Z":
-						costs_[k][l] = 100000;
+						costs_[k][l] = CostHigh;
 						// The fifth character says which side of this tile the chef stands on;
 						// ChefDirection is set to face back toward this tile.
 						switch (int.Parse(code.Substring(4, 1)))
 						{
 						case 0:
-							costs_[k][l + 1] = 100;
+							costs_[k][l + 1] = CostMiddle;
 							ChefPosition = new Point(l + 1, k);
 							ChefDirection = 2;
 							break;
 						case 1:
-							costs_[k + 1][l] = 100;
+							costs_[k + 1][l] = CostMiddle;
 							ChefPosition = new Point(l, k + 1);
 							ChefDirection = 3;
 							break;
 						case 2:
-							costs_[k][l - 1] = 100;
+							costs_[k][l - 1] = CostMiddle;
 							ChefPosition = new Point(l - 1, k);
 							ChefDirection = 0;
 							break;
 						case 3:
-							costs_[k - 1][l] = 100;
+							costs_[k - 1][l] = CostMiddle;
 							ChefPosition = new Point(l, k - 1);
 							ChefDirection = 1;
 							break;
 						}
 						continue;
 					case "B":
-						costs_[k][l] = 100000;
+						costs_[k][l] = CostHigh;
 						CounterIndex = GetIndex(l, k);
 						continue;
 					case "T":
-						costs_[k][l] = 1;
+						costs_[k][l] = CostLow;
 						DoorIndex = GetIndex(l, k);
 						ExitIndex = GetIndex(l, k);
 						// The entrance is the tile right after the door in index order, which is
@@ -220,7 +220,7 @@ public class Field
 					}
 					if (costs_[k][l] == 0)
 					{
-						costs_[k][l] = 1;
+						costs_[k][l] = CostLow;
 					}
 				}
 			}
@@ -394,7 +394,7 @@ public class Field
 	private void CreateReachable(List<int> indices, bool[][] flags, int x, int y)
 	{
 		flags[y][x] = true;
-		if (costs_[y][x] <= 1 && (ChefPosition.x != x || ChefPosition.y != y))
+		if (costs_[y][x] <= CostLow && (ChefPosition.x != x || ChefPosition.y != y))
 		{
 			indices.Add(GetIndex(x, y));
 			if (x - 1 >= 0 && !flags[y][x - 1])

@@ -177,8 +177,8 @@ public class TrainingDetail : SceneController, APIBase.IAPIBaseEventHandler
 		}
 		// Example: 3 missions give missionsHeight 1200, so the base is scaled to 1600 tall, the
 		// banner sits at y -1500 and the bottom unit at y -1547.
-		int missionsHeight = 400 * selectedPrefecture.TrainingMissions.Count;
-		this.prefecturesBase.transform.localScale = new Vector3(this.prefecturesBase.transform.localScale.x, (float)(400 + missionsHeight), 1f);
+		int missionsHeight = TrainingDetail.TRAINING_MISSION_UNIT_OFFSET_Y * selectedPrefecture.TrainingMissions.Count;
+		this.prefecturesBase.transform.localScale = new Vector3(this.prefecturesBase.transform.localScale.x, (float)(TrainingDetail.PREFECTURE_BASE_HEIGHT + missionsHeight), 1f);
 		this.trainingGachaBanner.transform.localPosition = new Vector3(0f, (float)(-300 - missionsHeight), -1f);
 		this.bottomUnit.transform.localPosition = new Vector3(0f, (float)(-347 - missionsHeight), -1.5f);
 		string rewardTitleUrl = URLs.TrainingURL + "training_icon/training_rewardtitle.png";
