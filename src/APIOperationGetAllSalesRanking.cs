@@ -195,8 +195,7 @@ public class APIOperationGetAllSalesRanking : APIBase
 			// Each ranking row arrives as one tab-separated value split into its columns, for
 			// example three columns become a string array of length three.
 			obj.RankingItem = GetArrayParam("\t");
-			ref var reference = ref TotalRankingss[i];
-			reference = obj;
+			TotalRankingss[i] = obj;
 		}
 		// The month block starts only after all total rows are consumed, which is why the row loop
 		// must finish first.
@@ -210,8 +209,7 @@ public class APIOperationGetAllSalesRanking : APIBase
 		{
 			MonthRankings obj2 = default(MonthRankings);
 			obj2.RankingItem = GetArrayParam("\t");
-			ref var reference2 = ref MonthRankingss[j];
-			reference2 = obj2;
+			MonthRankingss[j] = obj2;
 		}
 		WeekStartDate = GetStrParam();
 		WeekEndDate = GetStrParam();
@@ -223,8 +221,7 @@ public class APIOperationGetAllSalesRanking : APIBase
 		{
 			WeekRankings obj3 = default(WeekRankings);
 			obj3.RankingItem = GetArrayParam("\t");
-			ref var reference3 = ref WeekRankingss[k];
-			reference3 = obj3;
+			WeekRankingss[k] = obj3;
 		}
 		DayDate = GetStrParam();
 		DayUserRanking = GetIntParam();
@@ -235,8 +232,7 @@ public class APIOperationGetAllSalesRanking : APIBase
 		{
 			DayRankings obj4 = default(DayRankings);
 			obj4.RankingItem = GetArrayParam("\t");
-			ref var reference4 = ref DayRankingss[l];
-			reference4 = obj4;
+			DayRankingss[l] = obj4;
 		}
 	}
 }

@@ -246,8 +246,7 @@ public class APIOperationGetFriendShopDirect : APIBase
 			LaborWork obj = default(LaborWork);
 			obj.LaborId = GetStrParam();
 			obj.Service = GetIntParam();
-			ref LaborWork reference = ref LaborWorks[i];
-			reference = obj;
+			LaborWorks[i] = obj;
 		}
 		RamenSlotNum = GetIntParam();
 		// RamenSlotNum sets both the array size and the loop count; zero leaves an empty array.
@@ -271,11 +270,9 @@ public class APIOperationGetFriendShopDirect : APIBase
 				Topping obj3 = default(Topping);
 				// A topping's fields come as one comma-separated value instead of separate reads.
 				obj3.ToppingParam = GetArrayParam(",");
-				ref Topping reference2 = ref obj2.Toppings[k];
-				reference2 = obj3;
+				obj2.Toppings[k] = obj3;
 			}
-			ref RamenSlot reference3 = ref RamenSlots[j];
-			reference3 = obj2;
+			RamenSlots[j] = obj2;
 		}
 		FriendStatus = GetStrParam();
 		IsFriendMax = GetBoolParam();
@@ -301,11 +298,9 @@ public class APIOperationGetFriendShopDirect : APIBase
 			{
 				Area obj5 = default(Area);
 				obj5.PrefNum = GetIntParam();
-				ref Area reference4 = ref obj4.Areas[i2];
-				reference4 = obj5;
+				obj4.Areas[i2] = obj5;
 			}
-			ref TrainingSeq reference5 = ref TrainingSeqs[l];
-			reference5 = obj4;
+			TrainingSeqs[l] = obj4;
 		}
 		// NPCs are read last, after all training sequences are consumed.
 		NPCNum = GetIntParam();
@@ -315,8 +310,7 @@ public class APIOperationGetFriendShopDirect : APIBase
 			NPC obj6 = default(NPC);
 			obj6.NPCId = GetStrParam();
 			obj6.NPCWeight = GetIntParam();
-			ref NPC reference6 = ref NPCs[m];
-			reference6 = obj6;
+			NPCs[m] = obj6;
 		}
 	}
 }

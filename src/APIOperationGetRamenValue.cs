@@ -158,11 +158,9 @@ public class APIOperationGetRamenValue : APIBase
 				obj2.Pos = GetIntParam();
 				obj2.Angle = GetIntParam();
 				obj2.ZRoder = GetIntParam();
-				ref Topping reference = ref obj.Toppings[j];
-				reference = obj2;
+				obj.Toppings[j] = obj2;
 			}
-			ref RamenItem reference2 = ref RamenItems[i];
-			reference2 = obj;
+			RamenItems[i] = obj;
 		}
 		BossOdds = GetIntParam();
 		BossEscapeTime = GetIntParam();

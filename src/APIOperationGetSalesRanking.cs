@@ -145,8 +145,7 @@ public class APIOperationGetSalesRanking : APIBase
 			TotalRankings obj = default(TotalRankings);
 			// Each row is one tab-separated value split into its columns.
 			obj.RankingItem = GetArrayParam("\t");
-			ref var reference = ref TotalRankingss[i];
-			reference = obj;
+			TotalRankingss[i] = obj;
 		}
 		// Month fields follow only after every total row is read.
 		MonthStartDate = GetStrParam();
@@ -157,8 +156,7 @@ public class APIOperationGetSalesRanking : APIBase
 		{
 			MonthRankings obj2 = default(MonthRankings);
 			obj2.RankingItem = GetArrayParam("\t");
-			ref var reference2 = ref MonthRankingss[j];
-			reference2 = obj2;
+			MonthRankingss[j] = obj2;
 		}
 		WeekStartDate = GetStrParam();
 		WeekEndDate = GetStrParam();
@@ -168,8 +166,7 @@ public class APIOperationGetSalesRanking : APIBase
 		{
 			WeekRankings obj3 = default(WeekRankings);
 			obj3.RankingItem = GetArrayParam("\t");
-			ref var reference3 = ref WeekRankingss[k];
-			reference3 = obj3;
+			WeekRankingss[k] = obj3;
 		}
 		DayDate = GetStrParam();
 		DayCount = GetIntParam();
@@ -178,8 +175,7 @@ public class APIOperationGetSalesRanking : APIBase
 		{
 			DayRankings obj4 = default(DayRankings);
 			obj4.RankingItem = GetArrayParam("\t");
-			ref var reference4 = ref DayRankingss[l];
-			reference4 = obj4;
+			DayRankingss[l] = obj4;
 		}
 	}
 }

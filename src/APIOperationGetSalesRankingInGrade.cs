@@ -79,8 +79,7 @@ public class APIOperationGetSalesRankingInGrade : APIBase
 		{
 			Rankings obj = default(Rankings);
 			obj.RankingItem = GetArrayParam("\t");
-			ref var reference = ref Rankingss[i];
-			reference = obj;
+			Rankingss[i] = obj;
 		}
 	}
 }
