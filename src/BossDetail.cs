@@ -560,7 +560,7 @@ public class BossDetail : SceneController, APIBase.IAPIBaseEventHandler
 			// give 4/4 + 1 = 2 rows, and 4 items give 3/4 + 1 = 1 row. With 0 items, -1/4
 			// truncates to 0, so one row of height is still reserved.
 			int favFoodLineNum = (Mathf.FloorToInt((favFoodNum - 1) / VIEW_ITEM_FAVITEM_COUNT_X) + 1);
-			int favFoodH = (int)favFoodLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
+			int favFoodH = favFoodLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
 			GameObject favFoodBase = SGUtils.FindRecursive(this.gameObject, "FavFoodBase");
 			favFoodBase.transform.localScale = new Vector3(favFoodBase.transform.localScale.x, favFoodH, 1);
 			NetLog.Log.d("BossDetail.initializeBossDetail FavLaborUnit");
@@ -586,7 +586,7 @@ public class BossDetail : SceneController, APIBase.IAPIBaseEventHandler
 				viewItem.initialize(false, effectItem.TypeId, effectItem.ItemId, effectItem.MUI);
 			}
 			int favLaborLineNum = (Mathf.FloorToInt((favLaborNum - 1) / VIEW_ITEM_FAVITEM_COUNT_X) + 1);
-			int favLaborH = (int)favLaborLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
+			int favLaborH = favLaborLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
 			GameObject favLaborBase = SGUtils.FindRecursive(this.gameObject, "FavLaborBase");
 			favLaborBase.transform.localScale = new Vector3(favLaborBase.transform.localScale.x, favLaborH, 1);
 			bottomUnit = SGUtils.FindRecursive(this.gameObject, "BottomUnit");
@@ -675,7 +675,7 @@ public class BossDetail : SceneController, APIBase.IAPIBaseEventHandler
 				viewItem.initialize(true, effectItem.TypeId, effectItem.ItemId, effectItem.Mul);
 			}
 			int favFoodLineNum = (Mathf.FloorToInt((favFoodEffectItems.Length - 1) / VIEW_ITEM_FAVITEM_COUNT_X) + 1);
-			int favFoodH = (int)favFoodLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
+			int favFoodH = favFoodLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
 			GameObject favFoodBase = SGUtils.FindRecursive(this.gameObject, "FavFoodBase");
 			favFoodBase.transform.localScale = new Vector3(favFoodBase.transform.localScale.x, favFoodH, 1);
 			NetLog.Log.d("BossDetail.initializeBossDetail FavLaborUnit");
@@ -701,7 +701,7 @@ public class BossDetail : SceneController, APIBase.IAPIBaseEventHandler
 				viewItem.initialize(false, effectItem.TypeId, effectItem.ItemId, effectItem.Mul);
 			}
 			int favLaborLineNum = (Mathf.FloorToInt((favLaborEffectItems.Length - 1) / VIEW_ITEM_FAVITEM_COUNT_X) + 1);
-			int favLaborH = (int)favLaborLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
+			int favLaborH = favLaborLineNum * (int)VIEW_ITEM_FAVITEM_OFFSETY;
 			GameObject favLaborBase = SGUtils.FindRecursive(this.gameObject, "FavLaborBase");
 			favLaborBase.transform.localScale = new Vector3(favLaborBase.transform.localScale.x, favLaborH, 1);
 			bottomUnit = SGUtils.FindRecursive(this.gameObject, "BottomUnit");
@@ -837,7 +837,7 @@ public class BossDetail : SceneController, APIBase.IAPIBaseEventHandler
 			{	// 期限内
 				// EscapeDate and the server-adjusted now are in milliseconds, and the label is
 				// formatted from whole seconds. For example, 90500 ms gives 90 s.
-				long diffTimeInSeconds = (long)(diffTime / 1000);
+				long diffTimeInSeconds = diffTime / 1000;
 			    string timeString = SGUtils.getTimeStringBySeconds(diffTimeInSeconds, false, false, true);
 				leftTimeLabel.text = "あと\n" + timeString + "!";
 				leftTimeLabel.gameObject.SetActive(true);

@@ -23,11 +23,11 @@ public class DeliveryAreaUnit : MonoBehaviour
 			// 1·OFFSET_X, y = −1·OFFSET_Y).
 			int i = iPosIndex % 3;
 			int j = iPosIndex / 3;
-			base.gameObject.transform.localPosition = new Vector3((float)AreaUnit.PREFECTURE_OFFSET_X * (float)i, (float)AreaUnit.PREFECTURE_OFFSET_Y * (float)(-(float)j), -0.1f);
+			base.gameObject.transform.localPosition = new Vector3(AreaUnit.PREFECTURE_OFFSET_X * (float)i, AreaUnit.PREFECTURE_OFFSET_Y * (-(float)j), -0.1f);
 		}
 		else {
 			// Special areas form a single column, offset one step in x.
-			base.gameObject.transform.localPosition = new Vector3((float)AreaUnit.PREFECTURE_OFFSET_X, (float)AreaUnit.PREFECTURE_OFFSET_Y * (float)(-(float)iPosIndex), -0.1f);
+			base.gameObject.transform.localPosition = new Vector3(AreaUnit.PREFECTURE_OFFSET_X, AreaUnit.PREFECTURE_OFFSET_Y * (-(float)iPosIndex), -0.1f);
 		}
 		
 		// 移動するタッチはSGButtonではなくここに格納します。

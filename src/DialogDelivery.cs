@@ -43,7 +43,7 @@ public class DialogDelivery : BaseDialog, APIBase.IAPIBaseEventHandler
 			
 			if (remaining > 0)
 			{
-				timeLabel.text = SGUtils.getDeliveryTimeStringBySeconds((long)(remaining/1000));
+				timeLabel.text = SGUtils.getDeliveryTimeStringBySeconds(remaining/1000);
 			}
 			else
 			{

@@ -35,7 +35,7 @@ public class DialogLaborEditChange : MonoBehaviour
 	public void Initilalize()
 	{
 		// 現在の済んでいる人
-		ItemLabor liveWorker = (ItemLabor)LaborEditWorker.mInstance.mLaborEditWorkerIconList[LaborEditWorker.mInstance.mSelectSlotNum].GetComponent<LaborEditWorkerIcon>().mItemLabor;
+		ItemLabor liveWorker = LaborEditWorker.mInstance.mLaborEditWorkerIconList[LaborEditWorker.mInstance.mSelectSlotNum].GetComponent<LaborEditWorkerIcon>().mItemLabor;
 
 		// 労働者のスプライトのデータ
 		Sprite root = mLaborAvatar[0].GetComponent<Root>();

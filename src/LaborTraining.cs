@@ -606,7 +606,7 @@ public class LaborTraining : SceneController ,APIBase.IAPIBaseEventHandler{
 		// animation has to reach TrainingEnd.
 		Loader.Instance.MainUI.GetComponent<MainUI>().ButtonActive = false;//ボタンをロック
 		//以下プレイヤー演出
-		Root avatorRoot = (Root)mAvatorRoot.GetComponent<Root>();
+		Root avatorRoot = mAvatorRoot.GetComponent<Root>();
 		avatorRoot.Sorting = true;//avatarのroot・CCCで演出見栄え向上のためソーティング有効化
 		//ルート直下にデフォルトパーツのGameObject生成（モジュールのSpriteコンポーネント）
 		Sprite sp = Sprite.Create(avatorRoot,string.Empty);

@@ -32,7 +32,7 @@ public class PanelClipInherit : MonoBehaviour
 					panel.clipping = UIDrawCall.Clipping.SoftClip;
 					panel.clipSoftness = Vector2.zero;
 
-					Vector4 cr = ((GameObject)motoPanel.gameObject).GetComponent<UIPanel>().clipRange;
+					Vector4 cr = motoPanel.gameObject.GetComponent<UIPanel>().clipRange;
 
 					Vector3 cp = new Vector3(cr.x, cr.y, 0);
 					Vector3 nPos = panel.transform.parent.localPosition;

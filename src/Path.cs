@@ -19,7 +19,7 @@ public class Path
 		path_ = new List<Field.Point>();
 		// Velocity is in internal units per 15 fps frame: speed 1.0 gives 67, so one cell takes
 		// about 15 frames, one second.
-		velocity_ = Mathf.RoundToInt((float)speed * 1000 / FPS);
+		velocity_ = Mathf.RoundToInt(speed * 1000 / FPS);
 	}
 
 	public override string ToString()

@@ -16,7 +16,7 @@ public class RamenGachaContentUIGridAdopter : LiteUIGridAdapter
 			setSkeltonintoView(view,position);
 			
 		}else{
-			view = (GameObject)PopFromPool();
+			view = PopFromPool();
 			setSkeltonintoView(view,position);
 		}
 		return view.transform;

@@ -450,12 +450,12 @@ public class RamenTower : SceneController, IGlobalDialogMessageReceive, APIBase.
 					}
 					Gold.ShowWithZOrder(-1200, true);
 					for (int i=0; i<APIGacha2DrawGacha.GachaItems.Length; ++i) {
-						APIGacha2DrawGacha.GachaItem gi = (APIGacha2DrawGacha.GachaItem)APIGacha2DrawGacha.GachaItems[i];
+						APIGacha2DrawGacha.GachaItem gi = APIGacha2DrawGacha.GachaItems[i];
 						challengeGotItem(gi.TypeId, Mission.Instance.GetSubCategory(gi.TypeId), gi.ItemId, gi.Num, gi.IsFirst);
 					}
-					getGacha2GachaItems = (APIGacha2DrawGacha.GachaItem[])APIGacha2DrawGacha.GachaItems;
+					getGacha2GachaItems = APIGacha2DrawGacha.GachaItems;
 					for (int i=0; i<APIGacha2DrawGacha.BonusItems.Length; ++i) {
-						APIGacha2DrawGacha.BonusItem gi = (APIGacha2DrawGacha.BonusItem)APIGacha2DrawGacha.BonusItems[i];
+						APIGacha2DrawGacha.BonusItem gi = APIGacha2DrawGacha.BonusItems[i];
 						challengeGotItem(gi.BonusTypeId, Mission.Instance.GetSubCategory(gi.BonusTypeId), gi.BonusItemId, gi.BonusNum, gi.IsBonusFirst);
 					}
 					getGacha2BonusItems = APIGacha2DrawGacha.BonusItems;

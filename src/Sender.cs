@@ -533,7 +533,7 @@ class Sender : APIBase.IAPIBaseEventHandler
 			loading_.SetProgress (progress / total);
 			// The text shows the percentage to one decimal place. For example, 27 of 54 units
 			// shows as 50.0%.
-			loading_.SetMessage (string.Format("{0:F1}%", 100f * progress  / (float)total));
+			loading_.SetMessage (string.Format("{0:F1}%", 100f * progress  / total));
 		}
 	}
 	/// <summary>

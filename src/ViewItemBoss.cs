@@ -38,23 +38,23 @@ public class ViewItemBoss: MonoBehaviour
 		string imgURL = null;
 		string resourceName = StatusAccessor.Status.BossStatus.GetResourceName(iBossDict, iItemBossIns);
 		imgURL = URLs.GetBossIconURL (resourceName);
-		GameObject thumb = ((Transform)transform.FindChild("AttachThumb")).gameObject;
+		GameObject thumb = transform.FindChild("AttachThumb").gameObject;
 		TextureLoader.LoadTexture(thumb, imgURL, OnReadyThumb);
 		
 		//ボス名前
-		UILabel bossName = ((Transform)transform.FindChild("Label_BossName")).gameObject.GetComponent<UILabel>();
+		UILabel bossName = transform.FindChild("Label_BossName").gameObject.GetComponent<UILabel>();
 		bossName.text = StatusAccessor.Status.BossStatus.GetBossName(iBossDict, iItemBossIns);
 		
 		//ボスレベル
-		UILabel bossLevel = (((Transform)transform.FindChild("Panel_Front")).gameObject.transform.FindChild ("Label_Level")).gameObject.GetComponent<UILabel>();
+		UILabel bossLevel = (transform.FindChild("Panel_Front").gameObject.transform.FindChild ("Label_Level")).gameObject.GetComponent<UILabel>();
 		bossLevel.text = iItemBossIns.RBLevel.ToString();
 		
 		//属性
-		UISprite bossAttribute = (((Transform)transform.FindChild("Panel_Front")).gameObject.transform.FindChild ("Attribute")).gameObject.GetComponent<UISprite>();
+		UISprite bossAttribute = (transform.FindChild("Panel_Front").gameObject.transform.FindChild ("Attribute")).gameObject.GetComponent<UISprite>();
 		bossAttribute.spriteName = "kyo_attribute_s"+iItemBossIns.Attribute;
 
 		//満足度バー
-		GameObject manzokuBar = ((Transform)transform.FindChild("ManzokuBar")).gameObject;
+		GameObject manzokuBar = transform.FindChild("ManzokuBar").gameObject;
 		manzokuBar.SetActive(iItemBossIns.GetManzokuPer () > 0);
 		NetLog.Log.d("★満足度！！" , iItemBossIns.Mnzk , iItemBossIns.MaxMnzk, iItemBossIns.GetManzokuPer());
 		// The bar's x scale is multiplied by the ratio, so Initialize must run only once per row
@@ -64,18 +64,18 @@ public class ViewItemBoss: MonoBehaviour
 		}
 
 		//発見者
-		UILabel userName = ((Transform)transform.FindChild("Label_UserName")).gameObject.GetComponent<UILabel>();
+		UILabel userName = transform.FindChild("Label_UserName").gameObject.GetComponent<UILabel>();
 		userName.text = "発見者:" + iItemBossIns.EncName;
 
 		//おもてなしボタン
-		motenashiButton = ((Transform)transform.FindChild("Btn_Motenashi")).gameObject.GetComponent<UIButton>();
+		motenashiButton = transform.FindChild("Btn_Motenashi").gameObject.GetComponent<UIButton>();
 		motenashiButton.GetComponent<UIButtonMessage>().target = gameObject;
 		// The entertain button and the reward button are mutually exclusive, chosen by IsEnt; the
 		// reward button is also disabled once the prize is received.
 		motenashiButton.gameObject.SetActive(!iItemBossIns.IsEnt);
 
 		//お宝をもらうボタン
-		getRewardButton = ((Transform)transform.FindChild("Btn_GetReward")).gameObject.GetComponent<UIButton>();
+		getRewardButton = transform.FindChild("Btn_GetReward").gameObject.GetComponent<UIButton>();
 		getRewardButton.GetComponent<UIButtonMessage>().target = gameObject;
 		getRewardButton.gameObject.SetActive(iItemBossIns.IsEnt);
 		
@@ -83,11 +83,11 @@ public class ViewItemBoss: MonoBehaviour
 
 
 		//残時間
-		labelLeftTime = (((Transform)transform.FindChild("Label_LeftTime")).gameObject.GetComponent<UILabel>());
+		labelLeftTime = (transform.FindChild("Label_LeftTime").gameObject.GetComponent<UILabel>());
 
 		//「あと」 と 「終」のラベル
-		GameObject LabelAto = (((Transform)transform.FindChild("Label_Ato")).gameObject);
-		GameObject LabelEnd = (((Transform)transform.FindChild("Label_End")).gameObject);
+		GameObject LabelAto = (transform.FindChild("Label_Ato").gameObject);
+		GameObject LabelEnd = (transform.FindChild("Label_End").gameObject);
 		
 		labelLeftTime.gameObject.SetActive(!iItemBossIns.IsEnt);
 		LabelAto.SetActive(!iItemBossIns.IsEnt);

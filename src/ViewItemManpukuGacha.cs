@@ -38,23 +38,23 @@ public class ViewItemManpukuGacha: MonoBehaviour
 		TextureLoader.LoadTexture (thumb, iItemGacha.IconURL);
 		
 		//ガチャ名前
-		UILabel gachaName = ((Transform)transform.Find("Label_GachaName")).gameObject.GetComponent<UILabel>();
+		UILabel gachaName = transform.Find("Label_GachaName").gameObject.GetComponent<UILabel>();
 		gachaName.text = SGUtils.GetTrimmingText(iItemGacha.ItemName,32);
 		//説明
-		UILabel descriptionLabel = ((Transform)transform.Find("Label_GachaDescription")).gameObject.GetComponent<UILabel>();
+		UILabel descriptionLabel = transform.Find("Label_GachaDescription").gameObject.GetComponent<UILabel>();
 		// A literal backslash-n in the description is turned into a real line break after
 		// trimming.
 		descriptionLabel.text = SGUtils.GetTrimmingText(iItemGacha.Description, 36).Replace("\\n", "\n");
 		
 		//満腹度ptでの値段
-		UILabel priceLabel = ((Transform)transform.Find("Label_Price")).gameObject.GetComponent<UILabel>();
+		UILabel priceLabel = transform.Find("Label_Price").gameObject.GetComponent<UILabel>();
 		// The price used here is the one for argument 5, and the same price decides whether buying
 		// is allowed.
 		int price = iItemGacha.getProperPrice(5);
 		priceLabel.text = price.ToString() + " 満腹pt";
 		
 		//購入ボタン
-		UIButton buyButton = ((Transform)transform.Find("Btn_BuyNinniku")).gameObject.GetComponent<UIButton>();
+		UIButton buyButton = transform.Find("Btn_BuyNinniku").gameObject.GetComponent<UIButton>();
 		buyButton.GetComponent<UIButtonMessage>().target = this.gameObject;
 		//満腹度ポイント以上の値段なら押せない
 		buyButton.isEnabled = StatusAccessor.Status.BossStatus.GetSelectedBoss().GachaPoint >= price;

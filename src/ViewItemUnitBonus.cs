@@ -21,7 +21,7 @@ public class ViewItemUnitBonus: MonoBehaviour
 		string itemIconUrl = StatusAccessor.Status.Master.GetItemIconUrl(iItemCategory, iItemID , string.Empty);
 		int umasa = StatusAccessor.Status.Master.GetUmasa(iItemCategory, iItemID, -1);
 
-		UILabel gachaName = ((Transform)transform.FindChild("Label_ItemName")).GetComponent<UILabel>();
+		UILabel gachaName = transform.FindChild("Label_ItemName").GetComponent<UILabel>();
 		gachaName.text = SGUtils.GetTrimmingText(itemName, 24);
 		
 		//アイテム画像
