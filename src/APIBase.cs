@@ -51,8 +51,7 @@ public class APIBase
 		try
 		{
 			byte[] bytes = srcEncoding.GetBytes(src);
-			string converted = destEncoding.GetString(bytes);
-			return converted;
+			return destEncoding.GetString(bytes);
 		}
 		catch
 		{
@@ -562,8 +561,7 @@ public class APIBase
 
 	public string GetErrorMessage()
 	{
-		string lRes = ServerError.Instance.GetError(ResultCode) + "\n(" + ResultCode.ToString() + ")";
-		return lRes;
+		return ServerError.Instance.GetError(ResultCode) + "\n(" + ResultCode.ToString() + ")";
 	}
 
 	protected virtual void preProcess(string iResponse)

@@ -113,8 +113,7 @@ public class AvatarLoader
     /// <returns>結果</returns>
     public static long SortURL(string i1, string i2)
     {
-        long ret = ((GetNumber(i1) >= GetNumber(i2)) ? -1 : 1);
-        return ret;
+        return (GetNumber(i1) >= GetNumber(i2)) ? -1 : 1;
     }
 
     /// <summary>

@@ -157,11 +157,9 @@ public class BossStatus
     public ItemBoss GetSelectedBoss()
     {
         // Null when no boss has the selected RBID.
-        ItemBoss target = BossList.Find((ItemBoss iItem) => {
+        return BossList.Find((ItemBoss iItem) => {
             return iItem.BossRBID == SelectedBossRBID;
         });
-
-        return target;
     }
 
     /// <summary>
@@ -272,13 +270,11 @@ public class BossStatus
     public ItemBoss GetBossByRBID(string iRBID)
     {
         // Searches the shared status instance's list rather than this object's own.
-        ItemBoss item = StatusAccessor.Status.BossStatus.BossList.Find(
+        return StatusAccessor.Status.BossStatus.BossList.Find(
             (ItemBoss item2) => {
                 return item2.BossRBID == iRBID;
             }
         );
-
-        return item;
     }
 
     public void ReceivedPrize()

@@ -99,16 +99,12 @@ public class MissionCond
 
 	private string getCategory(string iItemId)
 	{
-		string cId = Mission.Instance.GetCategory(iItemId);
-
-		return cId;
+		return Mission.Instance.GetCategory(iItemId);
 	}
 	
 	private string getSubCategory(string iItemId)
 	{
-		string sId = Mission.Instance.GetSubCategory(iItemId);
-
-		return sId;
+		return Mission.Instance.GetSubCategory(iItemId);
 	}
 	
 	/// <summary>

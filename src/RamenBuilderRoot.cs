@@ -199,8 +199,7 @@ public class RamenBuilderRoot : MonoBehaviour {
 
 	private string getRamdonString(){
 		string s1 = "renTex";
-		string s2 = s1 + Random.value.ToString();
-		return s2;
+		return s1 + Random.value.ToString();
 	}
 
 	/// <summary>

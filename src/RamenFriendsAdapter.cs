@@ -30,8 +30,7 @@ public class RamenFriendsAdapter : LiteUIGridAdapter
 	///--------------------------------------
 	private GameObject GetThumbnail(GameObject iGO)
 	{
-		GameObject GO = iGO.FindRecursive(THUMBNAIL_BASE);
-		return GO;
+		return iGO.FindRecursive(THUMBNAIL_BASE);
 	}
 
 	/// <summary>ビューを返す</summary>

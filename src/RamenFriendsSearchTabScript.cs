@@ -318,7 +318,6 @@ public class RamenFriendsSearchTabScript : MonoBehaviour
         }
 
         var adapter = pop.GetComponent<RamenFriendsSearchAdapter>();
-        var items = adapter.GetItems();
-        return items;
+        return adapter.GetItems();
     }
 }

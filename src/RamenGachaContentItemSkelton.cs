@@ -57,8 +57,7 @@ public class RamenGachaContentItemSkelton
 	
 	public string getTextureURL()
 	{
-		string uRL = "http://www.google.com/";
-		return uRL;
+		return "http://www.google.com/";
 	}
 	
 	public void destroy()

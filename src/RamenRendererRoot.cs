@@ -378,9 +378,7 @@ public class RamenRendererRoot : MonoBehaviour {
 		
 		sir.Exp = expPoint;
 
-		SlotItemRamen sis = new SlotItemRamen(sir);
-		
-		return sis;
+		return new SlotItemRamen(sir);
 
 	}
 	
@@ -540,8 +538,7 @@ public class RamenRendererRoot : MonoBehaviour {
 	/// </summary>
 	private string getRamdonString(){
 		string ret = "renTex";
-		string rid = ret + UnityEngine.Random.value.ToString();
-		return rid;
+		return ret + UnityEngine.Random.value.ToString();
 	}
 
 	/// <summary>

@@ -41,8 +41,7 @@ public class ScrollItemObjectPool : MonoBehaviour
 
 	public GameObject getInstantiatedObject()
 	{
-		GameObject go = (GameObject)Instantiate(itemObject);
-		return go;
+		return (GameObject)Instantiate(itemObject);
 	}
 
 	public void reserveObject(int n)
