@@ -967,7 +967,7 @@ public class Avatar
 	public void SetLT(float iLeft, float iTop)
 	{
 		// The figure's origin is at bottom centre. A left of 0 and top of 0 become x 50 and y 140.
-		SetXY(iLeft + WIDTH / 2, iTop + HEIGHT);
+		SetXY(iLeft + HALF_WIDTH, iTop + HEIGHT);
 	}
 
 	private void CalcZIndex()

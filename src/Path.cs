@@ -19,7 +19,7 @@ public class Path
 		path_ = new List<Field.Point>();
 		// Velocity is in internal units per 15 fps frame: speed 1.0 gives 67, so one cell takes
 		// about 15 frames, one second.
-		velocity_ = Mathf.RoundToInt(speed * 1000 / FPS);
+		velocity_ = Mathf.RoundToInt(speed * InternalUnit / FPS);
 	}
 
 	public override string ToString()
@@ -87,7 +87,7 @@ public class Path
 
 		var index = position_ / InternalUnit;
 		// Fraction of the current cell covered, used to blend toward the next cell.
-		var decimal_len = (position_ % InternalUnit) / 1000.0f;
+		var decimal_len = (position_ % InternalUnit) / (float)InternalUnit;
 		Field.Point dir = GetDirection(index);
 		Field.Point src = path_[index];
 		return new Points()
