@@ -585,16 +585,16 @@ public class APIBase
 				InvokeEvent(Success);
 				switch (ResultCode)
 				{
-					case 3000:
-					case 3001:
+					case ServerError.ERROR_ALL_SERVER_MAINTENANCE:
+					case ServerError.ERROR_SERVER_MAINTENANCE:
 						ServerConnector.Instance.StartCoroutine(GetMaintenanceNotification());
 						break;
-					case 3002:
-					case 3003:
+					case ServerError.ERROR_SERVER_BUSY:
+					case ServerError.ERROR_SERVER_BUSY_LIMIT:
 						FatalErrorDialog.Show(lMsg);
 						break;
-					case 9010:
-					case 9012:
+					case ServerError.ERROR_OLD_API_VERSION:
+					case ServerError.ERROR_NEW_API_VERSION:
 						FatalErrorDialog.ShowAsVerup(lMsg);
 						break;
 					default:

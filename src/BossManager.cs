@@ -281,10 +281,10 @@ class BossManager : MonoBehaviour, APIBase.IAPIBaseEventHandler
 		{
 			switch (iSender.ResultCode)
 			{
-				case 9766:
+				case ServerError.ERROR_BOSS_FRIEND_NOT_FOUND:
 					MessageDialog.ShowMessage("応援を呼ぶためのラーともが\n誰もいません。", null);
 					break;
-				case 9764:
+				case ServerError.ERROR_BOSS_ESCAPED:
 					MessageDialog.ShowMessage("スペシャルゲストは既に帰ってしまいました。", null);
 					break;
 				// Other failure codes are dropped without a message.

@@ -87,10 +87,10 @@ public class Campain : SceneController,APIBase.IAPIBaseEventHandler
 				// Only codes 942 (already used) and 943 (invalid) show a message; other failures
 				// show nothing here.
 				switch (iSender.ResultCode) {
-				case 942 :
+				case ServerError.ERROR_ALREADY_INPUT_CCODE :
 					MessageDialog.ShowMessage("そのキャンペーンコードは\n既に入力済です。");
 					break;
-				case 943 :
+				case ServerError.ERROR_INVALID_CCODE :
 					MessageDialog.ShowMessage("無効なキャンペーンコードです。");
 					break;
 				}

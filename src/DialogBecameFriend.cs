@@ -29,7 +29,7 @@ public class DialogBecameFriend : BaseDialog
 		{
 			message.text = userName + "さんとラーともになったよ！";
 		}
-		else if (resultCode == 9603)
+		else if (resultCode == ServerError.ERROR_ALREADY_CANCELED)
 		{
 			message.text  = userName + "さんはキャンセル済み\n(文言要変更)";
 		}

@@ -38,19 +38,19 @@ public class DialogDemandSent : BaseDialog
 		{
 			iMessageLabel.text = userName + "さんに\nラーとも申請を送ったよ！";
 		}
-		else if( resultCode == 9602 )
+		else if( resultCode == ServerError.ERROR_ALREADY_FRIEND )
 		{
 			iMessageLabel.text = userName + "さんは\nすでにラーともだよ！";
 		}
-		else if( resultCode == 9601 )
+		else if( resultCode == ServerError.ERROR_ALREADY_REQUESTED )
 		{
 			iMessageLabel.text = userName + "さんは\nすでにラーとも申請を送ったか受け取ってるよ！";
 		}
-		else if( resultCode == 9606 )
+		else if( resultCode == ServerError.ERROR_MAX_FRIENDS_OWN )
 		{
 			iMessageLabel.text = "もうラーともが上限だよ！";
 		}
-		else if( resultCode == 9607 )
+		else if( resultCode == ServerError.ERROR_MAX_FRIENDS )
 		{
 			iMessageLabel.text = "相手のラーともが上限みたい";
 		}

@@ -97,8 +97,8 @@ public class DialogSoupInfo : BasicItemUtils, Loader.PressBackEventHandler, APIB
 			switch (iSender.ResultCode) {
 			// These two result codes open the not-enough-gold dialog; any failure then closes this
 			// dialog.
-			case 6100:
-			case 9050:
+			case ServerError.ERROR_NOT_MONEY:
+			case ServerError.ERROR_NOT_ENOUGH_GOLD:
 				
 				GameObject createUI = Instantiater.Create("DialogGoldNotEnought");
 				DialogManager.Instance.Show(createUI);

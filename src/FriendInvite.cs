@@ -67,7 +67,7 @@ public class FriendInvite : SceneController
 			else
 			{
 				// 既に友達IDを入力している端末だった場合
-				if(iSender.ResultCode == 946)
+				if(iSender.ResultCode == ServerError.ERROR_ALREADY_INVITED)
 				{
 					StatusAccessor.Status.MyStatus.IsInviteCodeUsed = true;
 					MessageDialog.ShowMessage("この端末では既に友達IDが入力されています。\n" +

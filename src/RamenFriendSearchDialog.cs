@@ -158,7 +158,7 @@ public class RamenFriendSearchDialog : BaseDialog, APIBase.IAPIBaseEventHandler
             
             // A single request lands here because demandAllCount is already zero.
             ShowDemandSentDialog(false, iSuccess, iSender.ResultCode);
-            if (iSender.ResultCode == 9607 || iSender.ResultCode == 9607)
+            if (iSender.ResultCode == ServerError.ERROR_MAX_FRIENDS || iSender.ResultCode == ServerError.ERROR_MAX_FRIENDS)
             {
                 Instance.adapter.transform.localPosition = new Vector3(0, 0, -1);
             }

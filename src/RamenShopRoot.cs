@@ -285,7 +285,7 @@ public class RamenShopRoot : MonoBehaviour, IGlobalDialogMessageReceive , APIBas
 	/// purchase without any message.
 	/// </summary>
 	void checkLackGold(int errorCode){
-		if (errorCode == 9050 || errorCode == 6100 ) {
+		if (errorCode == ServerError.ERROR_NOT_ENOUGH_GOLD || errorCode == ServerError.ERROR_NOT_MONEY ) {
 			isNowOpenDialog = true;
 			GameObject clone = Instantiate(Resources.Load("DialogGoldNotEnought")) as GameObject;
 			dialogObject = DialogManager.Instance.Show(null, clone , OnClose);

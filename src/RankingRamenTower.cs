@@ -105,7 +105,7 @@ public class RankingRamenTower : SceneController, APIBase.IAPIBaseEventHandler
 			} else if (iSender is APITowerGetTeamRanking) {
 				Initialize();
 			}
-		} else if (iSender.ResultCode == 6902) {
+		} else if (iSender.ResultCode == ServerError.ERROR_TOWER_NOT_ENTRY) {
 			RemoveSelf (null);
 			MessageDialog.ShowMessage ("イベント期間が終了しました", null, false, null);
 		}

@@ -316,7 +316,7 @@ public class TowerSellingRamen : SceneController ,APIBase.IAPIBaseEventHandler{
 		if (iSuccess == false) {
 			// Result 6913 is answered with the already-sold-out message followed by a status
 			// refresh, so the screen catches up with the server.
-			if(iSender.ResultCode == 6913){
+			if(iSender.ResultCode == ServerError.ERROR_TOWER_ALREADY_SOLD_OUT){
 				MessageDialog.ShowMessage("すでに売り切れているよ！");
 				APITowerGetStatus.Exec(this);
 			}

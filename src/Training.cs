@@ -146,7 +146,7 @@ public class Training : SceneController,
 
             // Only result code 9701 shows the no-training message and closes; other failures only
             // hide the transition.
-            if (iResultCode == 9701)
+            if (iResultCode == ServerError.ERROR_SEQ_NOT_FOUND)
             {
                 showNotExistTrainingError();
             }

@@ -136,7 +136,7 @@ APIBase.IAPIBaseEventHandler
     {
       // Result code 910 is the only failure that shows the "name not allowed" message. Other
       // failures just close the blocker and leave the player on the same page.
-      if( iSender.ResultCode == 910 )
+      if( iSender.ResultCode == ServerError.ERROR_NGWORD )
       {
         MessageDialog.ShowMessage( "その名前はつけられません", null );
       }
