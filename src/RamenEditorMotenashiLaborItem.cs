@@ -236,9 +236,9 @@ public class RamenEditorMotenashiLaborItem : MonoBehaviour
 		// ボス時「*」処理
 		else {
 			float baseWithBonus = (iBase + iMotenashiBonus);
-			float bonusRate = iBonusRate * 1f / 10000f;
+			float bonusFactor = iBonusRate * 1f / 10000f;
 			
-			int _value = (int)(baseWithBonus * bonusRate);
+			int _value = (int)(baseWithBonus * bonusFactor);
 			
 			result = _value;
 			
