@@ -174,7 +174,7 @@ public class LockerButton : MonoBehaviour
 			// 現在選択している部位と選択したアイテムが同じ時は処理を無視する
 			string tempList10 = main.partsList["10"];
 			// One hair item fills three slots, 12, 10 and 11, but only slot 10 is checked for
-			// sameness and for isChanged.
+			// sameness.
 			string url10 = URLs.GetAvatarURL(this.itemId, 7, "10");
 			if(tempList10 != url10) {
 				main.master.Change(URLs.GetAvatarURL(this.itemId, 7, "12"));
@@ -185,13 +185,6 @@ public class LockerButton : MonoBehaviour
 				main.partsList["12"] = URLs.GetAvatarURL(this.itemId, 7, "12");
 				main.SelectedItem(this);
 			}
-			// isChanged reflects every checked slot against the stored status, so it goes back to
-			// false only when all of them match it again.
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("10") != url10) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
-			}
 
 		} else if (main.selectType == 2) {
 			string tempList13 = main.partsList["13"];
@@ -200,11 +193,6 @@ public class LockerButton : MonoBehaviour
 				main.master.Change(URLs.GetAvatarURL(this.itemId, 7, "13"));
 				main.partsList["13"] = url13;
 				main.SelectedItem(this);
-			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("13") != url13) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
 			}
 
 		} else if (main.selectType == 3) {
@@ -215,11 +203,6 @@ public class LockerButton : MonoBehaviour
 				main.partsList["14"] = url14;
 				main.SelectedItem(this);
 			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("14") != url14) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
-			}
 
 		} else if (main.selectType == 4) {
 			string tempList15 = main.partsList["15"];
@@ -228,11 +211,6 @@ public class LockerButton : MonoBehaviour
 				main.master.Change(URLs.GetAvatarURL(this.itemId, 7, "15"));
 				main.partsList["15"] = url15;
 				main.SelectedItem(this);
-			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("15") != url15) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
 			}
 
 		} else if (main.selectType == 5) {
@@ -243,11 +221,6 @@ public class LockerButton : MonoBehaviour
 				main.partsList["16"] = url16;
 				main.SelectedItem(this);
 			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("16") != url16) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
-			}
 
 		} else if (main.selectType == 6) {
 			string tempList17 = main.partsList["17"];
@@ -256,11 +229,6 @@ public class LockerButton : MonoBehaviour
 				main.master.Change(URLs.GetAvatarURL(this.itemId, 7, "17"));
 				main.partsList["17"] = url17;
 				main.SelectedItem(this);
-			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("17") != url17) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
 			}
 
 		} else if (main.selectType == 7) {
@@ -271,11 +239,6 @@ public class LockerButton : MonoBehaviour
 				main.partsList["80"] = url80;
 				main.SelectedItem(this);
 			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("80") != url80) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
-			}
 
 		} else if(main.selectType == 8) {
 			string tempList90 = main.partsList["90"];
@@ -285,12 +248,9 @@ public class LockerButton : MonoBehaviour
 				main.partsList["90"] = url90;
 				main.SelectedItem(this);
 			}
-			if (StatusAccessor.Status.MyStatus.GetAvatarParts("90") != url90) {
-				main.isChanged = true;
-			} else {
-				main.isChanged = false;
-			}
 		}
+		// isChanged reflects every checked slot against the stored status, so it goes back to
+		// false only when all of them match it again.
 		main.isChanged = AnyPartChanged();
 		main.isChanging = false;
 	}
