@@ -178,14 +178,10 @@ public class ShopInfo : SceneController
 			iAvatar.Scale			=1.7f;
 			iAvatar.AvatarClip.OnEnterFrame = OnEnterFrame;
 
-			// The loading transition is hidden whether or not the build succeeds.
-			Transition.Hide();
 			iAvatar.StopAll(iAvatar.AvatarClip);
 		}
-		else
-		{
-			Transition.Hide();
-		}
+		// The loading transition is hidden whether or not the build succeeds.
+		Transition.Hide();
 	}
 
 	// スプライトのフレームが切り替わるごとによばれる

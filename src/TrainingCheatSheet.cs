@@ -213,16 +213,10 @@ public class TrainingCheatSheet : MonoBehaviour
                 mCheatSheetUnitArray[i].GetComponent<TrainingCheatSheetUnit>().Initalize(item.TrainingMissions[i]);
             }
             mGrid.GetComponent<UIGrid>().repositionNow = true;
-            Disabler.Hide();
-            TrainingCheatSheetIndicator.Instance.SetActive(false);
-            GetComponent<TweenPosition>().Play(true);
         }
-        else
-        {
-            Disabler.Hide();
-            TrainingCheatSheetIndicator.Instance.SetActive(false);
-            GetComponent<TweenPosition>().Play(true);
-        }
+        Disabler.Hide();
+        TrainingCheatSheetIndicator.Instance.SetActive(false);
+        GetComponent<TweenPosition>().Play(true);
     }
 
     /// <summary>
