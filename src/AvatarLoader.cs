@@ -255,40 +255,20 @@ public class AvatarLoader
     /// </summary>
     private void OnReady (bool success, UnityEngine.Object obj) {
         FLoadedCount--;
-        if (!success) {
-            FSuccess = false;
-            FOnLoaded(this, false);
-            if (FLoadedCount < 1) goto LoadComplete;
-            return;
-        }
-        // 最終的に成功しないと成功してない
-        FSuccess &= success;
-
-        GameObject go = obj as GameObject;
-        if (go == null) {
-            FSuccess = false;
-            FOnLoaded(this, false);
-            if (FLoadedCount < 1) goto LoadComplete;
-            return;
-        }
-
-        Sprite sprite = go.GetComponent<Sprite>();
+        // A failed load, or one that gives no GameObject or no Sprite, fails the whole avatar.
+        GameObject go = success ? obj as GameObject : null;
+        Sprite sprite = (go != null) ? go.GetComponent<Sprite>() : null;
         if (sprite == null) {
+            // 最終的に成功しないと成功してない
             FSuccess = false;
             FOnLoaded(this, false);
-            if (FLoadedCount < 1) goto LoadComplete;
-            return;
-        }
-
-        Sprites.Add(sprite);
-        // 失敗時はそのまま失敗させる
-        if (success) {
+        } else {
+            Sprites.Add(sprite);
             sprite.Visible = false;
             sprite.Stop();
         }
 
         // 全部読み込み終わっていたら表示を有効化してイベントを投げる
-        LoadComplete:
         if (FLoadedCount < 1) {
             // avatarのスプライトのソート基準が無いといけない。Urls利用
             // Urlsに無いのを使った場合は末尾に。
