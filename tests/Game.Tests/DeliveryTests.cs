@@ -108,12 +108,6 @@ public class DeliveryTests
 		// 402 x2 and 403 x1 go in; 8 and 1 are left, and one 401 comes out.
 		Stage.Respond("ramen-game/synth/synth.api", "4", "3", "402", "8", "4", "4", "403", "1", "4", "1", "401", "1", "N", "N");
 		SynthTopping lSynth = Synth();
-		lSynth.leftSlotItemId = "402";
-		lSynth.leftSlotCategotyId = "3";
-		lSynth.leftSlotNum = 2;
-		lSynth.rightSlotItemId = "403";
-		lSynth.rightSlotCategotyId = "4";
-		lSynth.rightSlotNum = 1;
 
 		Stage.Answered<APISynthSynth>(() => lSynth.gameObject.SendMessage("OnDecide"));
 
@@ -132,12 +126,6 @@ public class DeliveryTests
 		Assert.True(Stage.Call(h => APISynthGetSynthList.Exec(h)));
 		Stage.Respond("ramen-game/synth/synth.api", "{result 9625}");
 		SynthTopping lSynth = Synth();
-		lSynth.leftSlotItemId = "402";
-		lSynth.leftSlotCategotyId = "3";
-		lSynth.leftSlotNum = 2;
-		lSynth.rightSlotItemId = "403";
-		lSynth.rightSlotCategotyId = "4";
-		lSynth.rightSlotNum = 1;
 		UserItemList lItems = StatusAccessor.Status.MyStatus.ItemList;
 		int l401 = lItems.GetItemCount("4", "401");
 		int l402 = lItems.GetItemCount("4", "402");
@@ -227,6 +215,13 @@ public class DeliveryTests
 		lSynth.decideButton = Stage.Child(lSynth.gameObject, "Decide");
 		lSynth.decideButton.AddComponent<SGButton>();
 		lSynth.throwToppingAnime = Stage.Child(lSynth.gameObject, "ThrowTopping");
+		// 402 x2 in the left slot and 403 x1 in the right
+		lSynth.leftSlotItemId = "402";
+		lSynth.leftSlotCategotyId = "3";
+		lSynth.leftSlotNum = 2;
+		lSynth.rightSlotItemId = "403";
+		lSynth.rightSlotCategotyId = "4";
+		lSynth.rightSlotNum = 1;
 		return lSynth;
 	}
 
