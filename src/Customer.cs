@@ -187,7 +187,7 @@ public class Customer : Ghost {
 	public void Eat() {
 		// Eating time is scaled by EatRate; the bowl animation below still divides by the unscaled
 		// eatTime_.
-		eatInterval_ = eatTime_ * SGUtils.EatRate();
+		eatInterval_ = (long)(eatTime_ * SGUtils.EatRate());
 		SetAction("EAT");
 		status_ = Status_t.STATUS_EAT;
 	}
@@ -211,7 +211,7 @@ public class Customer : Ghost {
 		path_ = null;
 		manager_.OnCustomerSeated(this);
 		// Angry time is scaled by AngryRate when the wait starts.
-		timeoutInterval_ = timeout_ * SGUtils.AngryRate();
+		timeoutInterval_ = (long)(timeout_ * SGUtils.AngryRate());
 		IsWaiting = true;
 		status_ = Status_t.STATUS_WAIT;
 	}
@@ -306,7 +306,7 @@ public class Customer : Ghost {
 					if (path_.IsReached) {
 						path_ = null;
 						manager_.OnCustomerSeated(this);
-						timeoutInterval_ = timeout_ * SGUtils.AngryRate();
+						timeoutInterval_ = (long)(timeout_ * SGUtils.AngryRate());
 						IsWaiting = true;
 						status_ = Status_t.STATUS_WAIT;
 					}

@@ -1650,8 +1650,7 @@ public class GhostManager : MonoBehaviour
 		{
 			ServerStatus status = StatusAccessor.Status.ServerStatus;
 			// Example: with a min of 10 and a max of 20, the result is 10 to 19 seconds in whole
-			// seconds, then scaled by the serve-speed rate. The multiplication by a long truncates
-			// any fractional rate.
+			// seconds, then scaled by the serve-speed rate.
 			int n = status.GetInt("omatase_max_interval") - status.GetInt("omatase_min_interval");
 			interval = (status.GetInt("omatase_min_interval") + 
 				Mathf.FloorToInt(
@@ -1659,7 +1658,7 @@ public class GhostManager : MonoBehaviour
 				)) * 1000;
 
 			// 接客速度反映
-			interval *= SGUtils.ServeSpeedRate();
+			interval = (long)(interval * SGUtils.ServeSpeedRate());
 		}
 		else
 		{

@@ -1182,8 +1182,8 @@ public class SGUtils
 	/// Sums the EatingSpeed of passive skill entries whose InstanceId matches a staffed work slot,
 	/// then turns the percent total into a multiplier.
 	/// </summary>
-	public static long EatRate(){
-		long ret = 1; //通常時の減少時間の何倍になるか
+	public static float EatRate(){
+		float ret = 1; //通常時の減少時間の何倍になるか
 
 		int speedUp = 0;
 		for(int i=0; i<StatusAccessor.Status.MyStatus.LaborWorkSlot.Count; i++){
@@ -1197,9 +1197,7 @@ public class SGUtils
 		}
 
 		if (speedUp != 0) {
-			// speedUp and 100 are both int, so the division drops the fraction before it is
-			// subtracted from 1.
-			ret = 1 - (speedUp / 100);
+			ret = 1 - (speedUp / 100f);
 		}
 
 		NetLog.Log.d (new object[]{ "EatRate:" + ret });
@@ -1210,8 +1208,8 @@ public class SGUtils
 	/// <summary>
 	/// Same as EatRate, but sums BeingAngry.
 	/// </summary>
-	public static long AngryRate(){
-		long ret = 1; //通常時の減少時間の何倍になるか
+	public static float AngryRate(){
+		float ret = 1; //通常時の減少時間の何倍になるか
 		
 		int speedUp = 0;
 		for(int i=0; i<StatusAccessor.Status.MyStatus.LaborWorkSlot.Count; i++){
@@ -1225,7 +1223,7 @@ public class SGUtils
 		}
 		
 		if (speedUp != 0) {
-			ret = 1 - (speedUp / 100);
+			ret = 1 - (speedUp / 100f);
 		}
 		NetLog.Log.d (new object[]{ "AngryRate:" + ret });
 
@@ -1233,7 +1231,7 @@ public class SGUtils
 	}
 
 	/// <summary>
-	/// Float version of the speed multiplier. Example: 30 gives 0.7. It is clamped at 0, so totals
+	/// Same as EatRate, but sums SellingSpeed. Example: 30 gives 0.7. It is clamped at 0, so totals
 	/// of 100 or more give 0.
 	/// </summary>
 	public static float SellingRamenRate(){ //販売時間加算
@@ -1319,8 +1317,8 @@ public class SGUtils
 	/// <summary>
 	/// Same as EatRate, but sums ServeSpeed.
 	/// </summary>
-	public static long ServeSpeedRate(){
-		long ret = 1; //通常時の減少時間の何倍になるか
+	public static float ServeSpeedRate(){
+		float ret = 1; //通常時の減少時間の何倍になるか
 		
 		int speedUp = 0;
 		for(int i=0; i<StatusAccessor.Status.MyStatus.LaborWorkSlot.Count; i++){
@@ -1334,7 +1332,7 @@ public class SGUtils
 		}
 		
 		if (speedUp != 0) {
-			ret = 1 - (speedUp / 100);
+			ret = 1 - (speedUp / 100f);
 		}
 		NetLog.Log.d (new object[]{ "ServeSpeedRate:" + ret });
 

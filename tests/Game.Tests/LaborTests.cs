@@ -176,6 +176,17 @@ public class LaborTests
 		Assert.Equal("1", Stage.Sent("labor/edit_worker.api", "deck_no"));
 	}
 
+	[Fact]
+	public void TheStaffsPassiveSkillsShortenTheGuestsMealWaitAndService()
+	{
+		Stage.Respond("ramen-game/labor/get_passive_skill_status.api", "1", "1002", "0", "10", "20", "0", "30");
+		Start();
+
+		Assert.Equal(0.9, SGUtils.EatRate(), 5);
+		Assert.Equal(0.8, SGUtils.AngryRate(), 5);
+		Assert.Equal(0.7, SGUtils.ServeSpeedRate(), 5);
+	}
+
 	static void Start()
 	{
 		Stage.SignIn();
