@@ -99,16 +99,16 @@ public class Locker : SceneController, APIBase.IAPIBaseEventHandler
 					adapter.items.Add(item);
 				}
 				adapter.ReloadItems();
-				Transition.Hide();
-				Disabler.Hide();
 			}
+			Transition.Hide();
+			Disabler.Hide();
 		}
 		// After a successful save, the working partsList becomes the stored status, so later
 		// comparisons in LockerButton.ChangeAvatar measure against the new look. ListUpdate runs
 		// first so that the mission report below uses the saved parts.
 		if (iSender is APIAvatarUserAvatarEntry) {
+			Disabler.Hide();
 			if (iSuccess) {
-				Disabler.Hide();
 				ListUpdate();
 				StatusAccessor.Status.MyStatus.ChangeAvatarParts("10", partsList["10"]);
 				StatusAccessor.Status.MyStatus.ChangeAvatarParts("11", partsList["11"]);
@@ -174,7 +174,8 @@ public class Locker : SceneController, APIBase.IAPIBaseEventHandler
 
 	/// <summary>
 	/// Copies the stored look into partsList and builds the preview from it. The Disabler shown
-	/// here is hidden once the first parts list arrives through OnReady, or when the build fails.
+	/// here is hidden once the first parts list that OnReady asks for is answered, or when the build
+	/// fails.
 	/// </summary>
 	private void CreateAvatar() {
 		Disabler.Show(true, true);

@@ -212,11 +212,7 @@ public class FriendsTests
 	{
 		RamenFriendsDialog lFriends = Add<RamenFriendsDialog>("RamenFriends");
 		lFriends.reloadButton = lFriends.gameObject.AddComponent<SGButton>();
-		Disabler lBlocker = Add<Disabler>("Disabler");
-		lBlocker.backGround = Stage.Child(lBlocker.gameObject, "BG");
-		lBlocker.indicator = Stage.Child(lBlocker.gameObject, "Indicator");
-		lBlocker.disabler_ = Stage.Child(lBlocker.gameObject, "Guard");
-		lBlocker.disabler_.AddComponent<Disabler_>();
+		Stage.Blocker(lFriends.gameObject);
 		Player.Step();
 		Stage.Respond("ramen-entry/platform/sa_search_by_newcomer.api", "{result 9999}");
 

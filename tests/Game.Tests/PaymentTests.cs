@@ -190,11 +190,7 @@ public class PaymentTests
 		Stage.Child(lRow, "Name").AddComponent<UILabel>();
 		Stage.Child(lRow, "Description").AddComponent<UILabel>();
 		lShop.productItemPrefab = lRow;
-		Disabler lBlocker = Stage.Child(lRoot, "Disabler").AddComponent<Disabler>();
-		lBlocker.backGround = Stage.Child(lBlocker.gameObject, "BG");
-		lBlocker.indicator = Stage.Child(lBlocker.gameObject, "Indicator");
-		lBlocker.disabler_ = Stage.Child(lBlocker.gameObject, "Guard");
-		lBlocker.disabler_.AddComponent<Disabler_>();
+		Stage.Blocker(lRoot);
 		lRoot.SendMessage("DoShowScene", new RamenPacket(string.Empty));
 		Assert.True(Player.RunUntil(() => lShop.itemObjList.Count > 0, 30), "no product list");
 		Stage.Settle();

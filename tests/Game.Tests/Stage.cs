@@ -280,6 +280,18 @@ public static class Stage
 	}
 
 	/// <summary>
+	/// The screens' input blocker with its parts, under iParent.
+	/// </summary>
+	public static void Blocker(GameObject iParent)
+	{
+		Disabler lBlocker = Child(iParent, "Disabler").AddComponent<Disabler>();
+		lBlocker.backGround = Child(lBlocker.gameObject, "BG");
+		lBlocker.indicator = Child(lBlocker.gameObject, "Indicator");
+		lBlocker.disabler_ = Child(lBlocker.gameObject, "Guard");
+		lBlocker.disabler_.AddComponent<Disabler_>();
+	}
+
+	/// <summary>
 	/// A handler that keeps the answer it gets.
 	/// </summary>
 	public class Answer : APIBase.IAPIBaseEventHandler

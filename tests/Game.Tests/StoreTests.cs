@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The store, the inventory, the collection book and the shop interior: the screens' roots are
-/// made as their scenes hold them, with the content that each path reads; the detail dialogs are
-/// prefabs that can't be had, so a tap on a dialog button is a call of the root's handler.
+/// The store, the inventory, the collection book, the shop interior and the locker: the screens'
+/// roots are made as their scenes hold them, with the content that each path reads; the detail
+/// dialogs are prefabs that can't be had, so a tap on a dialog button is a call of the root's
+/// handler.
 /// </summary>
 public class StoreTests
 {
@@ -124,6 +125,34 @@ public class StoreTests
 		Assert.Equal(lGold, StatusAccessor.Status.MyStatus.Gold);
 		Assert.Equal(10, StatusAccessor.Status.MyStatus.ItemList.GetItemCount("4", "402"));
 		Assert.False(lInventory.isNowOpenDialog);
+	}
+
+	[Fact]
+	public void ALockerTabWhosePartsListIsRefusedLeavesTheLockerUsable()
+	{
+		Stage.SignIn();
+		GameObject lPanel = new GameObject("Locker");
+		foreach (string lName in new[] { "UI Root (2D)", "Camera", "Anchor", "Panel" })
+		{
+			lPanel = Stage.Child(lPanel, lName);
+		}
+		Locker lLocker = Stage.Child(lPanel, "Main").AddComponent<Locker>();
+		lLocker.panelPosition = Stage.Child(lPanel, "PanelPosition");
+		lLocker.displayPanelPrefab = Grid<LockerAdapter>();
+		lLocker.displayPanelPrefab.AddComponent<UIDraggablePanel>();
+		lLocker.dragPanel = Stage.Child(lPanel, "Drag").AddComponent<UIDragPanelContents>();
+		new GameObject("ButtonHair").AddComponent<UISprite>();
+		new GameObject("ButtonBrow").AddComponent<UISprite>();
+		LockerButton lBrowTab = Stage.Child(lPanel, "ButtonBrowTab").AddComponent<LockerButton>();
+		lBrowTab.buttonType = LockerButton.ButtonType.BROW;
+		Stage.Blocker(lPanel);
+		Player.Step();
+		Stage.Respond("ramen-game/avatar/user_avatar_parts.api", "{result 9999}");
+
+		Stage.Answered<APIAvatarUserAvatarParts>(() => lBrowTab.SendMessage("OnPress", true));
+
+		Assert.Equal(2, lLocker.selectType);
+		Assert.False(Disabler.isShown);
 	}
 
 	[Fact]
