@@ -249,7 +249,7 @@ public class RamenRendererRoot : MonoBehaviour {
 		// afterwards, so a handler still sees this entry at the head of the queue.
 		phase = PHASE.COMPLETE;
 		
-		EventHandler(this, RenderQueue.Peek().RenderID, tempTexture2D) ;
+		if(EventHandler != null) EventHandler(this, RenderQueue.Peek().RenderID, tempTexture2D) ;
 		
 		RenderQueue.Dequeue();
 
