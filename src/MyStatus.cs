@@ -849,9 +849,7 @@ public class MyStatus : UserStatus, APIBase.IAPIBaseEventHandler
 		System.Reflection.PropertyInfo pi = this.GetType().GetProperty(property);
 		if (pi != null)
 		{
-			// This is an unboxing cast, so it works only for long properties. An int property such
-			// as Stamina throws InvalidCastException.
-			return (long)pi.GetValue(this, null);
+			return System.Convert.ToInt64(pi.GetValue(this, null));
 		}
 		return -1;
 	}
